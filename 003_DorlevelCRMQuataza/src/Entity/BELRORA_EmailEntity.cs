@@ -1,0 +1,24 @@
+using System;
+using Dorlevel.CRM.Entity.Attributes;
+using Dorlevel.CRM.Resource;
+using Dorlevel.Framework.Entity;
+
+namespace Dorlevel.CRM.Quataza.Entity
+{
+    [Serializable]
+    public class BELRORA_EmailEntity : NEntity
+    {
+        public virtual string RegionCode { get; set; }
+
+        public virtual string Email { get; set; }
+
+        public virtual string Description { get; set; }
+
+        public override string EID
+        {
+            // Region code and address are joined with no separator. A null part contributes
+            // nothing.
+            get { return this.RegionCode + this.Email; }
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Data;
+using Dorlevel.Framework.Utils;
+using Serializer = Dorlevel.Framework.Utils.NToolkit.Serializer;
+using NHibernate;
+using NHibernate.UserTypes;
+using NHibernate.Type;
+using NHibernate.SqlTypes;
+
+namespace NDF.Library.Entity
+{
+    /// <summary>
+    /// Stores a string[] as XML text in one string column.
+    /// </summary>
+    public class EntityListValueType : IUserType
+    {
+        #region IUserType Members
+
+        public object Assemble(object cached, object owner)
+        {
+            return cached;
+        }
+
+        public object DeepCopy(object value)
+        {
+            // The same reference is returned and IsMutable is false. NHibernate therefore sees no
+            // change when array items are edited in place; assign a new array to persist a change.
+            return value;
+        }
+
+        public object Disassemble(object value)
+        {
+            return value;
+        }
+
+        public new bool Equals(object x, object y)
+        {
+            // Reference comparison, so a new array with equal contents counts as changed.
+            return x == y;
+        }
+
+        public int GetHashCode(object x)
+        {
+            return 0;
+        }
+
+        public bool IsMutable
+        {
+            get { return false; }
+        }
+
+        public object NullSafeGet(IDataReader rs, string[] names, object owner)
+        {
+            var val = (string)NHibernateUtil.String.NullSafeGet(rs, names[0]);
+
+            // Null, empty or whitespace-only column text all read back as null.
+            if (!string.IsNullOrWhiteSpace(val))
+            {
+                return Serializer.XmlDeserialize<string[]>(val);
+            }
+            return null;
+        }
+
+        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        {
+            if (value == null)
+            {
+                NHibernateUtil.String.NullSafeSet(cmd, null, index);
+                return;
+            }
+
+            NHibernateUtil.String.NullSafeSet(cmd, Serializer.XmlSerialize((string[])value), index);
+        }
+
+        public object Replace(object original, object target, object owner)
+        {
+            return original;
+        }
+
+        public SqlType[] SqlTypes
+        {
+            get {
+                // Should be SqlXml
+                return new[] { new SqlType(DbType.String, int.MaxValue) };
+            }
+        }
+
+        public Type ReturnedType
+        {
+            get { return typeof(string[]); }
+        }
+        #endregion
+    }
+
+}
