@@ -667,5 +667,13 @@ namespace NDF.Resources {
         ///   Looks up a localized string similar to Package which is marked as deleted does not found on disk..
         /// </summary>
         DeletedNDFPackageNotFound,
+        
+        ConfigurationEntryNotFound,
+    }
+    public enum LangNDFLogs {
+        
+        PackageLoading,
+        
+        PackageLoadingSuccess,
     }
 }

@@ -68,7 +68,7 @@ namespace NDF.Build.Asm
             // returned.
             if (res.Length > 1)
             {
-                throw new Exception(NLanguageResource.Translate(LangNDFService.NDFFile_BirdenFazlaMenuDosyaTanimli));
+                throw new Exception(NLanguageResource.Translate(LangNDFService.ShouldExistOnlyOneNDFMenu));
             }
             try
             {
@@ -84,7 +84,7 @@ namespace NDF.Build.Asm
             }
             catch (Exception)
             {
-                throw new Exception(NLanguageResource.Translate(LangNDFService.NDFFile_MenuDosyasiBilgileriOkunamadi));
+                throw new Exception(NLanguageResource.Translate(LangNDFService.InvalidNDFMenuFile));
             }
         }
 
@@ -95,20 +95,20 @@ namespace NDF.Build.Asm
             var ndfAppFileName = (from name in assembly.GetManifestResourceNames() where name.Contains("__application.ndf") select name);
             if (ndfAppFileName.Count() == 0)
             {
-                throw new Exception(NLanguageResource.Translate(LangNDFService.App_NdfYuklenemedi));
+                throw new Exception(NLanguageResource.Translate(LangNDFService.InvalidNDFApplication));
             }
             try
             {
                 var result = Serializer.XmlDeserialize<NDFProjectFile>(assembly.GetManifestResourceStream(ndfAppFileName.ElementAt(0)), null);
                 if (result.NotAssigned())
                 {
-                    throw new Exception(NLanguageResource.Translate(LangNDFService.App_NdfYuklenemedi));
+                    throw new Exception(NLanguageResource.Translate(LangNDFService.InvalidNDFApplication));
                 }
                 return result;
             }
             catch (Exception ex)
             {
-                throw new Exception(NLanguageResource.Translate(LangNDFService.App_NdfYuklenemedi), ex);
+                throw new Exception(NLanguageResource.Translate(LangNDFService.InvalidNDFApplication), ex);
             }
         }
     }

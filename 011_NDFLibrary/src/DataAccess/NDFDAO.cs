@@ -129,7 +129,7 @@ namespace NDF.Library.DataAccess
                     }
                     else
                     {
-                        throw new Exception(string.Format(NLanguageResource.Translate(LangNDFCommon.NDF_SAME_LOOKUP_ERROR), lookup.Code));
+                        throw new Exception(string.Format(NLanguageResource.Translate(LangNDFCommon.LookupExists), lookup.Code));
                     }
                 }
                 else
