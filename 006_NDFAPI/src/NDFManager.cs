@@ -131,9 +131,10 @@ namespace NDF.API
                             string urlPars = string.Join("&", urlParameters.Select(p => (p.Key + "=" + p.Value)).ToArray());                            
                             url += "?" + urlPars;
                         }
+                        // The page URL is one value of the viewer's query, so it is encoded whole.
                         items[i] = new PageItem()
                         { 
-                            Url = string.Format(contentViewer, url.Replace("\\","/")),
+                            Url = string.Format(contentViewer, Uri.EscapeDataString(url.Replace("\\","/"))),
                             RawUrl = url,
                             DisplayName = page.Display};                        
                     }

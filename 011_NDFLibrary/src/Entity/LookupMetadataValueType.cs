@@ -1,8 +1,10 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using Dorlevel.Framework.Utils;
 using Serializer = Dorlevel.Framework.Utils.NToolkit.Serializer;
 using NHibernate;
+using NHibernate.Engine;
 using NHibernate.UserTypes;
 using NHibernate.Type;
 using NHibernate.SqlTypes;
@@ -49,9 +51,9 @@ namespace NDF.Library.Entity
             get { return false; }
         }
 
-        public object NullSafeGet(IDataReader rs, string[] names, object owner)
+        public object NullSafeGet(DbDataReader rs, string[] names, ISessionImplementor session, object owner)
         {
-            var val = (string)NHibernateUtil.String.NullSafeGet(rs, names[0]);
+            var val = (string)NHibernateUtil.String.NullSafeGet(rs, names[0], session);
 
             // Null, empty or whitespace-only column text all read back as null.
             if (!string.IsNullOrWhiteSpace(val))
@@ -61,16 +63,16 @@ namespace NDF.Library.Entity
             return null;
         }
 
-        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
         {
             if (value == null)
             {
-                NHibernateUtil.String.NullSafeSet(cmd, null, index);
+                NHibernateUtil.String.NullSafeSet(cmd, null, index, session);
                 return;
             }
 
             LookupMetadata metadata = (LookupMetadata)value;
-            NHibernateUtil.String.NullSafeSet(cmd, Serializer.XmlSerialize(metadata), index);
+            NHibernateUtil.String.NullSafeSet(cmd, Serializer.XmlSerialize(metadata), index, session);
         }
 
         public object Replace(object original, object target, object owner)
