@@ -327,9 +327,8 @@ namespace NDF.Build
 
             ilMerge.SetInputAssemblies(assemblies.ToArray());
             ilMerge.TargetKind = ILMerge.Kind.Dll;
-            // Targets .NET 4 through a fixed Framework folder, which must exist on the build
-            // machine.
-            ilMerge.SetTargetPlatform("v4", @"C:\Windows\Microsoft.NET\Framework\v4.0.30319");
+            // Targets .NET 4 through the folder of the running framework.
+            ilMerge.SetTargetPlatform("v4", System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory());
             ilMerge.Merge();
         }
 

@@ -40,7 +40,8 @@ namespace ILMerging
                 OutputFile = OutputFile,
                 TargetKind = (ILRepack.Kind)TargetKind,
                 TargetPlatformVersion = targetPlatformVersion,
-                TargetPlatformDirectory = targetPlatformDirectory
+                TargetPlatformDirectory = targetPlatformDirectory,
+                SearchDirectories = new string[0]
             };
             new ILRepack(options).Repack();
         }
