@@ -1,10 +1,15 @@
 using System.IO;
 using NDF.Build;
+using NDF.Build.Exceptions;
 using NDF.Build.Web;
 using Xunit;
 
 namespace NDF.Tests
 {
+    /// <summary>
+    /// In the collection of the package build, so that no two MSBuild evaluations or builds run at once.
+    /// </summary>
+    [Collection("MSBuild")]
     public class BuildRulesTests
     {
         [Theory]
@@ -42,6 +47,27 @@ namespace NDF.Tests
             Assert.Equal(2, sales.SubItems.Count);
             Assert.Equal(@"Projects\Sales\Order.aspx", Assert.IsType<NDFFile>(root.GetItem(@"projects\sales\ORDER.aspx")).RelativePath);
             Assert.Null(root.GetItem("Projects/Other"));
+        }
+
+        [Theory]
+        [InlineData(@"Default.aspx")]
+        [InlineData(@"Projects\Default.aspx")]
+        [InlineData(@"Projects\Other\Default.aspx")]
+        [InlineData(@"Scripts\SampleWeb\site.js")]
+        public void ContentOutsideTheProjectFolderIsRejected(string include)
+        {
+            string root = SamplePackage.CopyData();
+            try
+            {
+                string projectFile = Path.Combine(root, "SampleWeb", "SampleWeb.csproj");
+                File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Content Include=\"Web.config\" />", "<Content Include=\"" + include + "\" />"));
+                var builder = new NDFWebApplicationBuilder(new NDFBuildProject(projectFile));
+                Assert.Throws<InvalidFolderHierarchyException>(() => builder.BuildProject());
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using NDF.Build;
 using NDF.Build.Asm;
-using NDF.Build.Exceptions;
 using NDF.Build.Menu;
 using Xunit;
 
@@ -42,6 +41,7 @@ namespace NDF.Tests
         }
     }
 
+    [Collection("MSBuild")]
     public class NDFBuildTests : IClassFixture<SamplePackage>
     {
         private readonly SamplePackage package;
@@ -80,27 +80,6 @@ namespace NDF.Tests
             Assert.Equal("Projects/SampleWeb/Customers.aspx", Assert.IsType<NDFMenuPage>(content.Menu.Items[0]).Path);
             Assert.Equal("Sales", Assert.IsType<NDFMenuFolder>(content.Menu.Items[1]).Items.Single().Display);
             Assert.Equal(new[] { "SampleEntity.Customer" }, content.EntityLibs.Single().EntityList);
-        }
-
-        [Theory]
-        [InlineData(@"Default.aspx")]
-        [InlineData(@"Projects\Default.aspx")]
-        [InlineData(@"Projects\Other\Default.aspx")]
-        [InlineData(@"Scripts\SampleWeb\site.js")]
-        public void ContentOutsideTheProjectFolderIsRejected(string include)
-        {
-            string root = SamplePackage.CopyData();
-            try
-            {
-                string projectFile = Path.Combine(root, "SampleWeb", "SampleWeb.csproj");
-                File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Content Include=\"Web.config\" />", "<Content Include=\"" + include + "\" />"));
-                var builder = new NDFWebApplicationBuilder(new NDFBuildProject(projectFile));
-                Assert.Throws<InvalidFolderHierarchyException>(() => builder.BuildProject());
-            }
-            finally
-            {
-                Directory.Delete(root, true);
-            }
         }
     }
 }
