@@ -128,7 +128,7 @@ namespace BankPosOperations
             // Turkish characters in the reply depend on this choice.
             Encoding enc = Encoding.GetEncoding("ISO-8859-9");
 
-            url = "https://vps.bankasya.com.tr/iposnet/sposnet.aspx?prmstr=[DATA]";
+            url = System.Configuration.ConfigurationManager.AppSettings["BankAsyaVposUrl"] ?? "https://vps.bankasya.com.tr/iposnet/sposnet.aspx?prmstr=[DATA]";
             // The whole request XML travels as the escaped prmstr query parameter.
             // EscapeDataString turns characters such as <, > and " into %XX sequences, so the
             // markup survives inside the URL.

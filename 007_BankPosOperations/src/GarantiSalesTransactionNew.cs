@@ -77,7 +77,7 @@ namespace BankPosOperations
             string Motoind = "N";
             // A single payment is sent as an empty InstallmentCnt.
             string InstallmentCnt = this.SalesInformation[0].Installment == 1 ? "" : this.SalesInformation[0].Installment.ToString();
-            string url = "https://sanalposprov.garanti.com.tr/VPServlet";
+            string url = System.Configuration.ConfigurationManager.AppSettings["GarantiVposUrl"] ?? "https://sanalposprov.garanti.com.tr/VPServlet";
 
             // Bankaya iletmeden önce  SHA1 ve Hexaya çevriliyor pass ve terminalid birleştiriliyor
             string HashSource = GetSHA1(ProvisionPassword + StrTerminalid_).ToUpper();

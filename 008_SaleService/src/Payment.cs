@@ -124,19 +124,19 @@ namespace SaleService
 			// Hashtable.Add throws on a duplicate key, so each BankType listed here needs a
 			// distinct value.
 			Hashtable hashtable = new Hashtable();
-			hashtable.Add(Convert.ToInt32(BankType.GARANTI), typeof(GarantiSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.YAPIKREDI), typeof(YKBSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.ISBANK), typeof(IsBankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.AKBANK), typeof(AkbankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.DENIZBANK), typeof(DenizbankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.FINANSBANK), typeof(FinansbankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.FORTIS), typeof(FortisSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.HALKBANK), typeof(HalkbankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.CITIBANK), typeof(CitibankSalesTransaction));
-			hashtable.Add(Convert.ToInt32(BankType.TEB), typeof(TebSalesTransaction));
-            hashtable.Add(Convert.ToInt32(BankType.GARANTI_NEW), typeof(GarantiSalesTransactionNew));
+			hashtable.Add(Convert.ToInt32(BankType.GarantiBank), typeof(GarantiSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.YapiKredi), typeof(YKBSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.IsBank), typeof(IsBankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.AkBank), typeof(AkbankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.DenizBank), typeof(DenizbankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.FinansBank), typeof(FinansbankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.FortisBank), typeof(FortisSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.HalkBank), typeof(HalkbankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.CitiBank), typeof(CitibankSalesTransaction));
+			hashtable.Add(Convert.ToInt32(BankType.TEBank), typeof(TebSalesTransaction));
+            hashtable.Add(Convert.ToInt32(BankType.Garanti), typeof(GarantiSalesTransactionNew));
             hashtable.Add(Convert.ToInt32(BankType.HSBC), typeof(HSBCTransaction));
-            hashtable.Add(Convert.ToInt32(BankType.BANKASYA), typeof(BankAsyaTransaction));
+            hashtable.Add(Convert.ToInt32(BankType.AsyaBank), typeof(BankAsyaTransaction));
             
 			// A bank with no entry gives null, and Activator.CreateInstance then throws
 			// ArgumentNullException.
