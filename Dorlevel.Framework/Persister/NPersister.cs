@@ -104,13 +104,21 @@ namespace Dorlevel.Framework.Persister
 
         public void Update(object entity)
         {
+            StampUpdate(entity);
+            session.Update(entity);
+        }
+
+        /// <summary>
+        /// Fills the update stamp of an IHaveStamp entity unless its NoAutoStamp is set.
+        /// </summary>
+        public static void StampUpdate(object entity)
+        {
             var stamped = entity as IHaveStamp;
             if (stamped != null && !stamped.NoAutoStamp)
             {
                 stamped.UpdateDate = DateTime.Now;
                 stamped.UpdatedBy = CurrentUser;
             }
-            session.Update(entity);
         }
 
         public void Delete(object entity)

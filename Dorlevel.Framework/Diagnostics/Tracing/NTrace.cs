@@ -23,6 +23,11 @@ namespace Dorlevel.Framework.Diagnostics.Tracing
             Write("VERBOSE", message, writeToConsole);
         }
 
+        public void Info(string message, bool writeToConsole)
+        {
+            Write("INFO", message, writeToConsole);
+        }
+
         private void Write(string level, string message, bool writeToConsole)
         {
             var line = string.Format("{0:yyyy-MM-dd HH:mm:ss} {1} {2}", DateTime.Now, level, message);
