@@ -44,6 +44,22 @@ namespace dorlevelDB
             return deger == null ? null : deger.Replace("'", "''");
         }
         /// <summary>
+        /// Releases an ERP object. Only a COM object holds a reference to give back; an ERP
+        /// library of managed classes holds none.
+        /// </summary>
+        private static void ComBirak(object nesne)
+        {
+            if (System.Runtime.InteropServices.Marshal.IsComObject(nesne))
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(nesne);
+        }
+        /// <summary>
+        /// The login lives in this instance, so its remoting lease never ends while the helper runs.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+        /// <summary>
         /// Reads the saved tree and asks for confirmation. It then writes one CONFIGMAS header for
         /// the root node and one CONFIGTRA row for every other node that has a stock code, inside a
         /// transaction opened on Table_Write.
@@ -189,11 +205,11 @@ namespace dorlevelDB
                         // out of the inner try.
                         if (Table_Write != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Write);
+                            ComBirak(Table_Write);
                         }
                         if (Table_Read != null)
                         {
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                            ComBirak(Table_Read);
                         }
                     }
                 }
@@ -329,7 +345,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -364,7 +380,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -415,7 +431,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -440,7 +456,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -692,7 +708,7 @@ namespace dorlevelDB
             {
                 if (tblYaz != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(tblYaz);
+                    ComBirak(tblYaz);
                 }
             }
         }
@@ -731,7 +747,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -816,7 +832,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }
@@ -920,12 +936,12 @@ namespace dorlevelDB
             // always freed and released.
             if (bagli)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(sirket);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(dorlevelCore);
+                ComBirak(sirket);
+                ComBirak(dorlevelCore);
             }
 
             kernel.FreeDorlevelLibrary();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(kernel);
+            ComBirak(kernel);
 
         }
         /// <summary>
@@ -934,7 +950,7 @@ namespace dorlevelDB
         /// <returns></returns>
         public string StokRehberi()
         {
-            return sirket.GenelRehber(@"STSABIT", @"STOK_KOUD", @"Stok Kodu", 1, @"STOK_ADI", @"Stok Adı", 1, @"", @"", 1, @"", @"", 1, @"", @"", 1, @"Stok Rehber", @"", 1, @"");
+            return sirket.GenelRehber(@"STSABIT", @"STOK_KODU", @"Stok Kodu", 1, @"STOK_ADI", @"Stok Adı", 1, @"", @"", 1, @"", @"", 1, @"", @"", 1, @"Stok Rehber", @"", 1, @"");
         }
         /// <summary>
         /// Bağlantının kurulu olup olmadığını kontrol etmek için kullanılan fonksiyondur.
@@ -974,7 +990,7 @@ namespace dorlevelDB
             {
                 if (Table_Read != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(Table_Read);
+                    ComBirak(Table_Read);
                 }
             }
         }

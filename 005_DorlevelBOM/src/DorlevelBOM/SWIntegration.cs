@@ -106,7 +106,8 @@ namespace DorlevelBOM
             // The view is deleted while the COM reference is still held. After ReleaseComObject
             // the wrapper can no longer be used.
             mTaskpaneView.DeleteView();
-            Marshal.ReleaseComObject(mTaskpaneView);
+            if (Marshal.IsComObject(mTaskpaneView))
+                Marshal.ReleaseComObject(mTaskpaneView);
             mTaskpaneView = null;
         }
 

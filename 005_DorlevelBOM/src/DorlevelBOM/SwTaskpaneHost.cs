@@ -689,11 +689,13 @@ namespace DorlevelBOM
         {
         }
         /// <summary>
-        /// Runs on the finalizer thread when the control is collected.
+        /// Runs on the finalizer thread when the control is collected, or when the process ends;
+        /// then the channel may have been finalized already and is left alone.
         /// </summary>
         ~SwTaskpaneHost()
         {
-            ChannelServices.UnregisterChannel(ipcCh);
+            if (!Environment.HasShutdownStarted)
+                ChannelServices.UnregisterChannel(ipcCh);
             ProcessKill();
         }
         /// <summary>
@@ -710,6 +712,10 @@ namespace DorlevelBOM
                 processesDel.Kill();
                 processesDel.WaitForExit();
             }
+            // Under Mono a program that the runtime runs bears the runtime's name, so the helper
+            // started here is also stopped through its own handle.
+            if (exeProcess != null && !exeProcess.HasExited)
+                exeProcess.Kill();
         }
         private void BaglantiyiKes_Click(object sender, EventArgs e)
         {
