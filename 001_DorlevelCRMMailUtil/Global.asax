@@ -1,0 +1,1 @@
+<%@ Application Inherits="Dorlevel.CRM.MailUtil.NCrmMailUtilApplication" Language="C#" %>

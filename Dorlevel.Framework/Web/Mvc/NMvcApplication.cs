@@ -1,0 +1,26 @@
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace Dorlevel.Framework.Web.Mvc
+{
+    /// <summary>
+    /// The HttpApplication of the MVC applications (the class that Global.asax names derives
+    /// from it). At start it registers the routes: {controller}/{action}/{id}, Home/Index by
+    /// default. The database is reached through NPersister, which reads bin/hibernate.cfg.xml.
+    /// </summary>
+    public class NMvcApplication : HttpApplication
+    {
+        protected void Application_Start()
+        {
+            RegisterRoutes(RouteTable.Routes);
+        }
+
+        protected virtual void RegisterRoutes(RouteCollection routes)
+        {
+            routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            routes.MapRoute("Default", "{controller}/{action}/{id}",
+                new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+        }
+    }
+}
