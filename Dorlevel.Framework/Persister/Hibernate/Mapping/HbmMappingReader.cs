@@ -23,6 +23,7 @@ namespace Dorlevel.Framework.Persister.Hibernate.Mapping
         public EntityMapping[] GetAllMappings()
         {
             var mappings = new List<EntityMapping>();
+            var kinds = includeSubclasses ? new[] { "class", "subclass", "joined-subclass", "union-subclass" } : new[] { "class" };
             foreach (var name in assembly.GetManifestResourceNames().Where(n => n.EndsWith(".hbm.xml")))
             {
                 XElement root;
@@ -30,7 +31,6 @@ namespace Dorlevel.Framework.Persister.Hibernate.Mapping
                     root = XDocument.Load(stream).Root;
                 var ns = (string)root.Attribute("namespace");
                 var asm = (string)root.Attribute("assembly");
-                var kinds = includeSubclasses ? new[] { "class", "subclass", "joined-subclass", "union-subclass" } : new[] { "class" };
                 foreach (var element in root.Descendants().Where(e => e.Name.Namespace == hbm && kinds.Contains(e.Name.LocalName)))
                 {
                     var className = (string)element.Attribute("name");
