@@ -1,0 +1,32 @@
+using System;
+using System.Reflection;
+using Dorlevel.CRM.Entity.Attributes;
+using Dorlevel.Framework.Resource;
+
+namespace Dorlevel.CRM.Resource
+{
+    public static class LangTranslator
+    {
+        /// <summary>
+        /// The text of a resource key, or of the key that an enum member's CRMDisplayName names; an unset value is "".
+        /// </summary>
+        public static string CrmLangTranslate(this Enum value)
+        {
+            if (value == null)
+                return string.Empty;
+            if (value is LangCRM || value is LangCRMCustomization || value is LangCRMQuataza)
+                return NLanguageResource.Translate(value);
+            var field = value.GetType().GetField(value.ToString());
+            var display = field == null ? null : field.GetCustomAttribute<CRMDisplayNameAttribute>();
+            return display == null ? value.ToString() : NLanguageResource.Translate(display.Key);
+        }
+
+        /// <summary>
+        /// The text of a LangCRM key given by its number.
+        /// </summary>
+        public static string CrmLangTranslate(int key)
+        {
+            return CrmLangTranslate((LangCRM)key);
+        }
+    }
+}
