@@ -1,4 +1,5 @@
 using Dorlevel.Framework.Web;
+using CatalogRepository = Dorlevel.Framework.Web.CatalogRepository;
 using Dorlevel.Framework.Web.UI.Helpers.Menu;
 
 namespace Dorlevel.CRM.Quataza.Configurator
