@@ -20,6 +20,8 @@ namespace DorlevelBOM.Example
             pane.Control.Dock = DockStyle.Fill;
             form.Controls.Add(pane.Control);
             form.FormClosed += (s, e) => addin.DisconnectFromSW();
+            // The task pane reports its messages by throwing from its handlers; like SolidWorks, show them and go on.
+            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, pane.Title);
             Application.Run(form);
         }
     }
