@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
 # Serves this web application on 127.0.0.1: nginx in front of fastcgi-mono-server4, both on free ports,
 # with their config, pid and logs in a temporary folder. Build the project first. Ctrl-C stops both.
+# The application folder is this one, or the one given (003_DorlevelCRMQuataza).
 set -euo pipefail
-APP="$(cd "$(dirname "$0")" && pwd)"
+APP="$(cd "${1:-$(dirname "$0")}" && pwd)"
 TMP="$(mktemp -d)"
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 PORT="${PORT:-$(free_port)}"

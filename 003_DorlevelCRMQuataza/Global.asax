@@ -1,0 +1,1 @@
+<%@ Application Inherits="Dorlevel.CRM.Quataza.QuatazaApplication" Language="C#" %>
