@@ -1,10 +1,13 @@
 using System;
+using System.Linq;
 using System.Threading;
+using Dorlevel.Framework.Core.Application.Providers;
 using Dorlevel.Framework.Entity;
 using Dorlevel.Framework.Persister.Database.Provider;
 using Dorlevel.Framework.Utils.Extensions;
 using NHibernate;
 using NHibernate.Cfg;
+using NHibernate.Linq;
 
 namespace Dorlevel.Framework.Persister
 {
@@ -86,6 +89,16 @@ namespace Dorlevel.Framework.Persister
             return session.QueryOver<T>();
         }
 
+        internal IQueryable<T> Query<T>()
+        {
+            return session.Query<T>();
+        }
+
+        internal ICriteria CreateCriteria<T>() where T : class
+        {
+            return session.CreateCriteria<T>();
+        }
+
         public T Get<T>(object id)
         {
             return session.Get<T>(id);
@@ -99,6 +112,12 @@ namespace Dorlevel.Framework.Persister
                 stamped.InsertDate = DateTime.Now;
                 stamped.InsertedBy = CurrentUser;
             }
+            var lastStamped = entity as IOnlyHaveLastStamp;
+            if (lastStamped != null && !lastStamped.NoAutoStamp)
+            {
+                lastStamped.InsertDate = DateTime.Now;
+                lastStamped.InsertUserId = NContext.Get<int>(NContext.UserIdKey) ?? lastStamped.InsertUserId;
+            }
             return session.Save(entity);
         }
 
@@ -109,7 +128,8 @@ namespace Dorlevel.Framework.Persister
         }
 
         /// <summary>
-        /// Fills the update stamp of an IHaveStamp entity unless its NoAutoStamp is set.
+        /// Fills the update stamp of an IHaveStamp or IOnlyHaveLastStamp entity unless its
+        /// NoAutoStamp is set.
         /// </summary>
         public static void StampUpdate(object entity)
         {
@@ -118,6 +138,12 @@ namespace Dorlevel.Framework.Persister
             {
                 stamped.UpdateDate = DateTime.Now;
                 stamped.UpdatedBy = CurrentUser;
+            }
+            var lastStamped = entity as IOnlyHaveLastStamp;
+            if (lastStamped != null && !lastStamped.NoAutoStamp)
+            {
+                lastStamped.LastDate = DateTime.Now;
+                lastStamped.LastUserId = NContext.Get<int>(NContext.UserIdKey) ?? lastStamped.LastUserId;
             }
         }
 

@@ -7,6 +7,14 @@ namespace Dorlevel.Framework.Types
     public static class NAppSettings
     {
         /// <summary>
+        /// The appSettings value of the key converted to T, or T's default where the key is missing.
+        /// </summary>
+        public static T ReadSetting<T>(string key)
+        {
+            return ReadSetting(key, default(T));
+        }
+
+        /// <summary>
         /// The appSettings value of the key converted to T, or defaultValue where the key is missing.
         /// </summary>
         public static T ReadSetting<T>(string key, T defaultValue)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Dorlevel.Framework.Utils.Extensions
 {
@@ -16,6 +17,32 @@ namespace Dorlevel.Framework.Utils.Extensions
         }
 
         public static bool NotAssigned(this object value)
+        {
+            return !value.Assigned();
+        }
+
+        /// <summary>
+        /// False for the type's default value (0, '\0', false...).
+        /// </summary>
+        public static bool Assigned<T>(this T value) where T : struct
+        {
+            return !EqualityComparer<T>.Default.Equals(value, default(T));
+        }
+
+        public static bool NotAssigned<T>(this T value) where T : struct
+        {
+            return !value.Assigned();
+        }
+
+        /// <summary>
+        /// False without a value or with the type's default value.
+        /// </summary>
+        public static bool Assigned<T>(this T? value) where T : struct
+        {
+            return value.HasValue && value.Value.Assigned();
+        }
+
+        public static bool NotAssigned<T>(this T? value) where T : struct
         {
             return !value.Assigned();
         }

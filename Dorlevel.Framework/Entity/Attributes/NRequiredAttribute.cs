@@ -1,0 +1,8 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Dorlevel.Framework.Entity.Attributes
+{
+    public class NRequiredAttribute : RequiredAttribute
+    {
+    }
+}
