@@ -21,10 +21,13 @@ namespace Dorlevel.Framework.Resource
         public Type DesignerType { get; private set; }
 
         /// <summary>
-        /// The text of the member in the current UI culture, or the member's name where it has none.
+        /// The text of the member in the current UI culture, or the member's name where it has none;
+        /// no value (a null enum) is "".
         /// </summary>
         public static string Translate(Enum value)
         {
+            if (value == null)
+                return string.Empty;
             var name = value.ToString();
             var attribute = (NLanguageResource)GetCustomAttribute(value.GetType(), typeof(NLanguageResource));
             if (attribute == null)
