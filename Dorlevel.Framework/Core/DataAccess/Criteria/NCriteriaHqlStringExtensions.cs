@@ -1,3 +1,4 @@
+using System;
 using Dorlevel.Framework.Core.Application.Providers;
 
 namespace Dorlevel.Framework.Core.DataAccess.Criteria
@@ -28,13 +29,13 @@ namespace Dorlevel.Framework.Core.DataAccess.Criteria
             const string parameter = "filterNodeId";
             var condition = property + " in (select p.Code from PartyEntity p where p.NodeId = :" + parameter + ")";
             var text = hql.Criteria ?? string.Empty;
-            var orderAt = text.IndexOf(" order by");
+            var orderAt = text.IndexOf(" order by", StringComparison.OrdinalIgnoreCase);
             var order = orderAt < 0 ? string.Empty : text.Substring(orderAt);
             if (orderAt >= 0)
                 text = text.Substring(0, orderAt);
             if (text.Trim().Length == 0)
                 text = condition;
-            else if (text.IndexOf(" where ", System.StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (text.IndexOf(" where ", StringComparison.OrdinalIgnoreCase) >= 0)
                 text += " and " + condition;
             else
                 text += " where " + condition;
