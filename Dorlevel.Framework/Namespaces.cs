@@ -396,3 +396,10 @@ namespace Dorlevel.Framework.Web.Utility
     {
     }
 }
+
+namespace Dorlevel.Framework.Persister.Attributes
+{
+    internal class Namespace
+    {
+    }
+}
