@@ -4,6 +4,7 @@ using System.Text;
 using System.Web.Mvc;
 using Dorlevel.Framework.Core.DataAccess.Result;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using NHibernate;
 
@@ -13,14 +14,16 @@ namespace Dorlevel.Framework.Web.Mvc
     /// The JSON reply of the Ajax pages: {"Model": ..., "Notifications": [...], "Redirect": url}.
     /// Model is what the action answers (a record, or a page of rows as {"Items", "Page",
     /// "PageSize", "Total"}); Notifications are the messages for the user; Redirect, when set,
-    /// is the address the page goes to next. Lazy references that were never loaded are left out.
+    /// is the address the page goes to next. Enum values are written by name (a notification's
+    /// "Type": "Error", "Warning", ...); lazy references that were never loaded are left out.
     /// </summary>
     public class NJsonResult : ActionResult
     {
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            ContractResolver = new LoadedMembersContractResolver()
+            ContractResolver = new LoadedMembersContractResolver(),
+            Converters = { new StringEnumConverter() }
         };
 
         public NJsonResult(object model, IEnumerable notifications)
