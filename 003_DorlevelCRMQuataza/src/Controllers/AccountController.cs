@@ -345,7 +345,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 if (party != null && party.EmailForMailBox.Assigned())
                 {
-                    CRMNotificationResult notificationResult = HomeController.SendPasswordReminderEMail(Request, Url, party, partyPass, logonModel.CurrentLanguage);
+                    CRMNotificationResult notificationResult = Dorlevel.CRM.Common.Controllers.HomeController.SendPasswordReminderEMail(Request, Url, party, partyPass, logonModel.CurrentLanguage);
 
                     if (!notificationResult.Success)
                     {
@@ -436,7 +436,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 if (party != null && party.EmailForMailBox.Assigned())
                 {
-                    CRMNotificationResult notificationResult = HomeController.SendPasswordReminderLinkEMail(Request, Url, party, logonModel.CurrentLanguage);
+                    CRMNotificationResult notificationResult = Dorlevel.CRM.Common.Controllers.HomeController.SendPasswordReminderLinkEMail(Request, Url, party, logonModel.CurrentLanguage);
 
                     if (!notificationResult.Success)
                     {
