@@ -27,7 +27,7 @@ namespace Dorlevel.Common.Products.Mvc
         DESC
     }
 
-    public class NFilterDescriptor
+    internal class NFilterDescriptor
     {
         public string Member { get; set; }
 
@@ -53,12 +53,13 @@ namespace Dorlevel.Common.Products.Mvc
     {
         private static readonly Regex memberName = new Regex(@"^[A-Za-z_][A-Za-z0-9_.]*$");
 
+        private readonly List<NFilterDescriptor> filters = new List<NFilterDescriptor>();
+
         public NGridCommand()
         {
             Page = 1;
             PageSize = 10;
             SortDescriptors = new List<NSortDescriptor>();
-            FilterDescriptors = new List<NFilterDescriptor>();
         }
 
         public int Page { get; set; }
@@ -66,8 +67,6 @@ namespace Dorlevel.Common.Products.Mvc
         public int PageSize { get; set; }
 
         public IList<NSortDescriptor> SortDescriptors { get; private set; }
-
-        public IList<NFilterDescriptor> FilterDescriptors { get; private set; }
 
         /// <summary>
         /// Reads the grid's request: "page", "size" and "orderBy" ("Member-asc~Member-desc").
@@ -107,7 +106,7 @@ namespace Dorlevel.Common.Products.Mvc
         /// </summary>
         public void AddFilter(string member, NFilterOperator filterOperator, object value, bool ignoreCase = true)
         {
-            FilterDescriptors.Add(new NFilterDescriptor { Member = member, Operator = filterOperator, Value = value, IgnoreCase = ignoreCase });
+            filters.Add(new NFilterDescriptor { Member = member, Operator = filterOperator, Value = value, IgnoreCase = ignoreCase });
         }
 
         public void AddSort(string member, NSortDirection direction)
@@ -124,9 +123,9 @@ namespace Dorlevel.Common.Products.Mvc
             var result = new NCriteriaHqlString();
             var conditions = new List<string>();
 
-            for (int i = 0; i < FilterDescriptors.Count; i++)
+            for (int i = 0; i < filters.Count; i++)
             {
-                NFilterDescriptor filter = FilterDescriptors[i];
+                NFilterDescriptor filter = filters[i];
                 string parameter = "gp" + i;
                 if (filter.IgnoreCase && filter.Value is string)
                 {
