@@ -16,6 +16,9 @@ END
 $$;
 SET DateStyle = 'ISO, MDY';
 
+CREATE OR REPLACE FUNCTION tsql_bit_equals(flag boolean, number integer) RETURNS boolean
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT flag = (number <> 0) $$;
+
 DO $$
 BEGIN
     -- CAST(x AS DATETIME)
@@ -25,6 +28,10 @@ BEGIN
     -- 'a' + 'b' joins text as in T-SQL; NULL on either side gives NULL.
     IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
         CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+    END IF;
+    -- A BIT column compared with a number, as in CE.KILIT = 0.
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '=' AND oprleft = 'boolean'::regtype AND oprright = 'integer'::regtype) THEN
+        CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_equals);
     END IF;
 END
 $$;

@@ -1,0 +1,435 @@
+-- Report views that the ERP fills and no entity maps, as the plainest tables. The report DAOs
+-- (src/DataAccess/Report) read them with T-SQL that runs through SqlServerOnPostgres.
+--
+-- Column order is the order the code reads them: the SELECT lists of the DAOs for the tables they
+-- name column by column, and for "SELECT *" tables the columns the DAO filters on first, then the
+-- columns the report view shows. Amounts the SQL takes apart with REPLACE(...,'.','') /
+-- REPLACE(...,',','.') are Turkish-formatted text ('1.234,56'), dates the SQL reads with
+-- CONVERT(DATE, x, 104) or SUBSTRING are 'dd.mm.yyyy' text, and the dates it compares with a
+-- CONVERT(DATE, ...) result are dates. Node, party and customer ids are integers like the ids of
+-- the base CRM tables they come from.
+
+-- Orders --------------------------------------------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_SIPARIS_OZET (
+    SAS_NO varchar(20),
+    BELGE_TARIHI date,
+    BAYI_KODU varchar(20),
+    BAYI_ADI varchar(100),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    TOPLAM varchar(30),
+    PLASIYER_KODU varchar(20),
+    PARENTID integer
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_SIPARIS_TUMOZET (
+    SAS_NO varchar(20),
+    MALZEME_ADI varchar(100)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_ACIKSIPARISLER (
+    SAS_NO varchar(20),
+    BELGE_TARIHI date,
+    BAYI_KODU varchar(20),
+    BAYI_ADI varchar(100),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    SIPARIS_MIKTARI numeric(18,3),
+    ACIK_MIKTAR numeric(18,3),
+    OLCU_BIRIMI varchar(10)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_BEKLEYEN_SIPARISLER (
+    SAS_NO varchar(20),
+    BELGE_TARIHI date,
+    BAYI_KODU varchar(20),
+    BAYI_ADI varchar(100),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    MIKTAR numeric(18,3),
+    OLCU_BIRIMI varchar(10),
+    TOPLAM varchar(30),
+    PLASIYER_KODU varchar(20),
+    PARENTID integer
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_BUGUN_GIRILEN_SIPARISLER (
+    BAYI_KODU varchar(20),
+    BAYI_ADI varchar(100),
+    TOPLAM varchar(30),
+    SAS_NO varchar(20),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    MIKTAR numeric(18,3),
+    OLCU_BIRIMI varchar(10),
+    PLASIYER_KODU varchar(20),
+    PARENTID integer
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_FATURALASAN_SIPARISLER (
+    BAYI_KODU varchar(20),
+    BAYI_ADI varchar(100),
+    TOPLAM varchar(30),
+    SAS_NO varchar(20),
+    BELGE_TARIHI date,
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    MIKTAR numeric(18,3),
+    OLCU_BIRIMI varchar(10),
+    PLASIYER_KODU varchar(20),
+    PARENTID integer
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_SIPARIS_KALEM (
+    SAS_NO varchar(20),
+    KALEM varchar(10),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    MIKTAR numeric(18,3),
+    OLCU_BIRIMI varchar(10),
+    NET_TUTAR varchar(30)
+);
+
+-- Dashboard totals: TOPLAM is text with a decimal comma, TONE a number.
+CREATE TABLE IF NOT EXISTS BELRORA_TODAYORDERSWITHTONE (
+    BAYI_KODU varchar(20),
+    TOPLAM varchar(30),
+    TONE numeric(18,3)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_PENDINGORDERSWITHTONE (
+    BAYI_KODU varchar(20),
+    BELGE_TARIHI date,
+    TOPLAM varchar(30),
+    TONE numeric(18,3)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_INVOICEDORDERSWITHTONE (
+    BAYI_KODU varchar(20),
+    BELGE_TARIHI date,
+    TOPLAM varchar(30),
+    TONE numeric(18,3)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_MONTHLY_REGIONAL_SALE (
+    NODEID integer,
+    AMOUNT numeric(18,2),
+    TONE numeric(18,3)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_PERSONELACTUALTARGET (
+    NODEID integer,
+    AMOUNT numeric(18,2),
+    TONE numeric(18,3)
+);
+
+-- Targets -------------------------------------------------------------------------------------
+
+-- AMOUNT and TONE are text with a decimal comma; YEAR is the target's year.
+CREATE TABLE IF NOT EXISTS BELRORA_PERSONALSALETARGET (
+    PARTYCODE varchar(20),
+    YEAR integer,
+    AMOUNT varchar(30),
+    TONE varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_SAPFATURA (
+    BAYI_KODU varchar(20),
+    YARATMA_TARIHI varchar(20),
+    NET_DEGER varchar(30),
+    FATURALANAN_MIKTAR varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_PERIODICNODETARGET (
+    NODEID integer,
+    AMOUNT numeric(18,2),
+    TONE numeric(18,3)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_PERIODICACTUALPERSONELTARGET (
+    NODEID integer,
+    AMOUNT numeric(18,2),
+    TONE numeric(18,3)
+);
+
+-- Invoices ------------------------------------------------------------------------------------
+
+-- VADE_TARIHI holds the payment days as digits (the SQL casts it to INT); SABIT_VADE is a
+-- 'dd.mm.yyyy' fixed due date or '00.00.0000'.
+CREATE TABLE IF NOT EXISTS BELRORA_FATURADETAY (
+    BAYI_ADI varchar(100),
+    BAYI_KODU varchar(20),
+    YARATMA_TARIHI date,
+    FATURA_BELGESI varchar(20),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    GENEL_TOPLAM varchar(30),
+    SABIT_VADE varchar(10),
+    ODEME_KOSULU varchar(10),
+    VADE_TARIHI varchar(10),
+    MALZEME_ADI varchar(100)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_ODEMEKOSUL (
+    ANAHTAR varchar(10),
+    VADE integer
+);
+
+-- CARI_KODU is the customer code left-padded with zeros to 10 characters.
+CREATE TABLE IF NOT EXISTS BELRORA_YASLANDIRMA (
+    CARI_ADI varchar(100),
+    CARI_KODU varchar(10),
+    FATURA_TARIHI varchar(10),
+    ACIKLAMA varchar(200),
+    VADETARIHI varchar(10),
+    TUTAR varchar(30),
+    BANKA varchar(10),
+    ADAT varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_BANKALAR (
+    KOD varchar(10),
+    BANKA_ADI varchar(100)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_FATURA_DETAYBILGILERI (
+    FATURA_BELGESI varchar(20),
+    BAYI_KODU varchar(20),
+    KALEM varchar(10),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    FATURALANAN_MIKTAR varchar(30),
+    OLCU_BIRIMI varchar(10),
+    NET_TUTAR varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_INVOICETOTAL (
+    PARENTID integer,
+    TUTAR varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_GUNCELLEME (
+    RAPOR_TABLO_ADI varchar(100),
+    GUNCELLEME_TARIHI timestamp
+);
+
+-- Customer account, cheques, risk -------------------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_CEKSENET (
+    ID_COSTOMER varchar(20),
+    CUSTOMER_NAME varchar(100),
+    DOCUMENT_TYPE varchar(20),
+    DOCUMENT_NO varchar(30),
+    DUE_DATE varchar(10),
+    AMOUNT varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_RISK_ZF075 (
+    CARI_KOD varchar(20),
+    CARI_ISIM varchar(100),
+    TOPLAM_RISK varchar(30),
+    KULLANILABILIRLIK varchar(30),
+    KENDI_CEKI varchar(30),
+    CIROLU_CEKI varchar(30),
+    ACIK_HESABI varchar(30),
+    TEMINATLAR varchar(30),
+    ODEME_TUTARI varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_CARI_HAREKET (
+    CARI_KOD varchar(20),
+    TARIHI varchar(10),
+    BELGE_NO varchar(30),
+    ACIKLAMA varchar(200),
+    BORC varchar(30),
+    ALACAK varchar(30),
+    BAKIYE varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_AYLIKBA (
+    CARI_KODU varchar(20),
+    CARI_ADI varchar(100),
+    DONEM varchar(7),
+    BELGE_SAYISI integer,
+    TUTAR varchar(30)
+);
+
+-- Read by name; the balances are numbers because the code converts them with Convert.ToDouble.
+CREATE TABLE IF NOT EXISTS BELRORA_CARIMUTABAKAT (
+    TARIHI varchar(10),
+    CARI_KOD varchar(20),
+    MUSTERI_ADI varchar(100),
+    BORC_BAKIYE numeric(18,2),
+    ALACAK_BAKIYE numeric(18,2),
+    CARI_ADRES varchar(200),
+    SEHIRADI varchar(50),
+    FAX varchar(20)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_CARIHAREKET_ZF067 (
+    TARIHI varchar(10),
+    CARI_KOD varchar(20)
+);
+
+-- Company -------------------------------------------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_COMPANY_INFO (
+    CARI_KOD varchar(20),
+    CARI_ISIM varchar(100),
+    CARI_ADRES varchar(200),
+    IL varchar(50),
+    CARI_TEL varchar(20),
+    VERGI_DAIRESI varchar(50),
+    VERGI_NO varchar(20)
+);
+
+-- TESLIM_CARI is a delivery customer's code, CARI_KOD the code of the customer it delivers for.
+CREATE TABLE IF NOT EXISTS BELRORA_TESLIMCARI (
+    CARI_KOD varchar(20),
+    TESLIM_CARI varchar(20)
+);
+
+-- Sales comparison, campaigns, bonuses --------------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_KARSILASTIRMA (
+    CARI_KOD varchar(20),
+    CARI_ISIM varchar(100),
+    KUMULE_GECEN_YIL_AB numeric(18,2),
+    KUMULE_BU_YIL_AB numeric(18,2),
+    KUMULE_GECEN_YIL_C numeric(18,2),
+    KUMULE_BU_YIL_C numeric(18,2),
+    KUMULE_GECEN_YIL_D numeric(18,2),
+    KUMULE_BU_YIL_D numeric(18,2),
+    KUMULE_GECEN_YIL_E numeric(18,2),
+    KUMULE_BU_YIL_E numeric(18,2),
+    KUMULE_GECEN_YIL_F numeric(18,2),
+    KUMULE_BU_YIL_F numeric(18,2),
+    GECEN_YIL_TOPLAM numeric(18,2),
+    BU_YIL_TOPLAM numeric(18,2)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_KAMPANYALAR (
+    BAYI_KOD varchar(20),
+    BAYI_ADI varchar(100),
+    KAMPANYA_ADI varchar(100),
+    BASLANGIC_TARIHI varchar(10),
+    BITIS_TARIHI varchar(10),
+    HEDEF varchar(30),
+    GERCEKLESEN varchar(30)
+);
+
+-- WBonusRdlReport names FIRMAADI and SOZLESMENO.
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_PRIM1 (
+    KOD varchar(20),
+    FIRMAADI varchar(100),
+    SOZLESMENO varchar(30),
+    DONEM varchar(20),
+    HEDEF varchar(30),
+    GERCEKLESEN varchar(30),
+    PRIM_TUTARI varchar(30)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_PRIM2 (
+    KOD varchar(20),
+    FIRMAADI varchar(100),
+    SOZLESMENO varchar(30),
+    DONEM varchar(20),
+    HEDEF varchar(30),
+    GERCEKLESEN varchar(30),
+    PRIM_TUTARI varchar(30)
+);
+
+-- Payments by POS: the GET rows of the POS log ---------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_PAYMENT_MONITOR (
+    ID integer,
+    PACKET varchar(10),
+    CARIKOD varchar(20),
+    OPERATIONDATE timestamp,
+    BANKID integer,
+    ISPAID boolean,
+    BANKORDERID varchar(50),
+    CARDOWNER varchar(100),
+    PRICE numeric(18,2),
+    INSTALLMENT integer,
+    BANKRESPONSE varchar(200)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_PAYMENT_MONITOR_INFO (
+    PACKET varchar(10),
+    BANKORDERID varchar(50),
+    CARIKOD varchar(20),
+    OPERATIONDATE timestamp,
+    CREDITCARD varchar(20),
+    CARDOWNER varchar(100),
+    PRICE numeric(18,2),
+    CALCULATEDPRICE numeric(18,2),
+    INSTALLMENT integer,
+    BANKRESPONSE varchar(200)
+);
+
+-- Projects and visits -------------------------------------------------------------------------
+
+CREATE TABLE IF NOT EXISTS BELRORA_SOZLESME (
+    PARTYID integer,
+    BOLGEID integer,
+    RESELLERID integer,
+    SUBRESELLERID integer,
+    MASTERPROJECTID integer,
+    PROJE_TIPI smallint,
+    STATUSID smallint,
+    BASLANGIC_TARIHI date,
+    BITIS_TARIHI date,
+    PROJE_ADI varchar(100)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_VISITS (
+    INSERTUSERID integer,
+    RESELLERID integer,
+    SUBRESELLERID integer,
+    PROJECTID integer,
+    VISITREASONID smallint,
+    VISITTYPEID integer,
+    STARTDATE timestamp,
+    ACIKLAMA varchar(500)
+);
+
+-- Waybills ------------------------------------------------------------------------------------
+
+-- FIILI_MH_TARIHI is 'dd.mm.yyyy' text ('00.00.0000' when not yet shipped).
+CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_IRSALIYE_SEVK (
+    BAYI_ADI varchar(100),
+    BAYI_KODU varchar(20),
+    IRSALIYE_NO varchar(20),
+    TESLIMAT_NO varchar(20),
+    TESLIM_ALAN_KODU varchar(20),
+    TESLIM_ALAN_ADI varchar(100),
+    FIILI_MH_TARIHI varchar(10),
+    TOPLAM_AGIRLIK numeric(18,3),
+    TESLIMAT_MIKTARI numeric(18,3),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    OLCU_BIRIMI varchar(10),
+    SAS_NO varchar(20),
+    ACIKLAMA varchar(200)
+);
+
+CREATE TABLE IF NOT EXISTS BELRORA_IRSALIYE_DETAY (
+    TESLIMAT_NO varchar(20),
+    BAYI_KODU varchar(20),
+    IRSALIYE_NO varchar(20),
+    MALZEME_KODU varchar(20),
+    MALZEME_ADI varchar(100),
+    TESLIMAT_MIKTARI numeric(18,3),
+    OLCU_BIRIMI varchar(10),
+    SAS_NO varchar(20)
+);
