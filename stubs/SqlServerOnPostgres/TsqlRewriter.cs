@@ -407,20 +407,38 @@ namespace SqlServerOnPostgres
 
         /// <summary>
         /// "[" opens a T-SQL name unless it follows a value (a name, ")" or "]"), where PostgreSQL
-        /// reads it as a subscript.
+        /// reads it as a subscript. The ")" of TOP (n) is no value.
         /// </summary>
         static bool OpensName(List<Token> tokens)
         {
-            for (int j = tokens.Count - 1; j >= 0; j--)
+            int j = PreviousSignificant(tokens, tokens.Count);
+            if (j < 0)
+                return true;
+            var token = tokens[j];
+            if (token.Kind == Kind.Word)
+                return clauseWords.Contains(token.Text);
+            if (token.Is(")"))
             {
-                var token = tokens[j];
-                if (token.Kind == Kind.Space || token.Kind == Kind.Comment)
-                    continue;
-                if (token.Kind == Kind.Word)
-                    return clauseWords.Contains(token.Text);
-                return !(token.Kind == Kind.Quoted || token.Kind == Kind.Bracketed || token.Is(")") || token.Is("]"));
+                int depth = 0;
+                for (; j >= 0; j--)
+                {
+                    if (tokens[j].Is(")"))
+                        depth++;
+                    else if (tokens[j].Is("(") && --depth == 0)
+                        break;
+                }
+                int before = PreviousSignificant(tokens, j);
+                return before >= 0 && tokens[before].Is("TOP");
             }
-            return true;
+            return !(token.Kind == Kind.Quoted || token.Kind == Kind.Bracketed || token.Is("]"));
+        }
+
+        static int PreviousSignificant(List<Token> tokens, int i)
+        {
+            for (int j = i - 1; j >= 0; j--)
+                if (tokens[j].Kind != Kind.Space && tokens[j].Kind != Kind.Comment)
+                    return j;
+            return -1;
         }
     }
 }
