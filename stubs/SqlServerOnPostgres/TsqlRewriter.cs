@@ -9,8 +9,10 @@ namespace SqlServerOnPostgres
     /// Rewrites the T-SQL forms that PostgreSQL can't parse and no function can answer:
     /// WITH (NOLOCK) is dropped, SELECT TOP n becomes LIMIT n, CONVERT(type, x[, style]) becomes
     /// a CAST, ISNULL becomes COALESCE, the bare date part of DATEADD, DATEDIFF and DATEPART
-    /// becomes a string and [name] becomes a PostgreSQL name. Everything else, string literals and
-    /// comments included, is left as written, so PostgreSQL SQL comes out unchanged.
+    /// becomes a string and [name] becomes a PostgreSQL name. A statement with any of these is
+    /// T-SQL, and there a cast to an integer type truncates as in T-SQL instead of rounding.
+    /// Everything else, string literals and comments included, is left as written, so PostgreSQL
+    /// SQL comes out unchanged.
     /// </summary>
     public static class TsqlRewriter
     {
@@ -46,6 +48,11 @@ namespace SqlServerOnPostgres
             "VARCHAR", "CHAR"
         };
 
+        static readonly HashSet<string> integerTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "INT", "INTEGER", "BIGINT", "SMALLINT"
+        };
+
         static readonly HashSet<string> dateTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATE", "DATETIME" };
 
         static readonly HashSet<string> datePartFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -61,20 +68,25 @@ namespace SqlServerOnPostgres
             isTsql = false;
             if (string.IsNullOrEmpty(sql))
                 return sql;
-            var rewriter = new Rewriting(Tokenize(sql));
-            var result = rewriter.Emit(0, rewriter.Tokens.Count);
+            var tokens = Tokenize(sql);
+            var rewriter = new Rewriting(tokens, false);
+            rewriter.Emit(0, tokens.Count);
             isTsql = rewriter.Changed;
-            return isTsql ? result : sql;
+            if (!isTsql)
+                return sql;
+            return new Rewriting(tokens, true).Emit(0, tokens.Count);
         }
 
         class Rewriting
         {
             public readonly List<Token> Tokens;
             public bool Changed;
+            readonly bool isTsql;
 
-            public Rewriting(List<Token> tokens)
+            public Rewriting(List<Token> tokens, bool isTsql)
             {
                 Tokens = tokens;
+                this.isTsql = isTsql;
             }
 
             public string Emit(int from, int to)
@@ -110,6 +122,12 @@ namespace SqlServerOnPostgres
                             sb.Append(call);
                             i = end;
                             Changed = true;
+                            continue;
+                        }
+                        if (isTsql && token.Is("CAST") && IsIntegerCast(i, to, out call, out end))
+                        {
+                            sb.Append(call);
+                            i = end;
                             continue;
                         }
                         if (token.Is("ISNULL") && Next(i, to) >= 0 && Tokens[Next(i, to)].Is("("))
@@ -265,6 +283,8 @@ namespace SqlServerOnPostgres
                 var value = Emit(arguments[0].Key, arguments[0].Value).Trim();
                 if (arguments.Count == 1)
                 {
+                    if (integerTypes.Contains(Tokens[type].Text))
+                        value = "tsql_truncate(" + value + ")";
                     call = "CAST(" + value + " AS " + typeText.Trim() + ")";
                     return true;
                 }
@@ -272,6 +292,38 @@ namespace SqlServerOnPostgres
                     return false;
                 var style = Emit(arguments[1].Key, arguments[1].Value).Trim();
                 call = "CAST(tsql_datetime(" + value + ", " + style + ") AS " + typeText.Trim() + ")";
+                return true;
+            }
+
+            /// <summary>
+            /// CAST(x AS INT) and the other integer types become CAST(tsql_truncate(x) AS type).
+            /// </summary>
+            bool IsIntegerCast(int i, int to, out string call, out int end)
+            {
+                call = null;
+                end = -1;
+                int open = Next(i, to);
+                if (open < 0 || !Tokens[open].Is("("))
+                    return false;
+                end = Close(open, to);
+                if (end < 0)
+                    return false;
+                int depth = 0, asWord = -1;
+                for (int j = open + 1; j < end; j++)
+                {
+                    if (Tokens[j].Is("("))
+                        depth++;
+                    else if (Tokens[j].Is(")"))
+                        depth--;
+                    else if (depth == 0 && Tokens[j].Is("AS"))
+                        asWord = j;
+                }
+                if (asWord < 0)
+                    return false;
+                int type = Next(asWord, end);
+                if (type < 0 || !integerTypes.Contains(Tokens[type].Text) || Next(type, end) >= 0)
+                    return false;
+                call = "CAST(tsql_truncate(" + Emit(open + 1, asWord).Trim() + ") AS " + Tokens[type].Text + ")";
                 return true;
             }
 

@@ -158,6 +158,23 @@ CREATE OR REPLACE FUNCTION year(value text) RETURNS integer
 CREATE OR REPLACE FUNCTION isdate(value text) RETURNS integer
     LANGUAGE sql STABLE AS $$ SELECT CASE WHEN tsql_try_datetime(value) IS NULL THEN 0 ELSE 1 END $$;
 
+-- The rewriter's CAST(tsql_truncate(x) AS INT): T-SQL drops the fraction where PostgreSQL rounds.
+-- Whole numbers and text pass as they are.
+CREATE OR REPLACE FUNCTION tsql_truncate(value double precision) RETURNS double precision
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT trunc(value) $$;
+
+CREATE OR REPLACE FUNCTION tsql_truncate(value numeric) RETURNS numeric
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT trunc(value) $$;
+
+CREATE OR REPLACE FUNCTION tsql_truncate(value integer) RETURNS integer
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT value $$;
+
+CREATE OR REPLACE FUNCTION tsql_truncate(value bigint) RETURNS bigint
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT value $$;
+
+CREATE OR REPLACE FUNCTION tsql_truncate(value text) RETURNS text
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT value $$;
+
 -- LEN leaves trailing spaces out.
 CREATE OR REPLACE FUNCTION len(value text) RETURNS integer
     LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT char_length(rtrim(value, ' ')) $$;
