@@ -459,7 +459,8 @@ namespace SqlServerOnPostgres
 
         /// <summary>
         /// "[" opens a T-SQL name unless it follows a value (a name, ")" or "]"), where PostgreSQL
-        /// reads it as a subscript. The ")" of TOP (n) is no value.
+        /// reads it as a subscript. The ")" of TOP (n) is no value, and a space after ")" makes
+        /// what follows an alias, as in "(SELECT ...) [x]".
         /// </summary>
         static bool OpensName(List<Token> tokens)
         {
@@ -469,6 +470,8 @@ namespace SqlServerOnPostgres
             var token = tokens[j];
             if (token.Kind == Kind.Word)
                 return clauseWords.Contains(token.Text);
+            if (token.Is(")") && tokens[tokens.Count - 1].Kind == Kind.Space)
+                return true;
             if (token.Is(")"))
             {
                 int depth = 0;
