@@ -1,0 +1,9 @@
+namespace Dorlevel.CRM.Entity.Enum
+{
+    public enum PersonelAccountStateEnum : byte
+    {
+        Waiting = 0,
+        Approved = 1,
+        Rejected = 2
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dorlevel.CRM.Entity
+{
+    public enum EventStatusEnum : byte
+    {
+        New = 1,
+        EventPlanned = 2,
+        Completed = 3
+    }
+}
