@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using Dorlevel.CRM.Entity.Attributes;
+using Dorlevel.CRM.Entity.Enum;
 using Dorlevel.Framework.Resource;
 
 namespace Dorlevel.CRM.Resource
@@ -27,6 +30,31 @@ namespace Dorlevel.CRM.Resource
         public static string CrmLangTranslate(int key)
         {
             return CrmLangTranslate((LangCRM)key);
+        }
+
+        /// <summary>
+        /// The text in the given language (Turkish: tr-TR, English: en-US); without one, in the current UI culture.
+        /// </summary>
+        public static string CrmLangTranslate(this Enum value, LanguageTypeEnum? language)
+        {
+            if (!language.HasValue)
+                return CrmLangTranslate(value);
+            var thread = Thread.CurrentThread;
+            var previous = thread.CurrentUICulture;
+            thread.CurrentUICulture = CultureInfo.GetCultureInfo(language.Value == LanguageTypeEnum.English ? "en-US" : "tr-TR");
+            try
+            {
+                return CrmLangTranslate(value);
+            }
+            finally
+            {
+                thread.CurrentUICulture = previous;
+            }
+        }
+
+        public static string Translate(this Enum value)
+        {
+            return CrmLangTranslate(value);
         }
     }
 }
