@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using Dorlevel.CRM.Web.Mvc;
 using Dorlevel.CRM.Lib;
+using Dorlevel.CRM.Entity.Enum;
 using Dorlevel.CRM.Quataza.Entity;
 using Dorlevel.Framework.Core.DataAccess;
 using Dorlevel.CRM.DataAccess;

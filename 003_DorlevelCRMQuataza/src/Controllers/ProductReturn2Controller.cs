@@ -1,4 +1,5 @@
 using Dorlevel.CRM.Business;
+using Dorlevel.CRM.Lib;
 using Dorlevel.CRM.Common.Controllers;
 using Dorlevel.CRM.Entity;
 using Dorlevel.CRM.Resource;
