@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Dorlevel.Framework.Core.DataAccess.Result;
 using Dorlevel.Framework.Persister;
@@ -23,22 +25,20 @@ namespace Dorlevel.CRM.DataAccess
 
         /// <summary>
         /// Page page (counted from 1) of pageSize results of the HQL, and the count of all its
-        /// results. parameters (may be null) binds the named parameters; a collection value binds a
-        /// parameter list.
+        /// results. parameters (may be null) binds the named parameters: an IDictionary (a Hashtable,
+        /// a Dictionary) or an IDictionary&lt;string, object&gt;; a collection value binds a parameter
+        /// list.
         /// </summary>
-        public static PageOf<T> PageOf<T>(string hql, IDictionary parameters, int page, int pageSize)
+        public static PageOf<T> PageOf<T>(string hql, IEnumerable parameters, int page, int pageSize)
         {
             using (var persister = new NPersister())
             {
                 var countQuery = persister.CreateQuery(CountHql(hql));
                 var query = persister.CreateQuery(hql);
-                if (parameters != null)
+                foreach (var parameter in Parameters(parameters))
                 {
-                    foreach (DictionaryEntry parameter in parameters)
-                    {
-                        Bind(countQuery, (string)parameter.Key, parameter.Value);
-                        Bind(query, (string)parameter.Key, parameter.Value);
-                    }
+                    Bind(countQuery, parameter.Key, parameter.Value);
+                    Bind(query, parameter.Key, parameter.Value);
                 }
                 var total = Convert.ToInt32(countQuery.UniqueResult());
                 var results = query
@@ -60,6 +60,14 @@ namespace Dorlevel.CRM.DataAccess
             if (select.Success)
                 return "select count(" + select.Groups[1].Value + ") " + from.Substring(select.Groups[1].Index + select.Groups[1].Length).TrimStart();
             return "select count(*) " + from.TrimStart();
+        }
+
+        private static IEnumerable<KeyValuePair<string, object>> Parameters(IEnumerable parameters)
+        {
+            var dictionary = parameters as IDictionary;
+            if (dictionary != null)
+                return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
+            return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
         }
 
         private static void Bind(IQuery query, string name, object value)

@@ -16,7 +16,7 @@ namespace Dorlevel.CRM.Entity
         }
 
         public virtual string Name { get; set; }
-        public virtual int? CustomerId { get; set; }
+        public virtual int CustomerId { get; set; }
         public virtual string EmailForMailBox { get; set; }
         public virtual string SmtpHost { get; set; }
         public virtual int? SmtpPort { get; set; }

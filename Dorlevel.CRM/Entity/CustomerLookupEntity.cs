@@ -8,6 +8,13 @@ namespace Dorlevel.CRM.Entity
     public class CustomerLookupEntity : NEntity
     {
         public virtual int Code { get; set; }
+
+        public virtual int CustomerId
+        {
+            get { return Code; }
+            set { Code = value; }
+        }
+
         public virtual string Name { get; set; }
         public virtual string ExternalRef { get; set; }
         public virtual string Description { get; set; }

@@ -27,7 +27,7 @@ namespace Dorlevel.CRM.Entity
         }
 
         public virtual int? SCustomerId { get; set; }
-        public virtual CustomerLookupEntity SCustomer { get; set; }
+        public virtual CustomerSimpleEntity SCustomer { get; set; }
         public virtual int? SPartyId { get; set; }
         public virtual DateTime? SStartDateTime { get; set; }
         public virtual DateTime? SEndDateTime { get; set; }

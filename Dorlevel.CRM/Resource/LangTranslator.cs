@@ -25,6 +25,19 @@ namespace Dorlevel.CRM.Resource
         }
 
         /// <summary>
+        /// The text of the key; a plain static form, so that a "using static" of this class can call it.
+        /// </summary>
+        public static string CrmLangTranslate(LangCRM key)
+        {
+            return CrmLangTranslate((Enum)key);
+        }
+
+        public static string CrmLangTranslate(LangCRMCustomization key)
+        {
+            return CrmLangTranslate((Enum)key);
+        }
+
+        /// <summary>
         /// The text of a LangCRM key given by its number.
         /// </summary>
         public static string CrmLangTranslate(int key)

@@ -35,7 +35,7 @@ namespace Dorlevel.CRM.Entity.Order
             set { OrderTypeByte = (byte)value; }
         }
 
-        public virtual bool IsVATAdded { get; set; }
+        public virtual bool? IsVATAdded { get; set; }
         public virtual int? CurrencyId { get; set; }
 
         public override string EID { get { return Code.ToString(); } }
