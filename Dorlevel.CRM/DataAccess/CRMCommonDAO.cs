@@ -45,7 +45,7 @@ namespace Dorlevel.CRM.DataAccess
                     .SetFirstResult((page - 1) * pageSize)
                     .SetMaxResults(pageSize)
                     .List<T>();
-                return new PageOf<T> { Total = total, PageOfResults = results };
+                return new PageOf<T> { Total = total, PageNumber = page, PageSize = pageSize, PageOfResults = results };
             }
         }
 

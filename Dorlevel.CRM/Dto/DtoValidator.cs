@@ -6,6 +6,7 @@ using System.Reflection;
 using Dorlevel.CRM.Entity.Attributes;
 using Dorlevel.CRM.Resource;
 using Dorlevel.Framework.Entity;
+using Dorlevel.Framework.Entity.Attributes;
 using Dorlevel.Framework.Resource;
 
 namespace Dorlevel.CRM.Dto
@@ -13,8 +14,8 @@ namespace Dorlevel.CRM.Dto
     public static class DtoValidator
     {
         /// <summary>
-        /// Adds an error to the dto for each property of the object that breaks its Required
-        /// (NRequired) or StringLength (NStringLength) attribute, and goes on into the entities
+        /// Adds an error to the dto for each property of the object that breaks its NRequired or
+        /// NStringLength attribute (or the DataAnnotations ones they derive from), and goes on into the entities
         /// that the object refers to, except through properties marked SkipValidation.
         /// </summary>
         public static void Validate(object target, ModelDto dto)
@@ -31,7 +32,7 @@ namespace Dorlevel.CRM.Dto
                 if (property.GetIndexParameters().Length > 0 || !property.CanRead)
                     continue;
                 var attributes = property.GetCustomAttributes(true);
-                if (attributes.Any(a => a.GetType().Name == "SkipValidationAttribute"))
+                if (attributes.OfType<SkipValidationAttribute>().Any())
                     continue;
                 if (property.DeclaringType == typeof(ModelDto))
                     continue;

@@ -1,17 +1,13 @@
-using System;
+using Dorlevel.Framework.Entity;
 
 namespace Dorlevel.CRM.Entity
 {
     /// <summary>
-    /// The stamps of IOnlyHaveLastStamp and the account the record belongs to.
+    /// The stamps of IOnlyHaveLastStamp and the account the record belongs to, which
+    /// CRMSaveEventListener fills on insert unless NoAutoStamp is true.
     /// </summary>
-    public interface IHaveCRMStamp
+    public interface IHaveCRMStamp : IOnlyHaveLastStamp
     {
-        int? LastUserId { get; set; }
-        DateTime? LastDate { get; set; }
-        int? InsertUserId { get; set; }
-        DateTime? InsertDate { get; set; }
-        bool NoAutoStamp { get; set; }
         int? AccountId { get; set; }
     }
 }
