@@ -3,7 +3,6 @@ namespace Dorlevel.CRM.Entity
     public enum EventStatusEnum : byte
     {
         New = 1,
-        EventPlanned = 2,
-        Completed = 3
+        EventPlanned = 2
     }
 }

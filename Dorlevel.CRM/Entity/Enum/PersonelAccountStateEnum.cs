@@ -3,7 +3,6 @@ namespace Dorlevel.CRM.Entity.Enum
     public enum PersonelAccountStateEnum : byte
     {
         Waiting = 0,
-        Approved = 1,
-        Rejected = 2
+        Approved = 1
     }
 }

@@ -2,7 +2,6 @@ namespace Dorlevel.CRM.Entity.Order
 {
     public enum OrderTypeEnum : byte
     {
-        Offer = 1,
-        Order = 2
+        Order = 1
     }
 }
