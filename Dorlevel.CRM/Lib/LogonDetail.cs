@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Web;
 using Dorlevel.CRM.Entity;
@@ -10,7 +9,6 @@ namespace Dorlevel.CRM.Lib
     /// Who is signed in, kept in the HTTP session: sign-in fills it from the party, its account,
     /// node (with the node's customer) and the default currency.
     /// </summary>
-    [Serializable]
     public class LogonDetail
     {
         private const string SessionKey = "Dorlevel.CRM.LogonDetail";
