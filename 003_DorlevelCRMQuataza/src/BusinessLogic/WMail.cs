@@ -131,7 +131,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
                     // use. The client is disposed after the single send.
                     using (var mailClient = WSmtpClient.New(WLogonDetail.Current.Account.SmtpHost, WLogonDetail.Current.Account.SmtpPort.GetValueOrDefault(), WLogonDetail.Current.Account.SmtpUser, CRMSecurity.GetAes(WLogonDetail.Current.Account.SmtpPass, false), WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
                     {
-                        mailClient.Send(bcc, cc, subject, text);
+                        mailClient.Send(bcc, cc, subject, text, null);
                     }
                 }
             }

@@ -297,7 +297,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             LogonDetail.Current.IsAuthenticated = true;
 
-            Framework.Core.Security.Authorization2.NAuthorizer.SetUserContext(new CrmUserEntity { Id = party.PartyId });
+            Dorlevel.Framework.Core.Security.Authorization2.NAuthorizer.SetUserContext(new CrmUserEntity { Id = party.PartyId });
 
             NCache.Current.Put(LogonDetail.Current.AccountId + "_" + LogonDetail.Current.PartyId + "_CurrentLang", LanguageTypeEnum.Turkish, new TimeSpan(24, 0, 0));
 

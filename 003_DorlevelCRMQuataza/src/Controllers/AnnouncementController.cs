@@ -319,7 +319,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         /// </summary>
         private void SetFilenamePrefix()
         {
-            string fileNamePrefix = Framework.Types.NAppSettings.ReadSetting("DocumentViewerFilenamePrefix", "");
+            string fileNamePrefix = Dorlevel.Framework.Types.NAppSettings.ReadSetting("DocumentViewerFilenamePrefix", "");
             ViewBag.FileNamePrefix = fileNamePrefix;
         }
         #endregion

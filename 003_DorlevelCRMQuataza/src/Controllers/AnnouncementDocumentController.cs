@@ -120,7 +120,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             }
             else
             {
-                string prefix = Framework.Types.NAppSettings.ReadSetting("DocumentViewerFilenamePrefix", "");
+                string prefix = Dorlevel.Framework.Types.NAppSettings.ReadSetting("DocumentViewerFilenamePrefix", "");
                 string[] domainAndFile = path.Split('-');
                 if (domainAndFile.Length > 1 && domainAndFile[1].Equals(prefix))
                 {

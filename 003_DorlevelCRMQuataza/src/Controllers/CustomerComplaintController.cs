@@ -485,26 +485,26 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (customer.NotAssigned())
             {
-                message.Context +=  LangTranslator.CrmLangTranslate(Resource.LangCRM.CompanyCode) + @": " + "<br>";
+                message.Context +=  LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.CompanyCode) + @": " + "<br>";
             }
             else
             {
-                message.Context +=  LangTranslator.CrmLangTranslate(Resource.LangCRM.CompanyCode) + @": " + customer.Name +
+                message.Context +=  LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.CompanyCode) + @": " + customer.Name +
                                     "<br>";
             }
-            message.Context +=  LangTranslator.CrmLangTranslate(Resource.LangCRM.ProductCode) + @": " + product.Description + " <br>" +
-                                LangTranslator.CrmLangTranslate(Resource.LangCRMCustomization.AssignedPartyHeader) + @": " + sentParty.Name + "<br>" +
-                                LangTranslator.CrmLangTranslate(Resource.LangCRMCustomization.Status) + @": " + LangTranslator.CrmLangTranslate(complaint.BELRORA_Complaint.Status)
-                                + "<br>" + LangTranslator.CrmLangTranslate(Resource.LangCRMCustomization.ResultOfComplaint) + @": "
+            message.Context +=  LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.ProductCode) + @": " + product.Description + " <br>" +
+                                LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRMCustomization.AssignedPartyHeader) + @": " + sentParty.Name + "<br>" +
+                                LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRMCustomization.Status) + @": " + LangTranslator.CrmLangTranslate(complaint.BELRORA_Complaint.Status)
+                                + "<br>" + LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRMCustomization.ResultOfComplaint) + @": "
                                 + LangTranslator.CrmLangTranslate(complaint.BELRORA_Complaint.Result) + "<br>" +
-                                LangTranslator.CrmLangTranslate(Resource.LangCRMCustomization.Decision) + @": " + complaint.BELRORA_Complaint.Decision + "<br>" +
-                                LangTranslator.CrmLangTranslate(Resource.LangCRMCustomization.ProductManagerHeader) + @": " + productManager.Name + "<br>" +
-                                "<a href=\"" + url + "\">" +  LangTranslator.CrmLangTranslate(Resource.LangCRM.ClickHere) + "</a></body></html>";
+                                LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRMCustomization.Decision) + @": " + complaint.BELRORA_Complaint.Decision + "<br>" +
+                                LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRMCustomization.ProductManagerHeader) + @": " + productManager.Name + "<br>" +
+                                "<a href=\"" + url + "\">" +  LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.ClickHere) + "</a></body></html>";
 
             var homeController = new Dorlevel.CRM.Common.Controllers.HomeController();
 
             return homeController.SendMail(
-                         LangTranslator.CrmLangTranslate(Resource.LangCRM.ComplaintOfCustomer),
+                         LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.ComplaintOfCustomer),
                          message, null, account, null);
         }
         #endregion
@@ -518,7 +518,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (!fromEdit)
                 productManagers.Insert(0, new CRM.Entity.PartyUserEntity { UserId = -1, 
-                    User = new PartyEntity { Name = LangTranslator.CrmLangTranslate(Resource.LangCRM.DefaultCode) } });
+                    User = new PartyEntity { Name = LangTranslator.CrmLangTranslate(Dorlevel.CRM.Resource.LangCRM.DefaultCode) } });
 
             var listOfProductManagers = new SelectList(productManagers, "UserId", "User.Name");
 

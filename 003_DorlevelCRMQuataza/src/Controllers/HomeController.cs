@@ -27,7 +27,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult AddContact(ContactEntity contact)
         {
-            bool isPhNum = Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
+            bool isPhNum = Dorlevel.CRM.Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
 
             if (!isPhNum)
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.InvalidPhoneNumber, null));
@@ -52,7 +52,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditContact(ContactEntity contact)
         {
-            bool isPhNum = Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
+            bool isPhNum = Dorlevel.CRM.Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
 
             if (!isPhNum)
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.InvalidPhoneNumber, null));

@@ -274,7 +274,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             using (var client = WSmtpClient.New(config.SmtpHost, config.SmtpPort.GetValueOrDefault(), config.SmtpUser, CRMSecurity.GetAes(config.SmtpPass), config.SmtpSsl.GetValueOrDefault()))
             {
-                client.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body);
+                client.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body, null);
 
             }
 

@@ -369,7 +369,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault());
             using (smtp)
             {
-                smtp.Send(mailInfo.From, mailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), mailInfo.Subject, mailInfo.Body);
+                smtp.Send(mailInfo.From, mailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), mailInfo.Subject, mailInfo.Body, null);
             }
         }
 

@@ -723,7 +723,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             if (recepientsEmails.Assigned() && recepientsEmails.Count() > 0)
             {
-                Framework.Mail.Common.MailInfo m = new Framework.Mail.Common.MailInfo();
+                Dorlevel.Framework.Mail.Common.MailInfo m = new Dorlevel.Framework.Mail.Common.MailInfo();
                 m.IsHtml = true;
                 m.From = LogonDetail.Current.Account.EmailForMailBox;
                 m.ToRecipients = recepientsEmails;
@@ -731,7 +731,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 string body = string.Empty;
                 string link = string.Empty;
-                link = Framework.Web.Configuration.NWebConfiguration.StaticDomainName + "/Quataza/Project2/EditProject?id=" + project.Code;
+                link = Dorlevel.Framework.Web.Configuration.NWebConfiguration.StaticDomainName + "/Quataza/Project2/EditProject?id=" + project.Code;
                 body = $@"<html><body>{mailBody} <br> <br><a href=""{link}"">{CrmLangTranslate(LangCRM.Link)}</a></body></html>";
 
                 m.Body = body;
@@ -740,7 +740,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     WLogonDetail.Current.Account.SmtpUser, WLogonDetail.Current.Account.SmtpPass.GetAes(false),
                     WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
                 {
-                    smtp.Send(m.From, m.ToRecipients.Where(recipient => recipient.Assigned()).ToArray(), m.Subject, m.Body);
+                    smtp.Send(m.From, m.ToRecipients.Where(recipient => recipient.Assigned()).ToArray(), m.Subject, m.Body, null);
                 }
             }
         }
@@ -853,7 +853,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return NJson(result);
         }
 
-        public void SessionUpdateAction<T>(IList<T> list, T entity, string updatePropertyName = "RecordPosition") where T : Framework.Entity.NEntity
+        public void SessionUpdateAction<T>(IList<T> list, T entity, string updatePropertyName = "RecordPosition") where T : Dorlevel.Framework.Entity.NEntity
         {
             var projectEntities = list.ToList();
             list.Clear();
@@ -868,7 +868,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             }
         }
 
-        private int GetNextRecordPosition<T>(IList<T> list) where T : Framework.Entity.NEntity
+        private int GetNextRecordPosition<T>(IList<T> list) where T : Dorlevel.Framework.Entity.NEntity
         {
             if (list.Count > 0)
             {

@@ -390,7 +390,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             if (recepientsEmails.Assigned() && recepientsEmails.Count() > 0)
             {
-                var mail = new Framework.Mail.Common.MailInfo();
+                var mail = new Dorlevel.Framework.Mail.Common.MailInfo();
                 mail.IsHtml = true;
                 mail.From = LogonDetail.Current.Account.EmailForMailBox;
                 mail.ToRecipients = recepientsEmails;
@@ -402,9 +402,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 body = "<html><body>" + mailBody + " <br> <br>" + "<a href=" + "\"" + url + "\"" + ">" + LangTranslator.CrmLangTranslate(LangCRM.Reference) + "</a>" + "</body></html>";
                 mail.Body = body;
-                using (var smtpClient = WSmtpClient.New(hostName: WLogonDetail.Current.Account.SmtpHost, port: WLogonDetail.Current.Account.SmtpPort.GetValueOrDefault(), smtpUser: WLogonDetail.Current.Account.SmtpUser, password: WLogonDetail.Current.Account.SmtpPass.GetAes(), enableSsl: WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
+                using (var smtpClient = WSmtpClient.New(host: WLogonDetail.Current.Account.SmtpHost, port: WLogonDetail.Current.Account.SmtpPort.GetValueOrDefault(), userName: WLogonDetail.Current.Account.SmtpUser, password: WLogonDetail.Current.Account.SmtpPass.GetAes(), enableSsl: WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
                 {
-                    smtpClient.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body);
+                    smtpClient.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body, null);
                 }
             }
         }

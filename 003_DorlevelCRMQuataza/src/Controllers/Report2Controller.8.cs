@@ -143,7 +143,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                                                       CRMSecurity.GetAes(WLogonDetail.Current.Account.SmtpPass, false),
                                                       WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
                 {
-                    smtpMail.Send(emailInfo.From, emailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), emailInfo.Subject, emailInfo.Body);
+                    smtpMail.Send(emailInfo.From, emailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), emailInfo.Subject, emailInfo.Body, null);
                 }
 
                 return Json(new dn<string, bool>("", true), JsonRequestBehavior.AllowGet);
@@ -206,7 +206,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                                                       CRMSecurity.GetAes(WLogonDetail.Current.Account.SmtpPass, false),
                                                       WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault()))
                 {
-                    smtpMail.Send(emailInfo.From, emailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), emailInfo.Subject, emailInfo.Body);
+                    smtpMail.Send(emailInfo.From, emailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), emailInfo.Subject, emailInfo.Body, null);
                 }
 
                 return Json(new dn<string, bool>("", true), JsonRequestBehavior.AllowGet);

@@ -207,7 +207,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             var client = WSmtpClient.New(WLogonDetail.Current.Account.SmtpHost, WLogonDetail.Current.Account.SmtpPort.GetValueOrDefault(), WLogonDetail.Current.Account.SmtpUser, CRMSecurity.GetAes(WLogonDetail.Current.Account.SmtpPass), WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault());
             using (client)
             {
-                client.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body);
+                client.Send(mail.From, mail.ToRecipients.Where(m => m.Assigned()).ToArray(), mail.Subject, mail.Body, null);
             }
         }
 

@@ -27,18 +27,6 @@ namespace Dorlevel.CRM.Quataza.Entity
     public class NEnumBELRORA_ExcelReportType : NEnumStringType<BELRORA_ExcelReportTypeEnum>
     { }
 
-    /// <summary>
-    /// Only None = 0 is declared, so any other stored byte reads back as an unnamed enum value
-    /// rather than failing.
-    /// </summary>
-    [CRMDisplayName(LangCRMCustomization.ExportTypes)]
-    [EnumDisplayStyle(EnumDisplayStyleTypes.EnumNameOnly)]
-    public enum BELRORA_ExcelReportTypeEnum
-    {
-        None = 0,
-
-
-    }
     public class BELRORA_ExcelReportsEntity : NEntity, IHaveCRMStamp
     {
         public virtual int ReportId { get; set; }

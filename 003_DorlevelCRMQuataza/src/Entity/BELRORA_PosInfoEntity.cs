@@ -7,7 +7,7 @@ namespace Dorlevel.CRM.Quataza.Entity
     /// UserName, Password and FirmCode2 to DoSale in that order.
     /// </summary>
     [Serializable]
-    public class BELRORA_PosInfoEntity : Framework.Entity.NEntity, Framework.Entity.IHaveStamp
+    public class BELRORA_PosInfoEntity : Dorlevel.Framework.Entity.NEntity, Dorlevel.Framework.Entity.IHaveStamp
     {
         #region auto property implementations
 

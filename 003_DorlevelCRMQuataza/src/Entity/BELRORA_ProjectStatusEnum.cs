@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
+using Dorlevel.Framework.Entity.Attributes;
 using Dorlevel.Framework.Entity.Attributes.EnumAnnotations;
 using Dorlevel.CRM.Entity;
 using Dorlevel.CRM.Entity.Attributes;

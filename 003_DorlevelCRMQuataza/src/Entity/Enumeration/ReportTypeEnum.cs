@@ -2,6 +2,7 @@
 using System;
 
 using Dorlevel.CRM.Entity;
+using Dorlevel.Framework.Entity.Attributes;
 using Dorlevel.Framework.Entity.Attributes.EnumAnnotations;
 using Dorlevel.CRM.Entity.Attributes;
 #endregion

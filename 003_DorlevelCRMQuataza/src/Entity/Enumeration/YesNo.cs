@@ -1,6 +1,7 @@
 #region Imports
 
 using Dorlevel.CRM.Entity;
+using Dorlevel.Framework.Entity.Attributes;
 using Dorlevel.Framework.Entity.Attributes.EnumAnnotations;
 using Dorlevel.CRM.Entity.Attributes;
 using System.ComponentModel.DataAnnotations;

@@ -54,7 +54,7 @@ namespace Dorlevel.CRM.Quataza.View.DataChangeHandling
                         var filterStart = DateTime.Now.AddMonths(-(int)this.TotalSalesDateFilter).Date;
                         // Day grouping from the computed start to today. Both ends are at
                         // midnight, so the range covers whole days.
-                        dateRange.Init(Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
+                        dateRange.Init(Dorlevel.CRM.Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
                         // Short date strings follow the current culture, so the view gets
                         // culture-dependent text.
                         this.ViewData["TotalSalesStartDate"] = dateRange.Start.ToShortDateString();
@@ -69,7 +69,7 @@ namespace Dorlevel.CRM.Quataza.View.DataChangeHandling
                         Dorlevel.CRM.Common.Business.DateRangeUtility dateRange = new Dorlevel.CRM.Common.Business.DateRangeUtility();
 
                         var filterStart = DateTime.Now.AddMonths(-(int)this.TotalSalesDateFilter).Date;
-                        dateRange.Init(Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
+                        dateRange.Init(Dorlevel.CRM.Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
                         // Re-initialises with the interval and bounds that the first call
                         // produced.
                         dateRange.Init(dateRange.Interval, dateRange.Start, dateRange.End);
@@ -92,7 +92,7 @@ namespace Dorlevel.CRM.Quataza.View.DataChangeHandling
                         Dorlevel.CRM.Common.Business.DateRangeUtility dateRange = new Dorlevel.CRM.Common.Business.DateRangeUtility();
 
                         var filterStart = DateTime.Now.AddMonths(-(int)this.TotalSalesDateFilter).Date;
-                        dateRange.Init(Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
+                        dateRange.Init(Dorlevel.CRM.Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
                         dateRange.Init(dateRange.Interval, dateRange.Start, dateRange.End);
 
                         this.ViewData["TotalSalesStartDate"] = dateRange.Start.ToShortDateString();
@@ -111,7 +111,7 @@ namespace Dorlevel.CRM.Quataza.View.DataChangeHandling
                         Dorlevel.CRM.Common.Business.DateRangeUtility dateRange = new Dorlevel.CRM.Common.Business.DateRangeUtility();
 
                         var filterStart = DateTime.Now.AddMonths(-(int)this.TotalSalesDateFilter).Date;
-                        dateRange.Init(Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
+                        dateRange.Init(Dorlevel.CRM.Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
                         dateRange.Init(dateRange.Interval, dateRange.Start, dateRange.End);
 
                         this.ViewData["TotalSalesStartDate"] = dateRange.Start.ToShortDateString();
@@ -134,7 +134,7 @@ namespace Dorlevel.CRM.Quataza.View.DataChangeHandling
                         Dorlevel.CRM.Common.Business.DateRangeUtility dateRange = new Dorlevel.CRM.Common.Business.DateRangeUtility();
 
                         var filterStart = DateTime.Now.AddMonths(-(int)this.TotalSalesDateFilter).Date;
-                        dateRange.Init(Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
+                        dateRange.Init(Dorlevel.CRM.Common.Enumerator.DateGroupingEnum.Day, filterStart, DateTime.Now.Date);
                         dateRange.Init(dateRange.Interval, dateRange.Start, dateRange.End);
 
                         this.ViewData["TotalSalesStartDate"] = dateRange.Start.ToShortDateString();
