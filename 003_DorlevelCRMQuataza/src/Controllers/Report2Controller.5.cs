@@ -9,7 +9,7 @@ using Dorlevel.CRM.Common.Controllers;
 using Dorlevel.CRM.Web.Controllers;
 using Dorlevel.CRM.Quataza.DataAccess;
 using Dorlevel.CRM.Quataza.DataAccess.Report;
-using WProjectDAO = Dorlevel.CRM.Quataza.DataAccess.WProjectDAO;
+using WProjectDAO = Dorlevel.CRM.Quataza.DataAccess.ProjectDAO;
 using Dorlevel.CRM.Quataza.DataAccess.Report.Model;
 using Dorlevel.CRM.Quataza.Configurator;
 using Dorlevel.Framework.Entity;

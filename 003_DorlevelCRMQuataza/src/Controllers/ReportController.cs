@@ -1,4 +1,4 @@
-using C = Dorlevel.CRM.Quataza.Constants.Constants;
+using C = Dorlevel.CRM.Quataza.Catalog.QuatazaCatalogs.Constants;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -24,6 +24,11 @@ namespace Dorlevel.CRM.Quataza.Entity
 
         public virtual int Code { get; set; }
 
+        /// <summary>
+        /// The stored key column, read back with the same value as Code; the grids sort by it.
+        /// </summary>
+        public virtual int PKID { get; set; }
+
         [CRMDisplayName(LangCRMCustomization.Node)]
         public virtual string Node { get; set; } // M_NODE
 

@@ -59,5 +59,13 @@ namespace Dorlevel.CRM.Quataza.Entity
                 StockBeginCode = value;
             }
         }
+
+        /// <summary>
+        /// The text shown beside SelectionValue in a selection list.
+        /// </summary>
+        public virtual string SelectionText
+        {
+            get { return Description; }
+        }
     }
 }

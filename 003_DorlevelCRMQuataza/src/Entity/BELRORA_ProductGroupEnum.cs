@@ -25,5 +25,9 @@ namespace Dorlevel.CRM.Quataza.Entity
         FloorSystems = 5,
         [CRMDisplayNameAttribute(Dorlevel.CRM.Resource.LangCRMCustomization.InteriorProducts)]
         InteriorProducts = 6,
+        /// <summary>
+        /// Not one product group but all of them; no display name, so it shows as its name.
+        /// </summary>
+        General = 7,
     }
 }

@@ -124,5 +124,17 @@ namespace Dorlevel.CRM.Quataza.Entity
             public NEnumStatusPromoCard()
             {}
         }
+
+        /// <summary>
+        /// The values of PromoCardTypeId, the same ids as QuatazaCatalogs.Constants.
+        /// </summary>
+        public class PromoCardType
+        {
+            public const int PROMOTION = Catalog.QuatazaCatalogs.Constants.PromoCardTypePromotion;
+            public const int NUMBERED = Catalog.QuatazaCatalogs.Constants.PromoCardTypeNumberedCard;
+            public const int CANVAS = Catalog.QuatazaCatalogs.Constants.PromoCardTypeCanvas;
+            public const int COLOURING = Catalog.QuatazaCatalogs.Constants.PromoCardTypeColouring;
+            public const int PLATE = Catalog.QuatazaCatalogs.Constants.PromoCardTypePlate;
+        }
     }
 }

@@ -28,5 +28,15 @@ namespace Dorlevel.CRM.Quataza.Entity
         /// Nullable, so a flag that was never set stays distinct from an explicit false.
         /// </summary>
         public virtual Nullable<bool> VisibleForCustomerSupport { get; set; }  
+
+        /// <summary>
+        /// The promo card types that have specs; TypeId holds the type's id.
+        /// </summary>
+        public enum PromoSpecTypeEnum
+        {
+            PROMOTION = Catalog.QuatazaCatalogs.Constants.PromoCardTypePromotion,
+            NUMBERED = Catalog.QuatazaCatalogs.Constants.PromoCardTypeNumberedCard,
+            CANVAS = Catalog.QuatazaCatalogs.Constants.PromoCardTypeCanvas,
+        }
     }
 }
