@@ -107,5 +107,20 @@ namespace Dorlevel.CRM.Quataza.Entity
                 return ComplaintId.ToString() + ProductId.ToString();
             }
         }
+
+		/// <summary>
+		/// The key is ComplaintId and ProductId together (the mapping's composite id), so two rows are
+		/// equal when both match.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+		    var other = obj as BELRORA_ComplaintProductEntity;
+		    return other != null && other.ComplaintId == ComplaintId && other.ProductId == ProductId;
+		}
+
+		public override int GetHashCode()
+		{
+		    return ComplaintId.GetHashCode() ^ ProductId.GetHashCode();
+		}
 	}
 }

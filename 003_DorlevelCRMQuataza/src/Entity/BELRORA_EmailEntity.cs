@@ -20,5 +20,20 @@ namespace Dorlevel.CRM.Quataza.Entity
             // nothing.
             get { return this.RegionCode + this.Email; }
         }
+
+        /// <summary>
+        /// The key is RegionCode and Email together (the mapping's composite id), so two rows are
+        /// equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_EmailEntity;
+            return other != null && other.RegionCode == RegionCode && other.Email == Email;
+        }
+
+        public override int GetHashCode()
+        {
+            return (RegionCode ?? "").GetHashCode() ^ (Email ?? "").GetHashCode();
+        }
     }
 }

@@ -53,5 +53,20 @@ namespace Dorlevel.CRM.Quataza.Entity
         public virtual DateTime? ProductionDate { get; set; }
         public virtual string Description { get; set; }
         public virtual int? OrderProductId { get; set; }
+
+        /// <summary>
+        /// The key is OrderId and ProductId together (the mapping's composite id), so two rows are
+        /// equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_OrderProductExtEntity;
+            return other != null && other.OrderId == OrderId && other.ProductId == ProductId;
+        }
+
+        public override int GetHashCode()
+        {
+            return OrderId.GetHashCode() ^ ProductId.GetHashCode();
+        }
     }
 }

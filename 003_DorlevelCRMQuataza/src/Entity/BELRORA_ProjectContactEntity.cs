@@ -82,5 +82,20 @@ namespace Dorlevel.CRM.Quataza.Entity
             set;
         }
         #endregion IStampable members
+
+        /// <summary>
+        /// The key is ProjectId and ContactId together (the mapping's composite id), so two rows are
+        /// equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_ProjectContactEntity;
+            return other != null && other.ProjectId == ProjectId && other.ContactId == ContactId;
+        }
+
+        public override int GetHashCode()
+        {
+            return ProjectId.GetHashCode() ^ ContactId.GetHashCode();
+        }
     }
 }

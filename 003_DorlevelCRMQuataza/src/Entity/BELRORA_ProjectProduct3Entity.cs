@@ -27,5 +27,20 @@ namespace Dorlevel.CRM.Quataza.Entity
         {
             get { return ProjectId.ToString() + this.ProductId.ToString(); }
         }
+
+        /// <summary>
+        /// The key is ProjectId and ProductId together (the mapping's composite id), so two rows are
+        /// equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_ProjectProduct3Entity;
+            return other != null && other.ProjectId == ProjectId && other.ProductId == ProductId;
+        }
+
+        public override int GetHashCode()
+        {
+            return ProjectId.GetHashCode() ^ ProductId.GetHashCode();
+        }
     }
 }

@@ -74,6 +74,21 @@ namespace Dorlevel.CRM.Quataza.Entity
         public virtual int? LastUserId { get; set; }
         public virtual DateTime? LastDate { get; set; }
         public virtual int? InsertUserId { get; set; }
+
+        /// <summary>
+        /// The key is ProjectId and ProductGroupByte together (the mapping's composite id), so two rows are
+        /// equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_ProjectProductGroupEntity;
+            return other != null && other.ProjectId == ProjectId && other.ProductGroupByte == ProductGroupByte;
+        }
+
+        public override int GetHashCode()
+        {
+            return ProjectId.GetHashCode() ^ ProductGroupByte.GetHashCode();
+        }
     }
     public class NEnumProjectProductStatus : NEnumStringType<BELRORA_ProjectProductStatusEnum>
     {
