@@ -70,7 +70,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             var success = false;
 
             //ajax ile fonksiyonlar yapıldığı için modelstate.addmodel hatası veriyor,
-            var modeldto = new Dto.ModelDto();
+            var modeldto = new Dorlevel.CRM.Dto.ModelDto();
 
 
             if (model.UserName.NotAssigned())

@@ -78,7 +78,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             // customerId must be supplied, or .Value throws. The grid command is not applied, so
             // paging is fixed to the first 15 rows.
             PageOf<Dorlevel.CRM.Entity.CustomerLookupEntity> deliveryCustomerList = WCustomerDAO.GetDeliveryCustomers(customerId.Value, keyword, 1, 15);
-            return GridViewModel(new NGridData<Dorlevel.CRM.Entity.ContactEntity>("GridLookUp", deliveryCustomerList));
+            return GridViewModel(new NGridData<Dorlevel.CRM.Entity.CustomerLookupEntity>("GridLookUp", deliveryCustomerList));
         }
         #endregion
     }

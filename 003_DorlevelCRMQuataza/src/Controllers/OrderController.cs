@@ -211,7 +211,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [GridAction(EnableCustomBinding = true)]
         public ActionResult GetFxValues(GridCommand command)
         {
-            return GridViewModel(new NGridData<Dorlevel.CRM.Quataza.BusinessLogic.Model.ProductInfo>("quatazaFxValuesGrid", WFxDAO.GetFxValues(command)));
+            return GridViewModel(new NGridData<Dorlevel.CRM.Entity.FxRateEntity>("quatazaFxValuesGrid", WFxDAO.GetFxValues(command)));
         }
 
         [GridAction(EnableCustomBinding = true)]

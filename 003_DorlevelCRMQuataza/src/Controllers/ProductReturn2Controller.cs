@@ -226,12 +226,12 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             get
             {
-                var o = HttpContext.Current.Session["_ReturnProducts_"];
+                var o = System.Web.HttpContext.Current.Session["_ReturnProducts_"];
                 if (o.NotAssigned())
-                    HttpContext.Current.Session["_ReturnProducts_"] = (o = new System.Collections.Generic.List<BELRORA_ProductReturnProductEntity>());
+                    System.Web.HttpContext.Current.Session["_ReturnProducts_"] = (o = new System.Collections.Generic.List<BELRORA_ProductReturnProductEntity>());
                 return o as IList<BELRORA_ProductReturnProductEntity>;
             }
-            set { HttpContext.Current.Session["_ReturnProducts_"] = value; }
+            set { System.Web.HttpContext.Current.Session["_ReturnProducts_"] = value; }
         }
 
         public ActionResult _GetProducts(NGridCommand command)
