@@ -92,5 +92,20 @@ namespace Dorlevel.CRM.Quataza.Entity
         public override int Id { get; set; }
         public override int DocumentId { get; set; }
         public override NDocumentEntity Document { get; set; }
+
+        /// <summary>
+        /// A row is one document of one object: Id (the object) and DocumentId together are the
+        /// key, so two rows are equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_AnnouncementDocumentsEntity;
+            return other != null && other.Id == Id && other.DocumentId == DocumentId;
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode() ^ DocumentId.GetHashCode();
+        }
     }
 }

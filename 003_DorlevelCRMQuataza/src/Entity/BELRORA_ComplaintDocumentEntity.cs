@@ -24,5 +24,20 @@ namespace Dorlevel.CRM.Quataza.Entity
             get;
             set;
         }
+
+        /// <summary>
+        /// A row is one document of one object: Id (the object) and DocumentId together are the
+        /// key, so two rows are equal when both match.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as BELRORA_ComplaintDocumentEntity;
+            return other != null && other.Id == Id && other.DocumentId == DocumentId;
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode() ^ DocumentId.GetHashCode();
+        }
     }
 }
