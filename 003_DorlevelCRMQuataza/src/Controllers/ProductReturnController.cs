@@ -209,7 +209,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             if (entity.ResellerCustomerId == 0 && entity.ResellerCustomerId != null)
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRMCustomization.En_1008001_0376));
 
-            if (entity.ResellerCustomer.NotAssigned() || entity.ResellerCustomer.CustomerId <= 0)
+            if (entity.ResellerCustomer.NotAssigned() || entity.ResellerCustomer.Code <= 0)
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRMCustomization.En_1008001_0376));
 
             //Telefon

@@ -87,7 +87,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess
 
         public static BELRORA_ComplaintProductEntity GetProductOfComplaint(int? complaintId)
         {
-            Conjunction condition = new Conjunction() { Restrictions.Eq("ComplaintId", complaintId) };
+            Conjunction condition = (Conjunction)new Conjunction().Add(Restrictions.Eq("ComplaintId", complaintId));
             // At most 10 matches are fetched and only the first is used. No ordering is given, so
             // which row comes first depends on the database. Null is returned when nothing
             // matches.

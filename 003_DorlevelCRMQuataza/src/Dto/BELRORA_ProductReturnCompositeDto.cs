@@ -28,7 +28,7 @@ namespace Dorlevel.CRM.Quataza.Dto
             {
                 AddError(LangTranslator.CrmLangTranslate(LangCRMCustomization.ProductReturn_Composite_Reseller_Not_Empty));
             }            
-            if (productReturn.ResellerCustomer.NotAssigned() || productReturn.ResellerCustomer.CustomerId <= 0)
+            if (productReturn.ResellerCustomer.NotAssigned() || productReturn.ResellerCustomer.Code <= 0)
             {
                 AddError(LangTranslator.CrmLangTranslate(LangCRMCustomization.ProductReturn_Composite_Reseller_Not_Empty));
             }

@@ -6,6 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 using System;
 using System.Linq.Expressions;
+using Dorlevel.CRM.Entity;
 using Dorlevel.CRM.Entity.Attributes;
 using Dorlevel.CRM.Resource;
 using Dorlevel.Framework.Resource.Common;
