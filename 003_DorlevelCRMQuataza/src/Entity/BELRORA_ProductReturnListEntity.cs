@@ -7,8 +7,8 @@ using Dorlevel.CRM.Entity.Attributes;
 namespace Dorlevel.CRM.Quataza.Entity
 {
     /// <summary>
-    /// Flat product return row for the lists: reseller, status and inserting user appear as plain
-    /// strings, not as linked entities.
+    /// Flat product return row for the lists: reseller and inserting user appear as plain strings,
+    /// not as linked entities.
     /// </summary>
     public class BELRORA_ProductReturnListEntity : NEntity
     {
@@ -28,8 +28,13 @@ namespace Dorlevel.CRM.Quataza.Entity
 
         public virtual string ContactPerson { get; set; }
 
+        public virtual byte StatusByte { get; set; }
+
         [CRMDisplayName(LangCRM.Status)]
-        public virtual string Status { get; set; }
+        public virtual string Status
+        {
+            get { return LangTranslator.CrmLangTranslate((BELRORA_ProductReturnEntity.StatusEnum)StatusByte); }
+        }
 
         public virtual int? InsertUserId { get; set; }
 
