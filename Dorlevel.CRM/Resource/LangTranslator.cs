@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using Dorlevel.CRM.Entity.Attributes;
+using Dorlevel.CRM.Entity.Enum;
 using Dorlevel.Framework.Resource;
 
 namespace Dorlevel.CRM.Resource
@@ -22,11 +25,49 @@ namespace Dorlevel.CRM.Resource
         }
 
         /// <summary>
+        /// The text of the key; a plain static form, so that a "using static" of this class can call it.
+        /// </summary>
+        public static string CrmLangTranslate(LangCRM key)
+        {
+            return CrmLangTranslate((Enum)key);
+        }
+
+        public static string CrmLangTranslate(LangCRMCustomization key)
+        {
+            return CrmLangTranslate((Enum)key);
+        }
+
+        /// <summary>
         /// The text of a LangCRM key given by its number.
         /// </summary>
         public static string CrmLangTranslate(int key)
         {
             return CrmLangTranslate((LangCRM)key);
+        }
+
+        /// <summary>
+        /// The text in the given language (Turkish: tr-TR, English: en-US); without one, in the current UI culture.
+        /// </summary>
+        public static string CrmLangTranslate(this Enum value, LanguageTypeEnum? language)
+        {
+            if (!language.HasValue)
+                return CrmLangTranslate(value);
+            var thread = Thread.CurrentThread;
+            var previous = thread.CurrentUICulture;
+            thread.CurrentUICulture = CultureInfo.GetCultureInfo(language.Value == LanguageTypeEnum.English ? "en-US" : "tr-TR");
+            try
+            {
+                return CrmLangTranslate(value);
+            }
+            finally
+            {
+                thread.CurrentUICulture = previous;
+            }
+        }
+
+        public static string Translate(this Enum value)
+        {
+            return CrmLangTranslate(value);
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace Dorlevel.CRM.Entity.Order
+{
+    public enum OrderTypeEnum : byte
+    {
+        Order = 1
+    }
+}
