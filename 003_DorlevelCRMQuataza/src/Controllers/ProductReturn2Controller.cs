@@ -1,4 +1,5 @@
 using Dorlevel.CRM.Business;
+using Dorlevel.CRM.Lib;
 using Dorlevel.CRM.Common.Controllers;
 using Dorlevel.CRM.Entity;
 using Dorlevel.CRM.Resource;
@@ -226,12 +227,12 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             get
             {
-                var o = HttpContext.Current.Session["_ReturnProducts_"];
+                var o = System.Web.HttpContext.Current.Session["_ReturnProducts_"];
                 if (o.NotAssigned())
-                    HttpContext.Current.Session["_ReturnProducts_"] = (o = new System.Collections.Generic.List<BELRORA_ProductReturnProductEntity>());
+                    System.Web.HttpContext.Current.Session["_ReturnProducts_"] = (o = new System.Collections.Generic.List<BELRORA_ProductReturnProductEntity>());
                 return o as IList<BELRORA_ProductReturnProductEntity>;
             }
-            set { HttpContext.Current.Session["_ReturnProducts_"] = value; }
+            set { System.Web.HttpContext.Current.Session["_ReturnProducts_"] = value; }
         }
 
         public ActionResult _GetProducts(NGridCommand command)
@@ -369,7 +370,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 WLogonDetail.Current.Account.SmtpSsl.GetValueOrDefault());
             using (smtp)
             {
-                smtp.Send(mailInfo.From, mailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), mailInfo.Subject, mailInfo.Body);
+                smtp.Send(mailInfo.From, mailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(), mailInfo.Subject, mailInfo.Body, null);
             }
         }
 
