@@ -1,24 +1,4 @@
 // Namespaces that callers import; one from another assembly is seen only where it holds a type.
-namespace Dorlevel.CRM.Business
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Business.Common.Contact
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Business.Common.Party
-{
-    internal class Namespace
-    {
-    }
-}
 
 namespace Dorlevel.CRM.Business.Common.User
 {
@@ -48,13 +28,6 @@ namespace Dorlevel.CRM.Common
     }
 }
 
-namespace Dorlevel.CRM.Common.Business
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Common.Classes
 {
     internal class Namespace
@@ -63,13 +36,6 @@ namespace Dorlevel.CRM.Common.Classes
 }
 
 namespace Dorlevel.CRM.Common.Config
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Common.Controllers
 {
     internal class Namespace
     {
@@ -111,13 +77,6 @@ namespace Dorlevel.CRM.Configurator
     }
 }
 
-namespace Dorlevel.CRM.Constants
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.DTO
 {
     internal class Namespace
@@ -125,42 +84,7 @@ namespace Dorlevel.CRM.DTO
     }
 }
 
-namespace Dorlevel.CRM.Dto
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Dto.Common
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Dto.Common.Contact
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Dto.QueryResult
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Entity.Attributes
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Entity.Channel
 {
     internal class Namespace
     {
@@ -209,13 +133,6 @@ namespace Dorlevel.CRM.Entity.DefinitionsDetail
     }
 }
 
-namespace Dorlevel.CRM.Entity.Enum
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Entity.Enumeration
 {
     internal class Namespace
@@ -231,20 +148,6 @@ namespace Dorlevel.CRM.Entity.FileUpload
 }
 
 namespace Dorlevel.CRM.Entity.Main
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Entity.Menu
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Entity.Order
 {
     internal class Namespace
     {
@@ -335,13 +238,6 @@ namespace Dorlevel.CRM.Main.Common.DocModel
     }
 }
 
-namespace Dorlevel.CRM.Main.Controllers
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Main.Controls
 {
     internal class Namespace
@@ -350,13 +246,6 @@ namespace Dorlevel.CRM.Main.Controls
 }
 
 namespace Dorlevel.CRM.Main.Form
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Main.Models
 {
     internal class Namespace
     {
@@ -413,13 +302,6 @@ namespace Dorlevel.CRM.Reporting.Engine
 }
 
 namespace Dorlevel.CRM.Reporting.Entity.Output
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Resource
 {
     internal class Namespace
     {
@@ -489,13 +371,6 @@ namespace Dorlevel.CRM.Web.Attributes
     }
 }
 
-namespace Dorlevel.CRM.Web.Configuration
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Web.Content
 {
     internal class Namespace
@@ -510,21 +385,7 @@ namespace Dorlevel.CRM.Web.Controllers
     }
 }
 
-namespace Dorlevel.CRM.Web.Models
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.CRM.Web.Models.Grid
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.CRM.Web.Mvc
 {
     internal class Namespace
     {
@@ -608,28 +469,7 @@ namespace Dorlevel.Common.Mvc.Controls.Model
     }
 }
 
-namespace Dorlevel.Common.Mvc.Controls.Provider
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Common.Mvc.Controls.Reporting
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Common.Products.Mvc
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Common.Products.WebUI
 {
     internal class Namespace
     {
@@ -664,21 +504,7 @@ namespace Dorlevel.Reporting.Engine.Contract.Entity
     }
 }
 
-namespace Dorlevel.Reporting.Engine.Entity.Common
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Reporting.Engine.RDL
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Reporting.Engine.RDL.Common
 {
     internal class Namespace
     {
@@ -692,9 +518,3 @@ namespace Dorlevel.Reporting.Engine.RDL.RDLTypes.Enums
     }
 }
 
-namespace Dorlevel.Reporting.Engine.RDL.Reporting
-{
-    internal class Namespace
-    {
-    }
-}

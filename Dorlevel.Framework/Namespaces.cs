@@ -5,13 +5,6 @@ namespace Dorlevel.Framework.Common
     }
 }
 
-namespace Dorlevel.Framework.Entity.Attributes
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Framework.Web.Mvc.Models
 {
     internal class Namespace
@@ -68,13 +61,6 @@ namespace Dorlevel.Framework.Core.BusinessLogic
     }
 }
 
-namespace Dorlevel.Framework.Core.Cache
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Framework.Core.Configuration
 {
     internal class Namespace
@@ -83,13 +69,6 @@ namespace Dorlevel.Framework.Core.Configuration
 }
 
 namespace Dorlevel.Framework.Core.DataAccess.Attributes
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Framework.Core.DataAccess.Criteria
 {
     internal class Namespace
     {
@@ -152,13 +131,6 @@ namespace Dorlevel.Framework.Criterion
     }
 }
 
-namespace Dorlevel.Framework.Entity.Attributes.EnumAnnotations
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Framework.Entity.Criteria
 {
     internal class Namespace
@@ -181,13 +153,6 @@ namespace Dorlevel.Framework.Entity.Extensions
 }
 
 namespace Dorlevel.Framework.Entity.Interface
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Framework.Entity.NDS
 {
     internal class Namespace
     {
@@ -223,13 +188,6 @@ namespace Dorlevel.Framework.Exceptions.Service
 }
 
 namespace Dorlevel.Framework.Mail
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Framework.Mail.Common
 {
     internal class Namespace
     {
@@ -320,20 +278,6 @@ namespace Dorlevel.Framework.Utils.Repository
     }
 }
 
-namespace Dorlevel.Framework.Web.CatalogRepository
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Framework.Web.Configuration
-{
-    internal class Namespace
-    {
-    }
-}
-
 namespace Dorlevel.Framework.Web.Controllers
 {
     internal class Namespace
@@ -349,13 +293,6 @@ namespace Dorlevel.Framework.Web.Extensions
 }
 
 namespace Dorlevel.Framework.Web.Mvc.Localization
-{
-    internal class Namespace
-    {
-    }
-}
-
-namespace Dorlevel.Framework.Web.Session
 {
     internal class Namespace
     {

@@ -116,7 +116,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						BaseDAO.Save(evExt);
 
 						//NOTIFICATION
-						HomeController hc = new HomeController();
+						Dorlevel.CRM.Main.Controllers.HomeController hc = new Dorlevel.CRM.Main.Controllers.HomeController();
 
 						if (model.Event.NotificationBeforeMinutes != null)
 						{
@@ -226,7 +226,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						BaseDAO.Delete(ev);
 						tran.Commit();
 
-						HomeController hc = new HomeController();
+						Dorlevel.CRM.Main.Controllers.HomeController hc = new Dorlevel.CRM.Main.Controllers.HomeController();
 
 						hc.DismissNotificationForObject(ObjectTypeEnum.Etkinlik, model.Event.Code,
 							visit.SPartyId.ToInt());
@@ -272,7 +272,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						if (visit.NotificationBeforeMinutes != model.Event.NotificationBeforeMinutes ||
 						    visit.SStartDateTime != model.Event.SStartDateTime)
 						{
-							HomeController hc = new HomeController();
+							Dorlevel.CRM.Main.Controllers.HomeController hc = new Dorlevel.CRM.Main.Controllers.HomeController();
 
 							hc.DismissNotificationForObject(ObjectTypeEnum.Etkinlik, model.Event.Code,
 								visit.SPartyId.ToInt());

@@ -62,7 +62,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						eventExt.EventId = simpleEvent.Code;
 						BaseDAO.Save(eventExt);
 
-						HomeController homeController = new HomeController();
+						Dorlevel.CRM.Main.Controllers.HomeController homeController = new Dorlevel.CRM.Main.Controllers.HomeController();
 						if (compositeEntity.Event.NotificationBeforeMinutes != null && compositeEntity.Event.NotificationBeforeMinutes.Value > 0)
 						{
 							int beforeMinutes = compositeEntity.Event.NotificationBeforeMinutes.Value;

@@ -16,12 +16,12 @@ namespace Dorlevel.Framework.Core.DataAccess.Result
 
         public int PageSize { get; set; }
 
-        public IEnumerable<T> PageOfResults { get; set; }
+        public IList<T> PageOfResults { get; set; }
 
         /// <summary>
-        /// PageOfResults typed as object.
+        /// PageOfResults untyped.
         /// </summary>
-        public object PageOfResultsO
+        public System.Collections.IEnumerable PageOfResultsO
         {
             get { return PageOfResults; }
         }

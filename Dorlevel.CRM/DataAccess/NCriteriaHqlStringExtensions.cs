@@ -1,7 +1,8 @@
 using System;
 using Dorlevel.Framework.Core.Application.Providers;
+using Dorlevel.Framework.Core.DataAccess.Criteria;
 
-namespace Dorlevel.Framework.Core.DataAccess.Criteria
+namespace Dorlevel.CRM.DataAccess
 {
     public static class NCriteriaHqlStringExtensions
     {
