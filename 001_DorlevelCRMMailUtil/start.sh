@@ -33,7 +33,8 @@ http {
     }
 }
 CONF
-export LANG=tr_TR.UTF-8 MONO_IOMAP=all
+# Not tr_TR: under it Mono's server misnames the request headers (Cookie becomes COOKıE).
+export LANG=C.UTF-8 MONO_IOMAP=all
 fastcgi-mono-server4 /applications=/:"$APP" /socket=tcp:127.0.0.1:"$FCGI_PORT" > "$TMP/logs/fastcgi.log" 2>&1 &
 FCGI_PID=$!
 nginx -p "$TMP" -e "$TMP/logs/error.log" -c "$TMP/nginx.conf" &

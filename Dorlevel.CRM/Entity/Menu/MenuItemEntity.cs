@@ -16,6 +16,11 @@ namespace Dorlevel.CRM.Entity.Menu
         }
 
         public virtual string Name { get; set; }
+
+        /// <summary>
+        /// The page the entry opens, relative to the application (~/Quataza/...).
+        /// </summary>
+        public virtual string Url { get; set; }
         public virtual int MenuOrder { get; set; }
 
         public override string EID { get { return Code.ToString(); } }

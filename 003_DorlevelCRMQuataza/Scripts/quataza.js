@@ -1,0 +1,179 @@
+// The client side of the portal's pages, the least that the controllers' replies need:
+// - forms marked "ajax" post in the background; a v2 reply {Model, Notifications, Redirect} is shown
+//   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
+// - Dorlevel.Window shows a page (links marked "window") over the current one;
+// - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
+//   v1 {data, total}), one cell per th with data-field, linking a cell where the th has data-link;
+// - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
+var Dorlevel = Dorlevel || {};
+
+Dorlevel.request = function (method, url, body, done) {
+    var xhr = new XMLHttpRequest();
+    xhr.open(method, url);
+    xhr.setRequestHeader("X-Requested-With", "XMLHttpRequest");
+    xhr.onload = function () {
+        done(xhr.responseText, xhr.getResponseHeader("Content-Type") || "", xhr.status);
+    };
+    xhr.send(body || null);
+};
+
+Dorlevel.showNotifications = function (notifications, place) {
+    var box = place && place.querySelector(".notifications") || document.querySelector(".notifications");
+    var texts = (notifications || []).map(function (n) { return n.Message; });
+    if (!box) {
+        if (texts.length) alert(texts.join("\n"));
+        return;
+    }
+    box.innerHTML = "";
+    (notifications || []).forEach(function (n) {
+        var line = document.createElement("div");
+        line.className = (n.Type || "").toLowerCase();
+        line.textContent = n.Message;
+        box.appendChild(line);
+    });
+};
+
+// Handles a reply to a background request made from the element "from" (a form or a window).
+Dorlevel.reply = function (text, type, from) {
+    if (type.indexOf("json") >= 0) {
+        var reply = JSON.parse(text);
+        if (reply.Redirect) {
+            window.location = reply.Redirect;
+            return;
+        }
+        Dorlevel.showNotifications(reply.Notifications, from);
+        if ((!reply.Notifications || !reply.Notifications.length) && from && from.getAttribute("data-done") !== null)
+            eval(from.getAttribute("data-done"));
+    } else if (type.indexOf("javascript") >= 0) {
+        eval(text);
+    } else {
+        var target = from && from.closest && from.closest(".window, [data-container]") || from;
+        target.innerHTML = text;
+        Dorlevel.bind(target);
+    }
+};
+
+Dorlevel.Window = {
+    open: function (url) {
+        Dorlevel.request("GET", url, null, function (text, type) {
+            var window = document.createElement("div");
+            window.className = "window";
+            document.body.appendChild(window);
+            Dorlevel.reply(text, type, window);
+        });
+        return false;
+    },
+    close: function () {
+        var windows = document.querySelectorAll(".window");
+        if (windows.length) windows[windows.length - 1].remove();
+        $net.jgrid.loadAll();
+    }
+};
+var dorlevelUiWindow = Dorlevel.Window;
+
+var $net = {
+    jgrid: function (name) {
+        var table = document.querySelector("table[data-grid='" + name + "']");
+        return {
+            load: function (page) {
+                if (!table) return;
+                var url = table.getAttribute("data-url");
+                var query = (table.getAttribute("data-query") || "") + "&page=" + (page || 1) + "&size=" + (table.getAttribute("data-size") || 20);
+                Dorlevel.request("GET", url + (url.indexOf("?") < 0 ? "?" : "&") + query, null, function (text) {
+                    var reply = JSON.parse(text);
+                    var items = reply.Model ? reply.Model.Items : reply.data;
+                    var heads = table.querySelectorAll("th[data-field]");
+                    var body = table.tBodies[0] || table.appendChild(document.createElement("tbody"));
+                    body.innerHTML = "";
+                    (items || []).forEach(function (item) {
+                        var row = body.insertRow();
+                        Array.prototype.forEach.call(heads, function (head) {
+                            var value = item[head.getAttribute("data-field")];
+                            var cell = row.insertCell();
+                            var link = head.getAttribute("data-link");
+                            if (link) {
+                                var a = document.createElement("a");
+                                a.href = link.replace(/\{(\w+)\}/g, function (m, field) { return encodeURIComponent(item[field]); });
+                                if (head.hasAttribute("data-window")) a.className = "window";
+                                a.textContent = value == null ? "" : value;
+                                cell.appendChild(a);
+                            } else {
+                                cell.textContent = value == null ? "" : value;
+                            }
+                        });
+                    });
+                    Dorlevel.bind(body);
+                });
+            }
+        };
+    }
+};
+$net.jgrid.loadAll = function () {
+    Array.prototype.forEach.call(document.querySelectorAll("table[data-grid]"), function (table) {
+        $net.jgrid(table.getAttribute("data-grid")).load();
+    });
+};
+
+Dorlevel.lookup = function (input) {
+    var list = document.createElement("datalist");
+    list.id = input.id + "_List";
+    input.setAttribute("list", list.id);
+    input.parentNode.insertBefore(list, input.nextSibling);
+    var found = [];
+    input.addEventListener("input", function () {
+        var chosen = found.filter(function (item) { return item.text === input.value; })[0];
+        document.getElementById(input.getAttribute("data-lookup-value")).value = chosen ? chosen.value : "";
+        if (chosen) return;
+        var url = input.getAttribute("data-lookup-url") + "?text=" + encodeURIComponent(input.value) + "&keyword=" + encodeURIComponent(input.value);
+        var parent = input.getAttribute("data-lookup-parent");
+        if (parent) {
+            var parentValue = document.getElementsByName(parent)[0].value;
+            url += "&parentValue=" + encodeURIComponent(parentValue) + "&parentId=" + encodeURIComponent(parentValue);
+        }
+        Dorlevel.request("GET", url, null, function (text) {
+            var reply = JSON.parse(text);
+            var items = reply.Model ? reply.Model.Items || reply.Model : reply.data || reply;
+            var columns = (input.getAttribute("data-lookup-columns") || "Code;Name").split(";");
+            found = (items || []).map(function (item) {
+                return { value: item[columns[0]] !== undefined ? item[columns[0]] : item.Value, text: String(item[columns[1]] !== undefined ? item[columns[1]] : item.Text) };
+            });
+            list.innerHTML = "";
+            found.forEach(function (item) {
+                var option = document.createElement("option");
+                option.value = item.text;
+                list.appendChild(option);
+            });
+        });
+    });
+};
+
+Dorlevel.bind = function (root) {
+    Array.prototype.forEach.call(root.querySelectorAll("form.ajax"), function (form) {
+        form.addEventListener("submit", function (e) {
+            e.preventDefault();
+            var data = new FormData(form);
+            if (e.submitter && e.submitter.name) data.append(e.submitter.name, e.submitter.value);
+            Dorlevel.request(form.method.toUpperCase(), form.action, data, function (text, type) {
+                Dorlevel.reply(text, type, form);
+            });
+        });
+    });
+    Array.prototype.forEach.call(root.querySelectorAll("a.window"), function (a) {
+        a.addEventListener("click", function (e) {
+            e.preventDefault();
+            Dorlevel.Window.open(a.href);
+        });
+    });
+    Array.prototype.forEach.call(root.querySelectorAll("input[data-lookup-url]"), Dorlevel.lookup);
+};
+
+// Replies of the contact, project and visit forms: their window closes and the page's grids reload.
+function editCompleted() { Dorlevel.Window.close(); }
+function ContactAdded(id, name) { Dorlevel.Window.close(); }
+function ContactOperationCompleted() { Dorlevel.Window.close(); }
+function LoadContactPart() { $net.jgrid.loadAll(); }
+
+document.addEventListener("DOMContentLoaded", function () {
+    Dorlevel.bind(document);
+    $net.jgrid.loadAll();
+});
