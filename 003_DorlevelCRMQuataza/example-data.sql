@@ -1,7 +1,7 @@
--- What a try of the CRM web application needs: the company's account with its SMTP server, the example
+-- What a try of the CRM web application needs. The company's account with its SMTP server, the example
 -- dealer customer, the head office and the dealer's nodes, the user groups with one user each, and the menu.
 -- The tables are created by the application at its start (hbm2ddl); load this file after that, as the
--- application's role: psql -h 127.0.0.1 -U quataza quataza -f example-data.sql. Loading it twice changes nothing.
+-- application's role (psql -h 127.0.0.1 -U quataza quataza -f example-data.sql). Loading it twice changes nothing.
 -- Every user's password is Quataza1 (stored as its SHA-512).
 
 insert into CURRENCY (CURRENCYID, NAME) values (1, 'TL') on conflict do nothing;

@@ -1,0 +1,55 @@
+using Xunit;
+
+namespace Quataza.Tests
+{
+    /// <summary>
+    /// Sign-in and the group checks that the pages make after it, for the users of example-data.sql (password
+    /// Quataza1).
+    /// </summary>
+    public class AccountTests
+    {
+        private static Portal.Browser SignIn(string userName, string password, out Portal.Reply reply)
+        {
+            var browser = new Portal.Browser();
+            reply = browser.Post("Quataza/Account/LogOn", "UserName=" + userName + "&Password=" + password + "&RememberMe=false");
+            return browser;
+        }
+
+        [Fact]
+        public void TheRightPasswordSignsTheDealerInAndLandsOnTheFirstPage()
+        {
+            Portal.Reply reply;
+            var browser = SignIn("bayi", "Quataza1", out reply);
+            Assert.Equal(302, reply.Status);
+            Assert.Equal("/Quataza/Home2/Index", reply.Location);
+
+            var page = browser.Get("Quataza/Home2/Index");
+            Assert.Equal(200, page.Status);
+            Assert.Contains("Hoş geldiniz, Bayi Kullanıcısı", page.Body);
+            Assert.Contains("Siparişler", page.Body);
+            Assert.DoesNotContain("Ayarlar", page.Body);
+
+            Assert.Equal(302, browser.Get("Quataza/Account/SignOut").Status);
+            Assert.Contains("/Quataza/Account/LogOn", browser.Get("Quataza/Home2/Index").Location);
+        }
+
+        [Fact]
+        public void AWrongPasswordSignsNobodyIn()
+        {
+            Portal.Reply reply;
+            var browser = SignIn("bayi", "Quataza2", out reply);
+            Assert.Equal(200, reply.Status);
+            Assert.Contains("WrongUserNameOrPass", reply.Body);
+
+            Assert.Contains("/Quataza/Account/LogOn", browser.Get("Quataza/Home2/Index").Location);
+        }
+
+        [Fact]
+        public void AnAdminPassesEveryGroupCheckAndAUserOnlyItsOwn()
+        {
+            Assert.True(Portal.Current.CanAccess("admin", "Satış Destek"));
+            Assert.True(Portal.Current.CanAccess("bayi", "Bayi"));
+            Assert.False(Portal.Current.CanAccess("bayi", "Satış Destek"));
+        }
+    }
+}
