@@ -21,7 +21,7 @@ namespace Quataza.Tests
             Portal.Reply reply;
             var browser = SignIn("bayi", "Quataza1", out reply);
             Assert.Equal(302, reply.Status);
-            Assert.Equal("/Quataza/Home2/Index", reply.Location);
+            Assert.Equal("/Quataza/Home2", reply.Location);
 
             var page = browser.Get("Quataza/Home2/Index");
             Assert.Equal(200, page.Status);
