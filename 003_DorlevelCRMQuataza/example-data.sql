@@ -92,3 +92,46 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Projects and visits. The sub-dealers a contract and a visit name, contacts to add to a project, the kinds of
+-- activity a visit is, the reasons a project is lost for, and the visit durations (DURATIONID is the number of
+-- VisitDurationResellerCustomerVisitEnum, DURATIONVALUE its minutes; over 120 minutes counts as 180) and visit
+-- reasons (REASONID is the number of VisitReasonResellerCustomerVisitEnum). Product groups are the members of
+-- BELRORA_ProductGroupEnum and rivals are typed in, so neither needs rows.
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL) values
+    (300, 'Kuzey İnşaat Alt Bayi', '300300', 'Alt Bayi', '02123000000', 'kuzey@dealer.example'),
+    (301, 'Güney Yapı Alt Bayi', '300301', 'Alt Bayi', '02123010000', 'guney@dealer.example')
+    on conflict do nothing;
+
+insert into CONTACT (CONTACTID, NAME, PHONE) values
+    (300, 'Kemal Şantiye Şefi', '05320000300'),
+    (301, 'Aylin Mimar', '05320000301')
+    on conflict do nothing;
+
+insert into EVENTDEF (EVENTDEFID, NAME) values
+    (300, 'Bayi Ziyareti'),
+    (301, 'Proje Ziyareti'),
+    (302, 'Telefon Görüşmesi')
+    on conflict do nothing;
+
+insert into WINLOSEREASON (WINLOSEREASONID, NAME) values
+    (300, 'Fiyat yüksek'),
+    (301, 'Rakip ürün seçildi'),
+    (302, 'Proje ertelendi'),
+    (303, 'Teslim süresi uzun')
+    on conflict do nothing;
+
+insert into BELRORA_VISITDURATION (DURATIONID, DURATIONVALUE) values
+    (1, 10), (2, 20), (3, 30), (4, 40), (5, 50), (6, 60), (7, 70), (8, 80), (9, 90), (10, 100), (11, 110), (12, 120),
+    (13, 180)
+    on conflict do nothing;
+
+insert into BELRORA_VISITREASON (REASONID, REASONDESC) values
+    (1, 'Satış'), (2, 'Ürün tanıtımı'), (3, 'Yeni ürün tanıtımı'), (4, 'Yeni şantiye / proje'), (5, 'Tahsilat'),
+    (6, 'Eğitim toplantısı'), (7, 'Teknik problem'), (8, 'Uygulama kontrolü'), (9, 'Diğer')
+    on conflict do nothing;
+
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('contact_contactid_seq', (select max(CONTACTID) from CONTACT));
+select setval('eventdef_eventdefid_seq', (select max(EVENTDEFID) from EVENTDEF));
+select setval('winlosereason_winlosereasonid_seq', (select max(WINLOSEREASONID) from WINLOSEREASON));

@@ -433,3 +433,30 @@ CREATE TABLE IF NOT EXISTS BELRORA_IRSALIYE_DETAY (
     OLCU_BIRIMI varchar(10),
     SAS_NO varchar(20)
 );
+
+-- Visits --------------------------------------------------------------------------------------
+-- BELRORA_RESELLERCUSTOMERVISITLIST is the list of visits that BELRORA_ResellerCustomerVisitListEntity
+-- reads: a view over the CRM's events and their extension, not an ERP table. The application
+-- creates it as an empty table at its first start; this replaces that table with the view. The
+-- status is the name of EventStatusEnum's member.
+do $$
+begin
+    if exists (select 1 from information_schema.tables
+               where table_name = 'belrora_resellercustomervisitlist' and table_type = 'BASE TABLE') then
+        drop table BELRORA_RESELLERCUSTOMERVISITLIST;
+    end if;
+end $$;
+create or replace view BELRORA_RESELLERCUSTOMERVISITLIST as
+select e.EVENTID, x.PROJECTID, x.INSERTUSERID, coalesce(u.NAMESURNAME, u.NAME)::varchar as INSERTUSERNAME,
+       x.INSERTDATE, coalesce(c.CUSTOMERNAME, x.OTHERRESELLER)::varchar as RESELLERNAME,
+       s.CUSTOMERNAME as SUBRESELLERNAME, e.STARTDATETIME as EVENTDATE,
+       (case e.EVENTSTATUS when 1 then 'New' when 2 then 'EventPlanned' else '' end)::varchar as EVENTSTATUS,
+       d.NAME as EVENTTYPE, r.REASONDESC as EVENTREASON, p.NAME as PROJECTNAME
+from EVENT e
+join BELRORA_EVENTEXT x on x.EVENTID = e.EVENTID
+left join PARTY u on u.PARTYID = x.INSERTUSERID
+left join CUSTOMER c on c.CUSTOMERID = e.CUSTOMERID
+left join CUSTOMER s on s.CUSTOMERID = x.SUBRESELLERID
+left join EVENTDEF d on d.EVENTDEFID = e.EVENTDEFID
+left join BELRORA_VISITREASON r on r.REASONID = x.VISITREASON
+left join BELRORA_PROJECTMASTER p on p.CODE = x.PROJECTID;

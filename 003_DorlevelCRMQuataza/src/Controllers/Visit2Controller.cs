@@ -153,7 +153,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 if (fromProject)
                 {
-                    return NRedirect(Url.Action("EditMasterProject", "../Quataza/Project2", new { projectId = model.EventExt.ProjectId, mode = true }));
+                    return NRedirect(Url.Action("EditMasterProject", "../Quataza/Project2", new { id = model.EventExt.ProjectId, fromVisit = true }));
                 }
 
                 if (mode == "saveAndNew")
