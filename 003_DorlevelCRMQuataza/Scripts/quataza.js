@@ -3,7 +3,7 @@
 //   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
 // - Dorlevel.Window shows a page (links marked "window") over the current one;
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
-//   v1 {data, total}), one cell per th with data-field, linking a cell where the th has data-link;
+//   v1 {data, total}), one cell per th with data-field (a path like Contact.Name reads a member's member), linking a cell where the th has data-link;
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
 
@@ -88,7 +88,7 @@ var $net = {
                     (items || []).forEach(function (item) {
                         var row = body.insertRow();
                         Array.prototype.forEach.call(heads, function (head) {
-                            var value = item[head.getAttribute("data-field")];
+                            var value = head.getAttribute("data-field").split(".").reduce(function (v, key) { return v == null ? v : v[key]; }, item);
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
                             if (link) {
@@ -153,7 +153,7 @@ Dorlevel.bind = function (root) {
             e.preventDefault();
             var data = new FormData(form);
             if (e.submitter && e.submitter.name) data.append(e.submitter.name, e.submitter.value);
-            Dorlevel.request(form.method.toUpperCase(), form.action, data, function (text, type) {
+            Dorlevel.request(form.method.toUpperCase(), e.submitter ? e.submitter.formAction : form.action, data, function (text, type) {
                 Dorlevel.reply(text, type, form);
             });
         });
