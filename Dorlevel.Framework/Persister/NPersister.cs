@@ -198,11 +198,22 @@ namespace Dorlevel.Framework.Persister
             return new NDbDataAdapter(command);
         }
 
+        /// <summary>
+        /// Persisters opened on this thread from now on start a unit of their own instead of
+        /// joining this one; this one keeps its session until it is disposed.
+        /// </summary>
+        internal void EndJoining()
+        {
+            if (outermost == this)
+                outermost = null;
+        }
+
         public void Dispose()
         {
-            if (unit != this || outermost != this)
+            if (unit != this)
                 return;
-            outermost = null;
+            if (outermost == this)
+                outermost = null;
             try
             {
                 if (transaction.IsActive)

@@ -20,9 +20,14 @@ namespace Dorlevel.Framework.Persister.Transaction
             return new NTransaction();
         }
 
+        /// <summary>
+        /// Commits the unit's work; what runs after it in the using block (a notification set
+        /// once the record is saved) commits on its own.
+        /// </summary>
         public void Commit()
         {
             persister.Commit();
+            persister.EndJoining();
         }
 
         public void Rollback()
