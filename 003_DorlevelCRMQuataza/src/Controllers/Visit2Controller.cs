@@ -254,7 +254,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						}
 						else
 						{
-							BELRORA_VisitDurationEntity visitDurationEntity = BaseDAO.Get<BELRORA_VisitDurationEntity>(evExt.VisitDurationByte);
+							BELRORA_VisitDurationEntity visitDurationEntity = BaseDAO.Get<BELRORA_VisitDurationEntity>(evExt.VisitDurationByte.ToInt());
 							//The duration of the event
 							ev.SEndDateTime = model.Event.SStartDateTime.GetValueOrDefault().AddMinutes(visitDurationEntity.DurationValue);
 						}

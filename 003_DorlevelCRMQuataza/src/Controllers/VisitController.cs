@@ -163,7 +163,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						else
 						{
 							BELRORA_VisitDurationEntity durationEntity =
-								BaseDAO.Get<BELRORA_VisitDurationEntity>(extEntity.VisitDurationByte);
+								BaseDAO.Get<BELRORA_VisitDurationEntity>(extEntity.VisitDurationByte.ToInt());
 							e.SEndDateTime = compositeEntity.Event.SStartDateTime.GetValueOrDefault().AddMinutes(durationEntity.DurationValue);
 						}
 						BaseDAO.Update(e);
