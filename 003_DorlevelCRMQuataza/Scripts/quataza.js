@@ -153,7 +153,7 @@ Dorlevel.bind = function (root) {
             e.preventDefault();
             var data = new FormData(form);
             if (e.submitter && e.submitter.name) data.append(e.submitter.name, e.submitter.value);
-            Dorlevel.request(form.method.toUpperCase(), e.submitter ? e.submitter.formAction : form.action, data, function (text, type) {
+            Dorlevel.request(form.method.toUpperCase(), e.submitter && e.submitter.hasAttribute("formaction") ? e.submitter.formAction : form.action, data, function (text, type) {
                 Dorlevel.reply(text, type, form);
             });
         });
