@@ -165,6 +165,23 @@ Dorlevel.bind = function (root) {
         });
     });
     Array.prototype.forEach.call(root.querySelectorAll("input[data-lookup-url]"), Dorlevel.lookup);
+    Array.prototype.forEach.call(root.querySelectorAll("input[type=file][data-upload]"), Dorlevel.upload);
+};
+
+// A file input with data-upload sends the chosen file to the upload handler (data-upload-url) and
+// puts the name it answers into the field that data-upload names, or with data-upload-image the
+// image's address (handler?file=name).
+Dorlevel.upload = function (input) {
+    input.addEventListener("change", function () {
+        var data = new FormData();
+        data.append("file", input.files[0]);
+        var url = input.getAttribute("data-upload-url");
+        Dorlevel.request("POST", url, data, function (name) {
+            var value = input.hasAttribute("data-upload-image") ? url + "?file=" + encodeURIComponent(name) : name;
+            document.getElementsByName(input.getAttribute("data-upload"))[0].value = value;
+            input.dispatchEvent(new CustomEvent("uploaded", { detail: value }));
+        });
+    });
 };
 
 // Replies of the contact, project and visit forms: their window closes and the page's grids reload.
