@@ -64,6 +64,9 @@ namespace Dorlevel.CRM.DataAccess
 
         private static IEnumerable<KeyValuePair<string, object>> Parameters(IEnumerable parameters)
         {
+            var pairs = parameters as IEnumerable<KeyValuePair<string, object>>;
+            if (pairs != null)
+                return pairs;
             var dictionary = parameters as IDictionary;
             if (dictionary != null)
                 return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
