@@ -92,3 +92,69 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Announcements, promotion material, wishes, contact lists, targets and product-group images ------
+-- Promotion card specs by card type (TYPEID = PromoCardTypeEnum: 1 card, 2 numbered card, 3 canvas),
+-- the request statuses (STATUSID = StatusPromoCardEnum) and the card types.
+insert into BELRORA_PROMOCARDTYPE (TYPEID, TYPEDESC) values
+    (1, 'Tanıtım Kartı'), (2, 'Numaralı Kart'), (3, 'Branda'), (4, 'Boyama'), (5, 'Tabela')
+    on conflict do nothing;
+insert into BELRORA_PROMOCARDSTATUS (STATUSID, STATUSDESC) values
+    (1, 'Talep alındı'), (2, 'Gönderildi'), (3, 'Reddedildi'), (4, 'Sipariş oluşturuldu')
+    on conflict do nothing;
+insert into BELRORA_PROMOCARDSPEC (SPECID, TYPEID, SPECDESC, VISIBLEFORCUSTOMERSUPPORT) values
+    (500, 1, 'Seramik yapıştırıcı kartı', true),
+    (501, 1, 'Derz dolgu renk kartı', false),
+    (502, 2, 'Numaralı renk kartı 50 li', false),
+    (503, 3, 'Vinil branda', false),
+    (504, 3, 'File branda', false)
+    on conflict do nothing;
+
+-- Sales areas (sales offices, the regions' mail addresses) and customer groups, and three customers
+-- of the ERP with their sales office and group, from which contact lists are built.
+insert into BELRORA_EMAIL (REGIONCODE, EMAIL, DESCRIPTION) values
+    ('1010', 'marmara@company.example', 'Marmara Satış Bürosu'),
+    ('1020', 'anadolu@company.example', 'Anadolu Satış Bürosu')
+    on conflict do nothing;
+insert into BELRORA_CUSTOMERGROUP (CODE, NAME) values
+    ('01', 'Bayi'), ('02', 'Uygulamacı'), ('03', 'Proje Firması')
+    on conflict do nothing;
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL) values
+    (500, 'Marmara Yapı Market', '100500', 'Marmara Yapı', '02165000000', 'marmara@dealer.example'),
+    (501, 'Boğaziçi Ustalar', '100501', 'Boğaziçi Ustalar', '02125010000', null),
+    (502, 'Başkent İnşaat', '100502', 'Başkent İnşaat', '03125020000', 'baskent@dealer.example')
+    on conflict do nothing;
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, CUSTOMERGROUP, SALESOFFICE, KILIT) values
+    (500, '01', '1010', false),
+    (501, '02', '1010', false),
+    (502, '01', '1020', false)
+    on conflict do nothing;
+
+-- Product groups of level 3; a group's image goes to the products whose code starts with its
+-- STOCKBEGINCODE (four characters).
+insert into BELRORA_PRODUCTGROUP3 (CODE, DESCRIPTION, PRODUCTTYPE, STOCKBEGINCODE, FLAG) values
+    (500, 'Seramik Yapıştırıcıları', 'M', '5001', 'A'),
+    (501, 'Derz Dolguları', 'M', '5002', 'A')
+    on conflict do nothing;
+insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, EXTERNALREF) values
+    (500, 'Seramik Yapıştırıcı 25 kg', 'Seramik Yapıştırıcı 25 kg', '500100000001'),
+    (501, 'Esnek Seramik Yapıştırıcı 25 kg', 'Esnek Seramik Yapıştırıcı 25 kg', '500100000002'),
+    (502, 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu Beyaz 5 kg', '500200000001')
+    on conflict do nothing;
+
+-- Regional and personal targets of the year's periods (M_PERIOD = BELRORA_TargetPeriodEnum: 1 is
+-- January-April, 2 May-August, 3 September-December).
+insert into BELRORA_NODETARGET (PKID, M_NODE, M_GROUP, M_TONE1, M_AMOUNT1, M_TONE2, M_AMOUNT2, M_TONE3, M_AMOUNT3, M_TONE4, M_AMOUNT4, M_PERIOD, M_YEAR) values
+    (500, 'Marmara', 'Seramik Yapıştırıcıları', 120, 240000, 130, 260000, 140, 280000, 150, 300000, 3, 2026),
+    (501, 'Marmara', 'Derz Dolguları', 40, 120000, 45, 135000, 50, 150000, 55, 165000, 3, 2026),
+    (502, 'Anadolu', 'Seramik Yapıştırıcıları', 80, 160000, 85, 170000, 90, 180000, 95, 190000, 1, 2027)
+    on conflict do nothing;
+insert into BELRORA_PERSONALTARGET (PKID, M_NODE, PARTY_CODE, PARTYNAME, M_TONE, M_AMOUNT, M_PERIOD, M_YEAR) values
+    (500, 'Marmara', 'T01', 'Satış Temsilcisi', 300, 0.6, 3, 2026),
+    (501, 'Anadolu', 'T02', 'Anadolu Temsilcisi', 250, 0.5, 1, 2027)
+    on conflict do nothing;
+
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
+select setval('belrora_nodetarget_pkid_seq', (select max(PKID) from BELRORA_NODETARGET));
+select setval('belrora_personaltarget_pkid_seq', (select max(PKID) from BELRORA_PERSONALTARGET));
