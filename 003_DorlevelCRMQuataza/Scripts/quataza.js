@@ -41,8 +41,11 @@ Dorlevel.reply = function (text, type, from) {
             window.location = reply.Redirect;
             return;
         }
-        Dorlevel.showNotifications(reply.Notifications, from);
-        if ((!reply.Notifications || !reply.Notifications.length) && from && from.getAttribute("data-done") !== null)
+        // A model that carries its own notifications (a ModelDto) is answered without separate ones.
+        var notifications = reply.Notifications && reply.Notifications.length ? reply.Notifications
+            : reply.Model && reply.Model.Notifications || [];
+        Dorlevel.showNotifications(notifications, from);
+        if (!notifications.length && from && from.getAttribute("data-done") !== null)
             eval(from.getAttribute("data-done"));
     } else if (type.indexOf("javascript") >= 0) {
         eval(text);
