@@ -172,17 +172,19 @@ Dorlevel.bind = function (root) {
 };
 
 // A file input with data-upload sends the chosen file to the upload handler (data-upload-url) and
-// puts the name it answers into the field that data-upload names, or with data-upload-image the
-// image's address (handler?file=name).
+// puts the name it answers into the field that data-upload names; with data-upload-image the file
+// is kept as a picture and the field gets its address (handler?file=name). data-upload-done is run
+// then, with the answered name and the field's value (value) at hand.
 Dorlevel.upload = function (input) {
     input.addEventListener("change", function () {
         var data = new FormData();
         data.append("file", input.files[0]);
         var url = input.getAttribute("data-upload-url");
-        Dorlevel.request("POST", url, data, function (name) {
-            var value = input.hasAttribute("data-upload-image") ? url + "?file=" + encodeURIComponent(name) : name;
+        var image = input.hasAttribute("data-upload-image");
+        Dorlevel.request("POST", url + (image ? "?image" : ""), data, function (name) {
+            var value = image ? url + "?file=" + encodeURIComponent(name) : name;
             document.getElementsByName(input.getAttribute("data-upload"))[0].value = value;
-            input.dispatchEvent(new CustomEvent("uploaded", { detail: value }));
+            if (input.hasAttribute("data-upload-done")) eval(input.getAttribute("data-upload-done"));
         });
     });
 };

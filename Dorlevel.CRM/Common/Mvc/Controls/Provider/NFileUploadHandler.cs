@@ -1,12 +1,14 @@
 using System.IO;
 using System.Web;
+using Dorlevel.CRM.Web.Configuration;
 
 namespace Dorlevel.Common.Mvc.Controls.Provider
 {
     /// <summary>
-    /// The server side of the upload control: a POST keeps the request's first file with
-    /// NFileUpload and answers the name the form then sends; a GET of "?file=name" answers an
-    /// uploaded image (the pictures of announcements and product groups link here).
+    /// The server side of the upload control. A POST keeps the request's first file with
+    /// NFileUpload and answers the name that the form then sends; a POST with "?image" keeps it in
+    /// the upload folder (CRMWebConfiguration.UploadedObjectsPath) instead, as the picture of a
+    /// record, and a GET of "?file=name" answers such a picture.
     /// </summary>
     public class NFileUploadHandler : IHttpHandler
     {
@@ -20,12 +22,23 @@ namespace Dorlevel.Common.Mvc.Controls.Provider
             if (context.Request.HttpMethod == "POST")
             {
                 context.Response.ContentType = "text/plain";
-                if (context.Request.Files.Count > 0 && context.Request.Files[0].ContentLength > 0)
-                    context.Response.Write(NFileUpload.Save(context.Request.Files[0]));
+                if (context.Request.Files.Count == 0 || context.Request.Files[0].ContentLength == 0)
+                    return;
+
+                HttpPostedFile file = context.Request.Files[0];
+                if (context.Request.QueryString["image"] == null)
+                {
+                    context.Response.Write(NFileUpload.Save(file));
+                    return;
+                }
+                string fileName = NFileUpload.UniqueName(file);
+                Directory.CreateDirectory(CRMWebConfiguration.UploadedObjectsPath);
+                file.SaveAs(CRMWebConfiguration.UploadedObjectsPath + fileName);
+                context.Response.Write(fileName);
                 return;
             }
 
-            string path = NFileUpload.GetFilePath(context.Request.QueryString["file"] ?? "");
+            string path = CRMWebConfiguration.UploadedObjectsPath + Path.GetFileName(context.Request.QueryString["file"] ?? "");
             string contentType = MimeMapping.GetMimeMapping(path);
             if (!contentType.StartsWith("image/") || !File.Exists(path))
             {
