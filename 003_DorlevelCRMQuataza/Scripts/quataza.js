@@ -181,7 +181,7 @@ Dorlevel.upload = function (input) {
         data.append("file", input.files[0]);
         var url = input.getAttribute("data-upload-url");
         var image = input.hasAttribute("data-upload-image");
-        Dorlevel.request("POST", url + (image ? "?image" : ""), data, function (name) {
+        Dorlevel.request("POST", url + (image ? "?image=1" : ""), data, function (name) {
             var value = image ? url + "?file=" + encodeURIComponent(name) : name;
             document.getElementsByName(input.getAttribute("data-upload"))[0].value = value;
             if (input.hasAttribute("data-upload-done")) eval(input.getAttribute("data-upload-done"));

@@ -6,7 +6,7 @@ namespace Dorlevel.Common.Mvc.Controls.Provider
 {
     /// <summary>
     /// The server side of the upload control. A POST keeps the request's first file with
-    /// NFileUpload and answers the name that the form then sends; a POST with "?image" keeps it in
+    /// NFileUpload and answers the name that the form then sends; a POST with "?image=1" keeps it in
     /// the upload folder (CRMWebConfiguration.UploadedObjectsPath) instead, as the picture of a
     /// record, and a GET of "?file=name" answers such a picture.
     /// </summary>
