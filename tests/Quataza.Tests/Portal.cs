@@ -78,6 +78,23 @@ namespace Quataza.Tests
         }
 
         /// <summary>
+        /// The rows that the SQL (values as parameters p0, p1, ...) reads from the portal's database, each
+        /// value as text ("" for null).
+        /// </summary>
+        public string[][] Rows(string sql, params object[] values)
+        {
+            using (var persister = new NPersister())
+            {
+                var query = persister.CreateSQLQuery(sql);
+                for (int i = 0; i < values.Length; i++)
+                    query.SetParameter("p" + i, values[i]);
+                return query.List().Cast<object>()
+                    .Select(row => (row as object[] ?? new[] { row }).Select(v => v == null ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+                    .ToArray();
+            }
+        }
+
+        /// <summary>
         /// AccessConfigurator.CanAccess(group) for the user as a page asks it once the user has signed in.
         /// </summary>
         public bool CanAccess(string userName, string group)
