@@ -92,3 +92,102 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Products, prices, basket and orders -----------------------------------------------------------
+-- Three products with their lots and units under three product groups, the pricing conditions of the
+-- example dealer (customer code 100001), a construction site it delivers to, a project with its own
+-- price, the region's order mail address and the rates of two foreign currencies.
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL) values
+    (100, 'Örnek Şantiye Teslim Noktası', '100101', 'Şantiye', '02122222222', 'santiye@dealer.example')
+    on conflict do nothing;
+
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, SALESOFFICE, SHIPPINGCONDITION, PLASIYER_KODU, KILIT, RESELLERGROUP) values
+    (2, 'R01', 'FR', 'T01', false, 'Z001'),
+    (100, 'R01', 'FR', 'T01', false, 'Z001')
+    on conflict do nothing;
+
+insert into BELRORA_DELIVERYCUSTOMER (ID, CUSTOMERID, DELIVERYCUSTOMERID) values
+    (100, 2, 2),
+    (101, 2, 100)
+    on conflict do nothing;
+
+insert into BELRORA_EMAIL (REGIONCODE, EMAIL, DESCRIPTION) values
+    ('R01', 'bolge1@company.example', 'Bölge 1 sipariş')
+    on conflict do nothing;
+
+insert into VATRATE (VATRATEID, NAME, RATERATIO) values (100, 'KDV %18', 18) on conflict do nothing;
+
+insert into CURRENCY (CURRENCYID, NAME) values (100, 'EUR'), (101, 'USD') on conflict do nothing;
+
+insert into FXRATE (FXRATEID, RATEDATE, CURRENCYID, BUYINGRATE, SELLINGRATE) values
+    (100, current_date - 1, 100, 34.9, 35.1),
+    (101, current_date - 1, 101, 32.1, 32.3)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP1 (CODE, DESCRIPTION, PRODUCTTYPE) values
+    (101, 'Yapıştırıcılar', 'M'),
+    (102, 'Yalıtım', 'M')
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP2 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE) values
+    (111, 'Seramik Yapıştırıcıları', 101, 'M'),
+    (112, 'Derz Dolguları', 101, 'M'),
+    (121, 'Su Yalıtımı', 102, 'M')
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP3 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE, STOCKBEGINCODE, FLAG) values
+    (1111, 'Çimento Esaslı Yapıştırıcılar', 111, 'M', '1110', ' '),
+    (1121, 'Çimento Esaslı Derzler', 112, 'M', '1120', ' '),
+    (1211, 'Sürme Membranlar', 121, 'M', '1210', ' ')
+    on conflict do nothing;
+
+insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, PRODUCTSHORTNAME, EXTERNALREF, EXPLANATION, DESCRIPTION, VATRATEID, LISTPRICE, CURRENCYID) values
+    (101, 'Seramik Yapıştırıcı 25 kg', 'Seramik Yapıştırıcı 25 kg', 'SY25', '1110101', 'Gri, çimento esaslı seramik yapıştırıcısı', 'Torba', 100, 150, 1),
+    (102, 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu Beyaz 5 kg', 'DD5', '1120201', 'Beyaz derz dolgu', 'Kova', 100, 24, 1),
+    (103, 'Su Yalıtım Membranı 20 kg', 'Su Yalıtım Membranı 20 kg', 'SYM20', '1210301', 'Çift bileşenli sürme membran', 'Set', 100, 12.5, 100)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTEXT (PRODUCTID, MATERIALGROUP, MATERIALGROUP2, MATERIALGROUP5, SHIPPINGPOINT, MEASUREMENT, UNITWEIGHT) values
+    (101, '11', '111', '1111', '1000', 'TORBA', 25),
+    (102, '12', '112', '1121', '1000', 'KOVA', 5),
+    (103, '61', '121', '1211', '1000', 'SET', 20)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTLIST (PRODUCTID, ACCOUNTID, QUAMTITY, PRODUCTSHORTNAME, PRODUCTNAME, EXPLANATION, PRODUCTGROUPID,
+                                 PRODUCTGROUPDESC, STATUSID, STATUSDESC, LISTPRICE, RATERATIO, CURRENCYID, CURRENCY, EXTERNALREF,
+                                 CURRENCYCODE, MATERIALGROUP, MATERIALGROUP2, MATERIALGROUP5, SHIPPINGPOINT, MEASUREMENT, UNITWEIGHT) values
+    (101, 1, 0, 'SY25', 'Seramik Yapıştırıcı 25 kg', 'Gri, çimento esaslı seramik yapıştırıcısı', 1111, 'Çimento Esaslı Yapıştırıcılar', 1, 'Aktif', 150, 18, 1, 'TL', '1110101', 'TL', '11', '111', '1111', '1000', 'TORBA', 25),
+    (102, 1, 0, 'DD5', 'Derz Dolgu Beyaz 5 kg', 'Beyaz derz dolgu', 1121, 'Çimento Esaslı Derzler', 1, 'Aktif', 24, 18, 1, 'TL', '1120201', 'TL', '12', '112', '1121', '1000', 'KOVA', 5),
+    (103, 1, 0, 'SYM20', 'Su Yalıtım Membranı 20 kg', 'Çift bileşenli sürme membran', 1211, 'Sürme Membranlar', 1, 'Aktif', 12.5, 18, 100, 'EUR', '1210301', 'EUR', '61', '121', '1211', '1000', 'SET', 20)
+    on conflict do nothing;
+
+insert into BELRORA_LOT (PRODUCTID, LOT) values (101, 40), (102, 12), (103, 10) on conflict do nothing;
+
+insert into BELRORA_MOSTORDEREDPRODUCTS (PRODUCTID, PARTYID, CUSTOMERID) values (101, 11, 2) on conflict do nothing;
+
+insert into BELRORA_PROJECT (CODE, NAME, PROJECTCODE, BUILDER, RESELLERID, SUBRESELLERID, STATUS, PARTYID, ISETICS) values
+    (100, 'Örnek Konut Projesi', 'PRJ100', 'Örnek İnşaat', 2, 100, 1, 12, false)
+    on conflict do nothing;
+
+-- ZP61 is the price per OLCU_MIKTARI units: 150 TL a bag, 240 TL for ten buckets, 12.5 EUR a set, 140 TL a bag in
+-- the project. ZD61 10 % and ZD65 2 % on everything of the dealer, ZD63 5 % on the grout; ZD67 60 days;
+-- ZL62 freight for delivery by the company (FR) from 500 kg.
+delete from BELRORA_KOSUL where MUSTERI_KODU = '100001';
+insert into BELRORA_KOSUL (KOSUL, MUSTERI_KODU, MALZEME_KODU, TESLIM_MUSTERI_KODU, PROJE_KODU, ETIC, TESLIM_SEKLI, AGIRLIK, TUTAR, PARA_BIRIMI, TURU, OLCU_MIKTARI, VADE_TARIHI) values
+    ('ZP61', '100001', '1110101', null, null, null, null, null, 150, 'TL', 0, 1, null),
+    ('ZP61', '100001', '1120201', null, null, null, null, null, 240, 'TL', 0, 10, null),
+    ('ZP61', '100001', '1210301', null, null, null, null, null, 12.5, 'EUR', 0, 1, null),
+    ('ZP61', '100001', '1110101', null, 'PRJ100', null, null, null, 140, 'TL', 0, 1, null),
+    ('ZD61', '100001', null, null, null, null, null, null, 10, null, 0, null, null),
+    ('ZD63', '100001', '1120201', null, null, null, null, null, 5, null, 0, null, null),
+    ('ZD65', '100001', null, null, null, null, null, null, 2, null, 0, null, null),
+    ('ZD67', '100001', null, null, null, null, null, null, 60, null, 0, null, null),
+    ('ZL62', '100001', null, null, null, null, 'FR', 500, 192, 'TL', 1, null, null);
+
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('belrora_deliverycustomer_id_seq', (select max(ID) from BELRORA_DELIVERYCUSTOMER));
+select setval('vatrate_vatrateid_seq', (select max(VATRATEID) from VATRATE));
+select setval('currency_currencyid_seq', (select max(CURRENCYID) from CURRENCY));
+select setval('fxrate_fxrateid_seq', (select max(FXRATEID) from FXRATE));
+select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
+select setval('belrora_project_code_seq', (select max(CODE) from BELRORA_PROJECT));

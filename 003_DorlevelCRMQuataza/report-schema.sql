@@ -433,3 +433,26 @@ CREATE TABLE IF NOT EXISTS BELRORA_IRSALIYE_DETAY (
     OLCU_BIRIMI varchar(10),
     SAS_NO varchar(20)
 );
+
+-- Pricing conditions ---------------------------------------------------------------------------
+-- The ERP's price (ZP61), discount (ZD61, ZD63, ZD65), payment term (ZD67) and freight (ZL62)
+-- conditions that the named queries BELRORA_GET* of WCondition.hbm.xml read. An empty key applies
+-- to every value; TESLIM_SEKLI is FR, EN or TR; AGIRLIK is the basket weight from which a freight
+-- condition applies. TUTAR is the price per OLCU_MIKTARI units in PARA_BIRIMI, the discount in
+-- percent or the term in days; VADE_TARIHI makes the term a fixed date; TURU above 0 charges freight.
+
+CREATE TABLE IF NOT EXISTS BELRORA_KOSUL (
+    KOSUL varchar(4) NOT NULL,
+    MUSTERI_KODU varchar(20),
+    MALZEME_KODU varchar(20),
+    TESLIM_MUSTERI_KODU varchar(20),
+    PROJE_KODU varchar(20),
+    ETIC boolean,
+    TESLIM_SEKLI varchar(2),
+    AGIRLIK numeric(18,3),
+    TUTAR numeric(18,4),
+    PARA_BIRIMI varchar(5),
+    TURU smallint,
+    OLCU_MIKTARI numeric(18,3),
+    VADE_TARIHI date
+);
