@@ -3,7 +3,8 @@
 //   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
 // - Dorlevel.Window shows a page (links marked "window") over the current one;
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
-//   v1 {data, total}), one cell per th with data-field, linking a cell where the th has data-link;
+//   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value), linking a
+//   cell where the th has data-link (shown as the th's data-text where it has one);
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
 
@@ -88,14 +89,14 @@ var $net = {
                     (items || []).forEach(function (item) {
                         var row = body.insertRow();
                         Array.prototype.forEach.call(heads, function (head) {
-                            var value = item[head.getAttribute("data-field")];
+                            var value = head.getAttribute("data-field").split(".").reduce(function (v, name) { return v == null ? v : v[name]; }, item);
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
                             if (link) {
                                 var a = document.createElement("a");
                                 a.href = link.replace(/\{(\w+)\}/g, function (m, field) { return encodeURIComponent(item[field]); });
                                 if (head.hasAttribute("data-window")) a.className = "window";
-                                a.textContent = value == null ? "" : value;
+                                a.textContent = head.getAttribute("data-text") || (value == null ? "" : value);
                                 cell.appendChild(a);
                             } else {
                                 cell.textContent = value == null ? "" : value;
