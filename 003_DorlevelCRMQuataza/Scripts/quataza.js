@@ -3,7 +3,8 @@
 //   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
 // - Dorlevel.Window shows a page (links marked "window") over the current one;
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
-//   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value), linking a
+//   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value, a v1 date
+//   "/Date(ms)/" is shown as a date), linking a
 //   cell where the th has data-link (shown as the th's data-text where it has one);
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
@@ -90,6 +91,8 @@ var $net = {
                         var row = body.insertRow();
                         Array.prototype.forEach.call(heads, function (head) {
                             var value = head.getAttribute("data-field").split(".").reduce(function (v, name) { return v == null ? v : v[name]; }, item);
+                            var date = /^\/Date\((-?\d+)\)\/$/.exec(value);
+                            if (date) value = new Date(parseInt(date[1], 10)).toLocaleString("tr-TR");
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
                             if (link) {

@@ -66,7 +66,14 @@ namespace Dorlevel.CRM.DataAccess
         {
             var dictionary = parameters as IDictionary;
             if (dictionary != null)
-                return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
+            {
+                // IDictionary's own enumerator gives DictionaryEntry items, also for a generic
+                // Dictionary, whose plain enumerator gives KeyValuePair items.
+                var entries = new List<KeyValuePair<string, object>>();
+                foreach (DictionaryEntry entry in dictionary)
+                    entries.Add(new KeyValuePair<string, object>((string)entry.Key, entry.Value));
+                return entries;
+            }
             return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
         }
 
