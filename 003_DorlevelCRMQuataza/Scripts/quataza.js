@@ -49,7 +49,7 @@ Dorlevel.reply = function (text, type, from) {
     } else if (type.indexOf("javascript") >= 0) {
         eval(text);
     } else {
-        var target = from && from.closest && from.closest(".window, [data-container]") || from;
+        var target = from && from.closest && from.closest("div.window, [data-container]") || from;
         target.innerHTML = text;
         Dorlevel.bind(target);
     }
@@ -66,7 +66,7 @@ Dorlevel.Window = {
         return false;
     },
     close: function () {
-        var windows = document.querySelectorAll(".window");
+        var windows = document.querySelectorAll("div.window");
         if (windows.length) windows[windows.length - 1].remove();
         $net.jgrid.loadAll();
     }

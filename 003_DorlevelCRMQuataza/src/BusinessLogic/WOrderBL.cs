@@ -142,7 +142,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
             if (WOrderDAO.Any(orderId))
             {
                 mOrderCompleted.Notifications.AddRange(Validate(basket).Notifications);
-                if (mOrderCompleted.Assigned())
+                if (mOrderCompleted.IsValid)
                 {
                     using (var persister = new NPersister())
                     {

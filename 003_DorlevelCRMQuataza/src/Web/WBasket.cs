@@ -76,9 +76,9 @@ namespace Dorlevel.CRM.Quataza.Web
         {
             BasketContainer basket = Get();
 
-            if (basket.Assigned())
+            if (basket.Assigned() && basket.Header.OrderNo != null)
             {
-                if (!string.Equals(basket.Header.OrderNo, model.Order.OrderNum))
+                if (!basket.Header.OrderNo.Equals(model.Order.OrderNum))
                 {
                     // The outgoing order's basket must be written back while it is still in the
                     // session. Set below replaces it and its edits would be lost.
@@ -136,7 +136,7 @@ namespace Dorlevel.CRM.Quataza.Web
         public static void Validate(MOrder model)
         {
             BasketContainer basket = Get();
-            if ((basket.Assigned()) && (string.Equals(basket.Header.OrderNo, model.Order.OrderNum)))
+            if ((basket.Assigned()) && (basket.Header.OrderNo.Equals(model.Order.OrderNum)))
             {
                 if (basket.Header.IsEtic)
                 {
