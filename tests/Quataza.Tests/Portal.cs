@@ -60,9 +60,44 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
+                // The ERP's tables first (without their comments, which hold colons that NHibernate
+                // would read as parameters), then the example rows.
+                var reportSchema = File.ReadAllLines(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql")).Where(line => !line.TrimStart().StartsWith("--"));
+                persister.CreateSQLQuery(string.Join("\n", reportSchema)).ExecuteUpdate();
                 persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
                 persister.Commit();
             }
+        }
+
+        /// <summary>
+        /// The rows of an SQL query on the portal's database, each as its column values.
+        /// </summary>
+        public List<object[]> Rows(string sql)
+        {
+            using (var persister = new NPersister())
+            {
+                return persister.CreateSQLQuery(sql).List().Cast<object>()
+                    .Select(row => row as object[] ?? new[] { row }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Runs the code in the portal's application, in a request of the user (signed in as the sign-in
+        /// page would: party, account and node), and answers its result.
+        /// </summary>
+        public object Run(string userName, Func<object> code)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test",
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            var party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyByUserName(userName);
+            var logon = Dorlevel.CRM.Lib.LogonDetail.Current;
+            logon.PartyId = party.PartyId;
+            logon.AccountId = party.AccountId.GetValueOrDefault();
+            logon.NodeId = party.NodeId.GetValueOrDefault();
+            logon.Node = party.Node;
+            return code();
         }
 
         /// <summary>
