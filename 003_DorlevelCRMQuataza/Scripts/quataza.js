@@ -52,6 +52,10 @@ Dorlevel.reply = function (text, type, from) {
         var target = from && from.closest && from.closest("div.window, [data-container]") || from;
         target.innerHTML = text;
         Dorlevel.bind(target);
+        // grids that came with the HTML (a picker window's list) are filled at once
+        Array.prototype.forEach.call(target.querySelectorAll("table[data-grid]"), function (table) {
+            $net.jgrid(table.getAttribute("data-grid")).load();
+        });
     }
 };
 
