@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Web.Mvc;
+using System.Web.Security;
+using Dorlevel.CRM.Lib;
 using Dorlevel.Framework.Web.Mvc;
 using Telerik.Web.Mvc;
 
@@ -15,6 +17,19 @@ namespace Dorlevel.CRM.Web.Mvc
         /// The TempData key of the warnings (a List&lt;string&gt;) that the next rendered page shows.
         /// </summary>
         public const string WarningNotificationsKey = "WarningNotifications";
+
+        /// <summary>
+        /// A sign-in lives in the session (LogonDetail): once the session is gone, the forms cookie alone signs
+        /// nobody in, and the user is sent to sign in again.
+        /// </summary>
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            if (Request.IsAuthenticated && !LogonDetail.Current.IsAuthenticated)
+            {
+                FormsAuthentication.SignOut();
+                filterContext.Result = new RedirectResult(FormsAuthentication.LoginUrl + "?ReturnUrl=" + Url.Encode(Request.RawUrl));
+            }
+        }
 
         /// <summary>
         /// Adds a warning for the user; it is kept until a page shows it, also across a redirect.
