@@ -43,8 +43,11 @@ Dorlevel.reply = function (text, type, from) {
             window.location = reply.Redirect;
             return;
         }
-        Dorlevel.showNotifications(reply.Notifications, from);
-        if ((!reply.Notifications || !reply.Notifications.length) && from && from.getAttribute("data-done") !== null)
+        // A model that carries its own notifications (a ModelDto) is answered without separate ones.
+        var notifications = reply.Notifications && reply.Notifications.length ? reply.Notifications
+            : reply.Model && reply.Model.Notifications || [];
+        Dorlevel.showNotifications(notifications, from);
+        if (!notifications.length && from && from.getAttribute("data-done") !== null)
             eval(from.getAttribute("data-done"));
     } else if (type.indexOf("javascript") >= 0) {
         eval(text);
@@ -173,6 +176,25 @@ Dorlevel.bind = function (root) {
         });
     });
     Array.prototype.forEach.call(root.querySelectorAll("input[data-lookup-url]"), Dorlevel.lookup);
+    Array.prototype.forEach.call(root.querySelectorAll("input[type=file][data-upload]"), Dorlevel.upload);
+};
+
+// A file input with data-upload sends the chosen file to the upload handler (data-upload-url) and
+// puts the name it answers into the field that data-upload names; with data-upload-image the file
+// is kept as a picture and the field gets its address (handler?file=name). data-upload-done is run
+// then, with the answered name and the field's value (value) at hand.
+Dorlevel.upload = function (input) {
+    input.addEventListener("change", function () {
+        var data = new FormData();
+        data.append("file", input.files[0]);
+        var url = input.getAttribute("data-upload-url");
+        var image = input.hasAttribute("data-upload-image");
+        Dorlevel.request("POST", url + (image ? "?image=1" : ""), data, function (name) {
+            var value = image ? url + "?file=" + encodeURIComponent(name) : name;
+            document.getElementsByName(input.getAttribute("data-upload"))[0].value = value;
+            if (input.hasAttribute("data-upload-done")) eval(input.getAttribute("data-upload-done"));
+        });
+    });
 };
 
 // Replies of the contact, project and visit forms: their window closes and the page's grids reload.

@@ -64,16 +64,12 @@ namespace Dorlevel.CRM.DataAccess
 
         private static IEnumerable<KeyValuePair<string, object>> Parameters(IEnumerable parameters)
         {
+            var pairs = parameters as IEnumerable<KeyValuePair<string, object>>;
+            if (pairs != null)
+                return pairs;
             var dictionary = parameters as IDictionary;
             if (dictionary != null)
-            {
-                // IDictionary's own enumerator gives DictionaryEntry items, also for a generic
-                // Dictionary, whose plain enumerator gives KeyValuePair items.
-                var entries = new List<KeyValuePair<string, object>>();
-                foreach (DictionaryEntry entry in dictionary)
-                    entries.Add(new KeyValuePair<string, object>((string)entry.Key, entry.Value));
-                return entries;
-            }
+                return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
             return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
         }
 
