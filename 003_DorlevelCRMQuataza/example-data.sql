@@ -92,3 +92,27 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Complaints, product destruction and returns. Products 401-403 with their unit (BELRORA_PRODUCTEXT), which the
+-- complaint, destruction and return forms pick from, and a second product manager (the complaint form lists the
+-- group Ürün Yöneticisi). Complaint statuses and results are enums; their rows need nothing here.
+insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, PRODUCTSHORTNAME, EXTERNALREF, DESCRIPTION, CURRENCYID) values
+    (401, 'Seramik Yapıştırıcı 25 kg', 'Seramik Yapıştırıcı 25 kg', 'Yapıştırıcı', '40000401', 'Seramik Yapıştırıcı 25 kg', 1),
+    (402, 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu', '40000402', 'Derz Dolgu Beyaz 5 kg', 1),
+    (403, 'Su Yalıtım Harcı 20 kg', 'Su Yalıtım Harcı 20 kg', 'Yalıtım Harcı', '40000403', 'Su Yalıtım Harcı 20 kg', 1)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTEXT (PRODUCTID, MATERIALGROUP, MEASUREMENT, UNITWEIGHT) values
+    (401, '10', 'TORBA', 25), (402, '20', 'TORBA', 5), (403, '30', 'KOVA', 20)
+    on conflict do nothing;
+
+insert into PARTY (PARTYID, NAME, NAMESURNAME, USERNAME, PARTYPASS, ACTIVATIONSTATUS, ACCOUNTID, NODEID, ISADMIN,
+                   ISTECHNICALADMIN, GOOGLEUSER, EMAILFORMAILBOX, EXTERNALREF, PERSPECTIVE) values
+    (401, 'Ürün Yöneticisi 2', 'Ülkü Ürün', 'urun2', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun2@company.example', 'UY02', 0)
+    on conflict do nothing;
+
+insert into PARTYUSER (PARTYUSERID, USERID, GROUPID) values (401, 401, 9) on conflict do nothing;
+
+select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
+select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
+select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
