@@ -13,6 +13,11 @@ namespace Dorlevel.CRM.Entity
         public virtual int GroupId { get; set; }
         public virtual PartyEntity Group { get; set; }
 
+        /// <summary>
+        /// The user's sign-in name.
+        /// </summary>
+        public virtual string Username { get { return User != null ? User.UserName : null; } }
+
         public override string EID { get { return Code.ToString(); } }
     }
 }

@@ -13,7 +13,7 @@ namespace Dorlevel.CRM.Quataza.Dto
     	public override bool Validate()
     	{
             // A missing code is treated as 0, so null, zero and negative codes all fail.
-            if(Product.Code.GetValueOrDefault(0) <= 0)
+            if(Product.ProductId.GetValueOrDefault(0) <= 0)
             {
                 AddError("Ürün Adı zounludur.");
             }
