@@ -263,6 +263,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     BELRORA_ProductReturnProductEntity entProd = new BELRORA_ProductReturnProductEntity();
                     BELRORA_ComplaintProductEntity compProd2 = WCustomerComplaintDAO.GetProductOfComplaint(complaint.ComplaintId);
                     entProd.ProductId = compProd2.ProductId;
+                    entProd.Product = compProd2.Product;
                     entProd.ProductReturnId = ent.Code;
                     BaseDAO.Save(entProd);
 
