@@ -64,9 +64,12 @@ namespace Dorlevel.CRM.DataAccess
 
         private static IEnumerable<KeyValuePair<string, object>> Parameters(IEnumerable parameters)
         {
+            var pairs = parameters as IEnumerable<KeyValuePair<string, object>>;
+            if (pairs != null)
+                return pairs;
             var dictionary = parameters as IDictionary;
             if (dictionary != null)
-                return dictionary.Keys.Cast<object>().Select(key => new KeyValuePair<string, object>((string)key, dictionary[key]));
+                return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
             return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
         }
 
