@@ -31,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content");
+            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -71,10 +71,44 @@ namespace Quataza.Tests
         /// </summary>
         public Reply Send(string method, string path, string form, string cookies)
         {
-            var request = new Request(method, path, form, cookies);
+            return Send(method, path, form, cookies, null);
+        }
+
+        /// <summary>
+        /// Sends a request whose body (form) has the content type given (a multipart form).
+        /// </summary>
+        public Reply Send(string method, string path, string form, string cookies, string contentType)
+        {
+            var request = new Request(method, path, form, cookies) { ContentType = contentType };
             HttpRuntime.ProcessRequest(request);
             request.Finished.WaitOne();
-            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), SetCookies = request.SetCookies.ToArray() };
+            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), Bytes = request.Body.ToArray(), SetCookies = request.SetCookies.ToArray() };
+        }
+
+        /// <summary>
+        /// Runs the SQL statement (values as parameters p0, p1, ...) on the portal's database.
+        /// </summary>
+        public void Execute(string sql, params object[] values)
+        {
+            using (var persister = new NPersister())
+            {
+                var query = persister.CreateSQLQuery(sql);
+                for (int i = 0; i < values.Length; i++)
+                    query.SetParameter("p" + i, values[i]);
+                query.ExecuteUpdate();
+                persister.Commit();
+            }
+        }
+
+        /// <summary>
+        /// The SMTP port of the example account (ACCOUNTID 1), where the pages send their mails.
+        /// </summary>
+        public int SmtpPort()
+        {
+            using (var persister = new NPersister())
+            {
+                return Convert.ToInt32(persister.CreateSQLQuery("select SMTPPORT from ACCOUNT where ACCOUNTID = 1").UniqueResult());
+            }
         }
 
         /// <summary>
@@ -115,6 +149,7 @@ namespace Quataza.Tests
             public int Status;
             public string Location;
             public string Body;
+            public byte[] Bytes;
             public string[] SetCookies;
         }
 
@@ -127,17 +162,31 @@ namespace Quataza.Tests
 
             public Reply Get(string path)
             {
-                return Send("GET", path, null);
+                return Send("GET", path, null, null);
             }
 
             public Reply Post(string path, string form)
             {
-                return Send("POST", path, form);
+                return Send("POST", path, form, null);
             }
 
-            private Reply Send(string method, string path, string form)
+            /// <summary>
+            /// Posts a multipart form with the fields and one file (a text) under the input name "file".
+            /// </summary>
+            public Reply PostFile(string path, IDictionary<string, string> fields, string fileName, string fileText)
             {
-                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)));
+                const string boundary = "----quataza-test";
+                var body = new StringBuilder();
+                foreach (var field in fields)
+                    body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n\r\n" + field.Value + "\r\n");
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fileName + "\"\r\nContent-Type: text/plain\r\n\r\n" + fileText + "\r\n");
+                body.Append("--" + boundary + "--\r\n");
+                return Send("POST", path, body.ToString(), "multipart/form-data; boundary=" + boundary);
+            }
+
+            private Reply Send(string method, string path, string form, string contentType)
+            {
+                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)), contentType);
                 foreach (var setCookie in reply.SetCookies)
                 {
                     var pair = setCookie.Split(';')[0].Split(new[] { '=' }, 2);
@@ -161,6 +210,7 @@ namespace Quataza.Tests
             public readonly List<string> SetCookies = new List<string>();
             public int Status;
             public string Location;
+            public string ContentType;
 
             public Request(string method, string path, string form, string cookies)
                 : base(path.Split('?')[0], path.Contains("?") ? path.Split('?')[1] : "", TextWriter.Null)
@@ -175,6 +225,12 @@ namespace Quataza.Tests
                 Body.Write(data, 0, length);
             }
 
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                var data = File.ReadAllBytes(filename);
+                Body.Write(data, (int)offset, length < 0 ? data.Length - (int)offset : (int)length);
+            }
+
             public override string GetHttpVerbName()
             {
                 return method;
@@ -185,7 +241,7 @@ namespace Quataza.Tests
                 if (index == HeaderCookie)
                     return cookies;
                 if (form != null && index == HeaderContentType)
-                    return "application/x-www-form-urlencoded; charset=utf-8";
+                    return ContentType ?? "application/x-www-form-urlencoded; charset=utf-8";
                 if (form != null && index == HeaderContentLength)
                     return form.Length.ToString();
                 return base.GetKnownRequestHeader(index);
