@@ -63,9 +63,9 @@ namespace Quataza.Tests
                 + " join CUSTOMERORDER o on o.ORDERID = e.ORDERID where e.ORDERID = " + orderId).Single();
             Assert.Equal(1, Convert.ToInt32(totals[0]));
             Assert.StartsWith("100001W", (string)totals[1]);
-            Assert.Equal(6288, Convert.ToDouble(totals[2]), 6);
-            Assert.Equal(10.6, Convert.ToDouble(totals[3]), 6);
-            Assert.Equal(5605.135936, Convert.ToDouble(totals[4]), 6);
+            Assert.Equal(6288, Convert.ToDouble(totals[2], System.Globalization.CultureInfo.InvariantCulture), 6);
+            Assert.Equal(10.6, Convert.ToDouble(totals[3], System.Globalization.CultureInfo.InvariantCulture), 6);
+            Assert.Equal(5605.135936, Convert.ToDouble(totals[4], System.Globalization.CultureInfo.InvariantCulture), 6);
 
             var renewed = browser.Post("Quataza/Order/RenewOrder", "orderId=" + orderId).Body;
             Assert.Contains("\"success\":true", renewed);

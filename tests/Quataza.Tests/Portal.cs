@@ -70,18 +70,6 @@ namespace Quataza.Tests
         }
 
         /// <summary>
-        /// The rows of an SQL query on the portal's database, each as its column values.
-        /// </summary>
-        public List<object[]> Rows(string sql)
-        {
-            using (var persister = new NPersister())
-            {
-                return persister.CreateSQLQuery(sql).List().Cast<object>()
-                    .Select(row => row as object[] ?? new[] { row }).ToList();
-            }
-        }
-
-        /// <summary>
         /// Runs the code in the portal's application, in a request of the user (signed in as the sign-in
         /// page would: party, account and node), and answers its result.
         /// </summary>
