@@ -92,3 +92,278 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Reports (dashboard, ERP report views, company information, regional Excel reports) -----------------------------
+-- The example dealer "Örnek Yapı Market" (customer 2, ERP code 100001) is served by the representative temsilci
+-- (code T01) and belongs to the head office's node 1, the regional manager's node. A second dealer, "Deneme İnşaat"
+-- (customer 600, code 100600, representative T02, region 600), has rows too, so that each user's scoping can be
+-- seen dropping them. "Örnek Yapı Market Kadıköy" (customer 601, code 100601) is the dealer's delivery customer.
+-- Dates are relative to the day of loading; the ERP's texts keep its formats (amounts '1.234,56', dates 'dd.mm.yyyy').
+-- The report tables have no keys, so each insert skips a row already there.
+
+insert into CITY (CITYID, CITY) values (600, 'İstanbul'), (601, 'İzmir') on conflict do nothing;
+
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL, CITYID) values
+    (600, 'Deneme İnşaat', '100600', 'Bayi', '02322222222', 'info@deneme.example', 601),
+    (601, 'Örnek Yapı Market Kadıköy', '100601', 'Teslim noktası', '02163333333', 'kadikoy@dealer.example', 600)
+    on conflict do nothing;
+update CUSTOMER set CITYID = 600 where CUSTOMERID = 2 and CITYID is null;
+
+insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXTERNAL, CUSTOMERID) values
+    (600, 'Ege Bölgesi', 'Bölge', 1, 3, 1, false, null)
+    on conflict do nothing;
+
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, PLASIYER_KODU, CARI_ADRES, KILIT) values
+    (2, 'T01', 'Bağdat Caddesi 1, Kadıköy', false),
+    (600, 'T02', 'Kordon Boyu 5, Alsancak', false),
+    (601, 'T01', 'Moda Caddesi 10, Kadıköy', false)
+    on conflict (CUSTOMERID) do update set PLASIYER_KODU = excluded.PLASIYER_KODU, CARI_ADRES = excluded.CARI_ADRES,
+        KILIT = excluded.KILIT where BELRORA_CUSTOMEREXT.PLASIYER_KODU is null;
+
+insert into BELRORA_TESLIMCARI (CARI_KOD, TESLIM_CARI)
+    select * from (values ('100001', '100601')) v (CARI_KOD, TESLIM_CARI)
+    where not exists (select 1 from BELRORA_TESLIMCARI t where t.CARI_KOD = v.CARI_KOD and t.TESLIM_CARI = v.TESLIM_CARI);
+
+insert into BELRORA_COMPANY_INFO (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Bağdat Caddesi 1, Kadıköy', 'İstanbul', '02121111111', 'Kadıköy', '1111111111'),
+        ('100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', 'İstanbul', '02163333333', 'Kadıköy', '1111111111'),
+        ('100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', 'İzmir', '02322222222', 'Alsancak', '2222222222')
+    ) v (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
+    where not exists (select 1 from BELRORA_COMPANY_INFO t where t.CARI_KOD = v.CARI_KOD);
+
+-- Orders. 600001 five days ago and 600002 forty days ago for the example dealer, 600003 for the other dealer.
+insert into BELRORA_SIPARIS_OZET (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '12.500,00', 'T01', 1),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', '4.200,50', 'T01', 1),
+        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', '9.900,00', 'T02', 600)
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_SIPARIS_OZET t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_SIPARIS_TUMOZET (SAS_NO, MALZEME_ADI)
+    select * from (values ('600001', 'Seramik Yapıştırıcısı 25 kg'), ('600002', 'Derz Dolgu 5 kg'), ('600003', 'Seramik Yapıştırıcısı 25 kg')) v (SAS_NO, MALZEME_ADI)
+    where not exists (select 1 from BELRORA_SIPARIS_TUMOZET t where t.SAS_NO = v.SAS_NO and t.MALZEME_ADI = v.MALZEME_ADI);
+
+insert into BELRORA_ACIKSIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+    select * from (values
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 150, 'TORBA'),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 200, 0, 'TORBA'),
+        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 300, 'TORBA')
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+    where not exists (select 1 from BELRORA_ACIKSIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_BEKLEYEN_SIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('600011', current_date - 1, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 100, 'TORBA', '3.000,00', 'T01', 1),
+        ('600012', current_date - 20, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 50, 'TORBA', '750,00', 'T01', 1),
+        ('600013', current_date - 2, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 80, 'TORBA', '2.400,00', 'T02', 600)
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_BEKLEYEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_BUGUN_GIRILEN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '1500.00', '600021', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 50, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '500.00', '600022', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 40, 'TORBA', 'T01', 1),
+        ('100600', 'Deneme İnşaat', '2000.00', '600023', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 70, 'TORBA', 'T02', 600)
+    ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_BUGUN_GIRILEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_FATURALASAN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '8000.00', '600031', current_date - 4, '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '1200.00', '600032', current_date - 45, '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 80, 'TORBA', 'T01', 1),
+        ('100600', 'Deneme İnşaat', '6000.00', '600033', current_date - 4, '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 200, 'TORBA', 'T02', 600)
+    ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_FATURALASAN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_SIPARIS_KALEM (SAS_NO, KALEM, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    select * from (values
+        ('600001', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 'TORBA', '10.000,00'),
+        ('600001', '20', 'DD05', 'Derz Dolgu 5 kg', 100, 'TORBA', '2.500,00'),
+        ('600003', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 'TORBA', '9.900,00')
+    ) v (SAS_NO, KALEM, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    where not exists (select 1 from BELRORA_SIPARIS_KALEM t where t.SAS_NO = v.SAS_NO and t.KALEM = v.KALEM);
+
+insert into BELRORA_ORDERDETAIL (SASNO, DOCUMENTDATE, SALEDOCUMENT, DELIVERYAREACODE, DELIVERYAREANAME, DELIVERYAREAADDRESS, DELIVERYBLOCK, NETAMOUNT1, KDV, TOTAL, DEALERCODE, ORDEREXPLANATION) values
+    ('600001', current_date - 5, '0060000001', '100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', '', 12500, 2500, 15000, '100001', 'Kadıköy şubesine teslim'),
+    ('600003', current_date - 3, '0060000003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', '', 9900, 1980, 11880, '100600', '')
+    on conflict do nothing;
+
+-- Dashboard totals, the example dealer's and the other dealer's rows; the node figures are node 1's.
+insert into BELRORA_TODAYORDERSWITHTONE (BAYI_KODU, TOPLAM, TONE)
+    select * from (values ('100001', '2000,00', 2.25), ('100600', '2000,00', 1.75)) v (BAYI_KODU, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_TODAYORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_PENDINGORDERSWITHTONE (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    select * from (values ('100001', current_date, '3750,00', 3.5), ('100600', current_date, '2400,00', 2)) v (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_PENDINGORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_INVOICEDORDERSWITHTONE (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    select * from (values ('100001', current_date, '8000,00', 6.25), ('100600', current_date, '6000,00', 5)) v (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_INVOICEDORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_MONTHLY_REGIONAL_SALE (NODEID, AMOUNT, TONE)
+    select * from (values (1, 60000, 50), (600, 40000, 30)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_MONTHLY_REGIONAL_SALE t where t.NODEID = v.NODEID);
+insert into BELRORA_PERSONELACTUALTARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 45000, 40), (600, 10000, 8)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERSONELACTUALTARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERIODICNODETARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 180000, 150), (600, 120000, 90)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERIODICNODETARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERIODICACTUALPERSONELTARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 90000, 60), (600, 30000, 20)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERIODICACTUALPERSONELTARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERSONALSALETARGET (PARTYCODE, YEAR, AMOUNT, TONE)
+    select * from (values ('T01', CAST(extract(year from current_date) AS integer), '500,5', '400'), ('T02', CAST(extract(year from current_date) AS integer), '300', '200')) v (PARTYCODE, YEAR, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERSONALSALETARGET t where t.PARTYCODE = v.PARTYCODE and t.YEAR = v.YEAR);
+insert into BELRORA_RAPOR_SAPFATURA (BAYI_KODU, YARATMA_TARIHI, NET_DEGER, FATURALANAN_MIKTAR)
+    select * from (values
+        ('100001', to_char(current_date - 4, 'MM.DD.YYYY'), '125.000,00', '100.000'),
+        ('100001', to_char(current_date - 4, 'MM.DD.YYYY'), '-25.000,00', '20.000'),
+        ('100600', to_char(current_date - 4, 'MM.DD.YYYY'), '70.000,00', '50.000')
+    ) v (BAYI_KODU, YARATMA_TARIHI, NET_DEGER, FATURALANAN_MIKTAR)
+    where not exists (select 1 from BELRORA_RAPOR_SAPFATURA t where t.BAYI_KODU = v.BAYI_KODU and t.NET_DEGER = v.NET_DEGER);
+
+-- Invoices, ageing (open invoices) and banks.
+insert into BELRORA_ODEMEKOSUL (ANAHTAR, VADE)
+    select * from (values ('Z060', 60)) v (ANAHTAR, VADE) where not exists (select 1 from BELRORA_ODEMEKOSUL t where t.ANAHTAR = v.ANAHTAR);
+insert into BELRORA_FATURADETAY (BAYI_ADI, BAYI_KODU, YARATMA_TARIHI, FATURA_BELGESI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, GENEL_TOPLAM, SABIT_VADE, ODEME_KOSULU, VADE_TARIHI, MALZEME_ADI)
+    select * from (values
+        ('Örnek Yapı Market', '100001', current_date - 4, '0090600001', '100601', 'Örnek Yapı Market Kadıköy', '9.440,00', '00.00.0000', 'Z060', '5', 'Seramik Yapıştırıcısı 25 kg'),
+        ('Örnek Yapı Market', '100001', current_date - 45, '0090600002', '100001', 'Örnek Yapı Market', '1.416,00', to_char(current_date + 15, 'DD.MM.YYYY'), 'Z060', '0', 'Derz Dolgu 5 kg'),
+        ('Deneme İnşaat', '100600', current_date - 4, '0090600003', '100600', 'Deneme İnşaat', '7.080,00', '00.00.0000', 'Z060', '0', 'Seramik Yapıştırıcısı 25 kg')
+    ) v (BAYI_ADI, BAYI_KODU, YARATMA_TARIHI, FATURA_BELGESI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, GENEL_TOPLAM, SABIT_VADE, ODEME_KOSULU, VADE_TARIHI, MALZEME_ADI)
+    where not exists (select 1 from BELRORA_FATURADETAY t where t.FATURA_BELGESI = v.FATURA_BELGESI);
+insert into BELRORA_FATURA_DETAYBILGILERI (FATURA_BELGESI, BAYI_KODU, KALEM, MALZEME_KODU, MALZEME_ADI, FATURALANAN_MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    select * from (values
+        ('0090600001', '100001', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', '250', 'TORBA', '8.000,00'),
+        ('0090600003', '100600', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', '200', 'TORBA', '6.000,00')
+    ) v (FATURA_BELGESI, BAYI_KODU, KALEM, MALZEME_KODU, MALZEME_ADI, FATURALANAN_MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    where not exists (select 1 from BELRORA_FATURA_DETAYBILGILERI t where t.FATURA_BELGESI = v.FATURA_BELGESI and t.KALEM = v.KALEM);
+insert into BELRORA_INVOICEDETAIL (INVOICEDOCUMENT, CREATIONDATE, DEALERCODE, DEALERNAME, DELIVERYCODE, DELIVERYNAME, SALEDOCUMENT, SASNO, SHIPPINGDATE, PAYMENTCONDITIONS, EXPIRYDATE, FIXEDEXPIRY, NETAMOUNT1, KDV, TOTALAMOUNT, INVOICETYPE) values
+    ('0090600001', current_date - 4, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '0060000001', '600001', current_date - 4, '60 gün', to_char(current_date + 61, 'DD.MM.YYYY'), '00.00.0000', '8.000,00', '1.440,00', '9.440,00', 'ZBFR'),
+    ('0090600003', current_date - 4, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', '0060000003', '600003', current_date - 4, '60 gün', to_char(current_date + 56, 'DD.MM.YYYY'), '00.00.0000', '6.000,00', '1.080,00', '7.080,00', 'ZBFR')
+    on conflict do nothing;
+insert into BELRORA_BANKALAR (KOD, BANKA_ADI)
+    select * from (values ('B01', 'Örnek Bankası')) v (KOD, BANKA_ADI) where not exists (select 1 from BELRORA_BANKALAR t where t.KOD = v.KOD);
+insert into BELRORA_YASLANDIRMA (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
+    select * from (values
+        ('Örnek Yapı Market', '0000100001', to_char(current_date - 4, 'DD.MM.YYYY'), 'Fatura 0090600001', to_char(current_date + 61, 'DD.MM.YYYY'), '9.440,00', 'B01', '566.400,00'),
+        ('Örnek Yapı Market', '0000100001', to_char(current_date - 45, 'DD.MM.YYYY'), 'Fatura 0090600002', to_char(current_date + 15, 'DD.MM.YYYY'), '1.416,00', 'B01', '21.240,00'),
+        ('Deneme İnşaat', '0000100600', to_char(current_date - 4, 'DD.MM.YYYY'), 'Fatura 0090600003', to_char(current_date + 56, 'DD.MM.YYYY'), '7.080,00', 'B01', '396.480,00')
+    ) v (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
+    where not exists (select 1 from BELRORA_YASLANDIRMA t where t.ACIKLAMA = v.ACIKLAMA);
+insert into BELRORA_RAPOR_GUNCELLEME (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
+    select * from (values ('BELRORA_YASLANDIRMA', CAST(current_date AS timestamp))) v (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
+    where not exists (select 1 from BELRORA_RAPOR_GUNCELLEME t where t.RAPOR_TABLO_ADI = v.RAPOR_TABLO_ADI);
+
+-- Cheques, risk, account transactions, BA-BS and the account reconciliation of last month's end.
+insert into BELRORA_CEKSENET (ID_COSTOMER, CUSTOMER_NAME, DOCUMENT_TYPE, DOCUMENT_NO, DUE_DATE, AMOUNT)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Çek', 'C600001', to_char(current_date + 30, 'DD.MM.YYYY'), '5.000,00'),
+        ('100001', 'Örnek Yapı Market', 'Senet', 'S600002', to_char(current_date + 60, 'DD.MM.YYYY'), '2.500,00'),
+        ('100600', 'Deneme İnşaat', 'Çek', 'C600003', to_char(current_date + 45, 'DD.MM.YYYY'), '4.000,00')
+    ) v (ID_COSTOMER, CUSTOMER_NAME, DOCUMENT_TYPE, DOCUMENT_NO, DUE_DATE, AMOUNT)
+    where not exists (select 1 from BELRORA_CEKSENET t where t.DOCUMENT_NO = v.DOCUMENT_NO);
+insert into BELRORA_RAPOR_RISK_ZF075 (CARI_KOD, CARI_ISIM, TOPLAM_RISK, KULLANILABILIRLIK, KENDI_CEKI, CIROLU_CEKI, ACIK_HESABI, TEMINATLAR, ODEME_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '18.356,00', '50.000,00', '5.000,00', '2.500,00', '10.856,00', '20.000,00', '3.750,00'),
+        ('100600', 'Deneme İnşaat', '11.080,00', '30.000,00', '4.000,00', '0,00', '7.080,00', '10.000,00', '2.400,00')
+    ) v (CARI_KOD, CARI_ISIM, TOPLAM_RISK, KULLANILABILIRLIK, KENDI_CEKI, CIROLU_CEKI, ACIK_HESABI, TEMINATLAR, ODEME_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_RISK_ZF075 t where t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_RAPOR_CARI_HAREKET (CARI_KOD, TARIHI, BELGE_NO, ACIKLAMA, BORC, ALACAK, BAKIYE)
+    select * from (values
+        ('100001', to_char(current_date - 45, 'DD.MM.YYYY'), '0090600002', 'Fatura', '1.416,00', '0,00', '1.416,00'),
+        ('100001', to_char(current_date - 4, 'DD.MM.YYYY'), '0090600001', 'Fatura', '9.440,00', '0,00', '10.856,00'),
+        ('100600', to_char(current_date - 4, 'DD.MM.YYYY'), '0090600003', 'Fatura', '7.080,00', '0,00', '7.080,00')
+    ) v (CARI_KOD, TARIHI, BELGE_NO, ACIKLAMA, BORC, ALACAK, BAKIYE)
+    where not exists (select 1 from BELRORA_RAPOR_CARI_HAREKET t where t.BELGE_NO = v.BELGE_NO);
+insert into BELRORA_AYLIKBA (CARI_KODU, CARI_ADI, DONEM, BELGE_SAYISI, TUTAR)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', to_char(current_date - 40, 'YYYY-MM'), 1, '1.416,00'),
+        ('100600', 'Deneme İnşaat', to_char(current_date - 40, 'YYYY-MM'), 2, '14.160,00')
+    ) v (CARI_KODU, CARI_ADI, DONEM, BELGE_SAYISI, TUTAR)
+    where not exists (select 1 from BELRORA_AYLIKBA t where t.CARI_KODU = v.CARI_KODU and t.DONEM = v.DONEM);
+insert into BELRORA_RAPOR_CARIHAREKET_ZF067 (TARIHI, CARI_KOD)
+    select * from (values (to_char(date_trunc('month', current_date) - interval '1 day', 'DD.MM.YYYY'), '100001')) v (TARIHI, CARI_KOD)
+    where not exists (select 1 from BELRORA_RAPOR_CARIHAREKET_ZF067 t where t.TARIHI = v.TARIHI and t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_CARIMUTABAKAT (TARIHI, CARI_KOD, MUSTERI_ADI, BORC_BAKIYE, ALACAK_BAKIYE, CARI_ADRES, SEHIRADI, FAX)
+    select * from (values (to_char(date_trunc('month', current_date) - interval '1 day', 'DD.MM.YYYY'), '100001', 'Örnek Yapı Market', 1416, 0, 'Bağdat Caddesi 1, Kadıköy', 'İstanbul', '02121111112')) v (TARIHI, CARI_KOD, MUSTERI_ADI, BORC_BAKIYE, ALACAK_BAKIYE, CARI_ADRES, SEHIRADI, FAX)
+    where not exists (select 1 from BELRORA_CARIMUTABAKAT t where t.TARIHI = v.TARIHI and t.CARI_KOD = v.CARI_KOD);
+
+-- Turnover comparison, campaigns and bonuses.
+insert into BELRORA_RAPOR_KARSILASTIRMA (CARI_KOD, CARI_ISIM, KUMULE_GECEN_YIL_AB, KUMULE_BU_YIL_AB, KUMULE_GECEN_YIL_C, KUMULE_BU_YIL_C, KUMULE_GECEN_YIL_D, KUMULE_BU_YIL_D, KUMULE_GECEN_YIL_E, KUMULE_BU_YIL_E, KUMULE_GECEN_YIL_F, KUMULE_BU_YIL_F, GECEN_YIL_TOPLAM, BU_YIL_TOPLAM)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 100000, 120000, 50000, 45000, 0, 10000, 20000, 20000, 5000, 6000, 175000, 201000),
+        ('100600', 'Deneme İnşaat', 80000, 60000, 30000, 30000, 0, 0, 10000, 12000, 0, 0, 120000, 102000)
+    ) v (CARI_KOD, CARI_ISIM, KUMULE_GECEN_YIL_AB, KUMULE_BU_YIL_AB, KUMULE_GECEN_YIL_C, KUMULE_BU_YIL_C, KUMULE_GECEN_YIL_D, KUMULE_BU_YIL_D, KUMULE_GECEN_YIL_E, KUMULE_BU_YIL_E, KUMULE_GECEN_YIL_F, KUMULE_BU_YIL_F, GECEN_YIL_TOPLAM, BU_YIL_TOPLAM)
+    where not exists (select 1 from BELRORA_RAPOR_KARSILASTIRMA t where t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_RAPOR_KAMPANYALAR (BAYI_KOD, BAYI_ADI, KAMPANYA_ADI, BASLANGIC_TARIHI, BITIS_TARIHI, HEDEF, GERCEKLESEN)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Bahar Kampanyası', to_char(current_date - 30, 'DD.MM.YYYY'), to_char(current_date + 30, 'DD.MM.YYYY'), '50.000,00', '32.500,00'),
+        ('100600', 'Deneme İnşaat', 'Bahar Kampanyası', to_char(current_date - 30, 'DD.MM.YYYY'), to_char(current_date + 30, 'DD.MM.YYYY'), '40.000,00', '12.000,00')
+    ) v (BAYI_KOD, BAYI_ADI, KAMPANYA_ADI, BASLANGIC_TARIHI, BITIS_TARIHI, HEDEF, GERCEKLESEN)
+    where not exists (select 1 from BELRORA_RAPOR_KAMPANYALAR t where t.BAYI_KOD = v.BAYI_KOD and t.KAMPANYA_ADI = v.KAMPANYA_ADI);
+insert into BELRORA_RAPOR_PRIM1 (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'PS600001', '1. Çeyrek', '150.000,00', '120.000,00', '2.400,00'),
+        ('100600', 'Deneme İnşaat', 'PS600002', '1. Çeyrek', '100.000,00', '60.000,00', '0,00')
+    ) v (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_PRIM1 t where t.SOZLESMENO = v.SOZLESMENO);
+insert into BELRORA_RAPOR_PRIM2 (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'PS600001', 'Yıllık', '600.000,00', '201.000,00', '0,00'),
+        ('100600', 'Deneme İnşaat', 'PS600002', 'Yıllık', '400.000,00', '102.000,00', '0,00')
+    ) v (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_PRIM2 t where t.SOZLESMENO = v.SOZLESMENO);
+
+-- Card payments through the bank POS.
+insert into BELRORA_PAYMENT_MONITOR (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
+    select * from (values
+        (600, 'GET', '100001', CAST(current_date - 2 AS timestamp), 1, true, 'BO600001', 'Ali Bayi', 5000.00, 3, 'Onaylandı'),
+        (601, 'GET', '100001', CAST(current_date - 20 AS timestamp), 1, false, 'BO600002', 'Ali Bayi', 1200.00, 1, 'Yetersiz bakiye'),
+        (602, 'GET', '100600', CAST(current_date - 2 AS timestamp), 1, true, 'BO600003', 'Deniz Deneme', 3000.00, 1, 'Onaylandı')
+    ) v (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
+    where not exists (select 1 from BELRORA_PAYMENT_MONITOR t where t.BANKORDERID = v.BANKORDERID);
+insert into BELRORA_PAYMENT_MONITOR_INFO (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
+    select * from (values ('GET', 'BO600001', '100001', CAST(current_date - 2 AS timestamp), '4555 **** **** 1234', 'Ali Bayi', 5000.00, 5150.00, 3, 'Onaylandı')) v (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
+    where not exists (select 1 from BELRORA_PAYMENT_MONITOR_INFO t where t.BANKORDERID = v.BANKORDERID);
+
+-- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each.
+insert into BELRORA_SOZLESME (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
+    select * from (values
+        (12, 1, 2, 601, CAST(null AS integer), 1, 1, current_date - 60, current_date + 120, 'Kadıköy Konutları'),
+        (12, 1, 2, null, null, 1, 2, current_date - 200, current_date - 10, 'Moda Ofis Binası'),
+        (16, 600, 600, null, null, 2, 1, current_date - 30, current_date + 60, 'Alsancak AVM')
+    ) v (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
+    where not exists (select 1 from BELRORA_SOZLESME t where t.PROJE_ADI = v.PROJE_ADI);
+insert into BELRORA_VISITS (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
+    select * from (values
+        (12, 2, CAST(null AS integer), CAST(null AS integer), 1, '1', CAST(current_date - 3 AS timestamp), 'Örnek Yapı Market ziyareti'),
+        (12, 2, 601, null, 2, '1', CAST(current_date - 30 AS timestamp), 'Kadıköy şubesi ürün tanıtımı'),
+        (13, 2, null, null, 1, '2', CAST(current_date - 2 AS timestamp), 'Uygulama desteği'),
+        (17, 600, null, null, 1, '1', CAST(current_date - 1 AS timestamp), 'Deneme İnşaat ziyareti')
+    ) v (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
+    where not exists (select 1 from BELRORA_VISITS t where t.ACIKLAMA = v.ACIKLAMA);
+
+-- Waybills of order 600001 and 600003.
+insert into BELRORA_RAPOR_IRSALIYE_SEVK (BAYI_ADI, BAYI_KODU, IRSALIYE_NO, TESLIMAT_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, FIILI_MH_TARIHI, TOPLAM_AGIRLIK, TESLIMAT_MIKTARI, MALZEME_KODU, MALZEME_ADI, OLCU_BIRIMI, SAS_NO, ACIKLAMA)
+    select * from (values
+        ('Örnek Yapı Market', '100001', 'A600001', '0080600001', '100601', 'Örnek Yapı Market Kadıköy', to_char(current_date - 4, 'DD.MM.YYYY'), 6.25, 250, 'SY25', 'Seramik Yapıştırıcısı 25 kg', 'TORBA', '600001', 'Teslim edildi'),
+        ('Örnek Yapı Market', '100001', 'A600002', '0080600002', '100001', 'Örnek Yapı Market', to_char(current_date - 44, 'DD.MM.YYYY'), 0.40, 80, 'DD05', 'Derz Dolgu 5 kg', 'TORBA', '600002', 'Teslim edildi'),
+        ('Deneme İnşaat', '100600', 'A600003', '0080600003', '100600', 'Deneme İnşaat', to_char(current_date - 4, 'DD.MM.YYYY'), 5.00, 200, 'SY25', 'Seramik Yapıştırıcısı 25 kg', 'TORBA', '600003', 'Yolda')
+    ) v (BAYI_ADI, BAYI_KODU, IRSALIYE_NO, TESLIMAT_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, FIILI_MH_TARIHI, TOPLAM_AGIRLIK, TESLIMAT_MIKTARI, MALZEME_KODU, MALZEME_ADI, OLCU_BIRIMI, SAS_NO, ACIKLAMA)
+    where not exists (select 1 from BELRORA_RAPOR_IRSALIYE_SEVK t where t.TESLIMAT_NO = v.TESLIMAT_NO);
+insert into BELRORA_IRSALIYE_DETAY (TESLIMAT_NO, BAYI_KODU, IRSALIYE_NO, MALZEME_KODU, MALZEME_ADI, TESLIMAT_MIKTARI, OLCU_BIRIMI, SAS_NO)
+    select * from (values
+        ('0080600001', '100001', 'A600001', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', '600001'),
+        ('0080600003', '100600', 'A600003', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 200, 'TORBA', '600003')
+    ) v (TESLIMAT_NO, BAYI_KODU, IRSALIYE_NO, MALZEME_KODU, MALZEME_ADI, TESLIMAT_MIKTARI, OLCU_BIRIMI, SAS_NO)
+    where not exists (select 1 from BELRORA_IRSALIYE_DETAY t where t.TESLIMAT_NO = v.TESLIMAT_NO);
+insert into BELRORA_WAYBILLDETAIL (DELIVERYNO, WAYBILLNO, DELIVERYAREACODE, DELIVERYAREANAME, SHIPPINGADDRESS, DATEFIILI, TOTALWEIGHT, SASNO, INVOICE, DEALERCODE) values
+    ('0080600001', 'A600001', '100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', to_char(current_date - 4, 'DD.MM.YYYY'), '6,250', '600001', '0090600001', '100001'),
+    ('0080600003', 'A600003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', to_char(current_date - 4, 'DD.MM.YYYY'), '5,000', '600003', '0090600003', '100600')
+    on conflict do nothing;
+
+select setval('city_cityid_seq', (select max(CITYID) from CITY));
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('node_nodeid_seq', (select max(NODEID) from NODE));

@@ -398,7 +398,7 @@ CREATE TABLE IF NOT EXISTS BELRORA_VISITS (
     SUBRESELLERID integer,
     PROJECTID integer,
     VISITREASONID smallint,
-    VISITTYPEID integer,
+    VISITTYPEID varchar(20),
     STARTDATE timestamp,
     ACIKLAMA varchar(500)
 );

@@ -233,8 +233,6 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult Visits(RIVisit model)
         {
-            ViewBag.ReportData = new WVisitReportDAO().GetVisitData(model, MaxRow);
-
             if (model.Customer.Code == 0)
                 model.Customer = null;
             if (model.SubReseller.Code == 0)
@@ -251,12 +249,14 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {   // Satiş temsilcisi veya Uygulama Ustasi
                 ViewBag.isSalesRep = "true";
                 model.Party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyById(Dorlevel.CRM.Lib.LogonDetail.Current.PartyId);
+                model.PartyId = Dorlevel.CRM.Lib.LogonDetail.Current.PartyId;
             }
             else
             {
                 if (model.Party.Code == 0)
                     model.Party = null;
             }
+            ViewBag.ReportData = new WVisitReportDAO().GetVisitData(model, MaxRow);
             return NView(model);
         }
 

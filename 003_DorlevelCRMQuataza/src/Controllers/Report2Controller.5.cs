@@ -57,6 +57,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 ViewBag.isSalesRep = "true";
                 model.Party = PartyDAO.GetPartyById(LogonDetail.Current.PartyId);
+                model.PartyId = LogonDetail.Current.PartyId;
             }
             else if (model.Party.Code == 0) { model.Party = null; }
 
@@ -101,7 +102,6 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult Projects(RIProject model)
         {
-            ViewBag.ReportData = new WProjectReportDAO().GetProjectData(model, MaxRow);
             //Girilen isimler null kontrolü
             if (model.Reseller.Code == 0) { model.Reseller = null; }
             if (model.SubReseller.Code == 0) { model.SubReseller = null; }
@@ -125,9 +125,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 ViewBag.isSalesRep = "true";
                 model.Party = PartyDAO.GetPartyById(LogonDetail.Current.PartyId);
+                model.PartyId = LogonDetail.Current.PartyId;
             }
             else if (model.Party.Code == 0) { model.Party = null; }
             #endregion
+            ViewBag.ReportData = new WProjectReportDAO().GetProjectData(model, MaxRow);
             return NView(model);
         }
 
@@ -159,6 +161,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 ViewBag.isSalesRep = "true";
                 model.Party = PartyDAO.GetPartyById(LogonDetail.Current.PartyId);
+                model.PartyId = LogonDetail.Current.PartyId;
             }
             else if (model.Party.Code == 0) { model.Party = null; }
             #endregion

@@ -103,7 +103,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                 var parameters = new Dictionary<string, object>();
                 where += "er.ExcelReportId = :reportType";
                 where += " and er.NodeId = :nodeId";
-                parameters.Add("reportType", reportType.ToByte());
+                parameters.Add("reportType", reportType.ToByte().ToString());
                 if (nodeId.Assigned())
                 {
                     parameters.Add("nodeId", nodeId);
@@ -131,7 +131,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
         /// </summary>
         public int GetCountOfExcelReports(BELRORA_ExcelReportTypeEnum type, int? nodeId)
         {
-            var from = "from BELRORA_ExcelReportsEntity where ExcelReportId = " + type.ToByte() + " and NodeId=" + nodeId;
+            var from = "from BELRORA_ExcelReportsEntity where ExcelReportId = '" + type.ToByte() + "' and NodeId=" + nodeId;
 
             PageOf<BELRORA_ExcelReportsEntity> reports = CRMCommonDAO.PageOf<BELRORA_ExcelReportsEntity>(from, null, 1, 10);
             return reports.Total;
@@ -145,7 +145,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
         {
             using (NPersister Na = new NPersister())
             {
-                var sql = "delete from BELRORA_ExcelReportsEntity where ExcelReportId = " + type.ToByte() + " and NodeId = " + nodeId;
+                var sql = "delete from BELRORA_ExcelReportsEntity where ExcelReportId = '" + type.ToByte() + "' and NodeId = " + nodeId;
                 Na.CreateQuery(sql).ExecuteUpdate();
                 Na.Commit();
             }
