@@ -252,6 +252,9 @@ insert into BELRORA_YASLANDIRMA (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, V
         ('Deneme İnşaat', '0000100600', to_char(current_date - 4, 'DD.MM.YYYY'), 'Fatura 0090600003', to_char(current_date + 56, 'DD.MM.YYYY'), '7.080,00', 'B01', '396.480,00')
     ) v (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
     where not exists (select 1 from BELRORA_YASLANDIRMA t where t.ACIKLAMA = v.ACIKLAMA);
+insert into BELRORA_INVOICETOTAL (PARENTID, TUTAR)
+    select * from (values (1, '10.856,00'), (600, '7.080,00')) v (PARENTID, TUTAR)
+    where not exists (select 1 from BELRORA_INVOICETOTAL t where t.PARENTID = v.PARENTID);
 insert into BELRORA_RAPOR_GUNCELLEME (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
     select * from (values ('BELRORA_YASLANDIRMA', CAST(current_date AS timestamp))) v (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
     where not exists (select 1 from BELRORA_RAPOR_GUNCELLEME t where t.RAPOR_TABLO_ADI = v.RAPOR_TABLO_ADI);

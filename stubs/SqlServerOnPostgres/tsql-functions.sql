@@ -18,6 +18,8 @@ SET DateStyle = 'ISO, MDY';
 
 CREATE OR REPLACE FUNCTION tsql_bit_equals(flag boolean, number integer) RETURNS boolean
     LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT flag = (number <> 0) $$;
+CREATE OR REPLACE FUNCTION tsql_bit_equals(flag boolean, number text) RETURNS boolean
+    LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT flag = (CAST(number AS integer) <> 0) $$;
 
 DO $$
 BEGIN
@@ -32,6 +34,10 @@ BEGIN
     -- A BIT column compared with a number, as in CE.KILIT = 0.
     IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '=' AND oprleft = 'boolean'::regtype AND oprright = 'integer'::regtype) THEN
         CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = tsql_bit_equals);
+    END IF;
+    -- A BIT column compared with a text parameter, as in ISPAID = '1'.
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '=' AND oprleft = 'boolean'::regtype AND oprright = 'text'::regtype) THEN
+        CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = text, FUNCTION = tsql_bit_equals);
     END IF;
 END
 $$;

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 
 namespace Dorlevel.Framework.Persister.Database.Provider
 {
@@ -39,7 +40,9 @@ namespace Dorlevel.Framework.Persister.Database.Provider
 
         private DataTable Load(CommandBehavior behavior)
         {
-            var table = new DataTable();
+            // Columns are found by name without regard to case; the invariant culture keeps
+            // "TARIHI" and "tarihi" the same column under Turkish, where I and i differ.
+            var table = new DataTable { Locale = CultureInfo.InvariantCulture };
             using (var reader = SelectCommand.Command.ExecuteReader(behavior))
                 table.Load(reader);
             return table;
