@@ -366,6 +366,10 @@ insert into BELRORA_WAYBILLDETAIL (DELIVERYNO, WAYBILLNO, DELIVERYAREACODE, DELI
     ('0080600001', 'A600001', '100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', to_char(current_date - 4, 'DD.MM.YYYY'), '6,250', '600001', '0090600001', '100001'),
     ('0080600003', 'A600003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', to_char(current_date - 4, 'DD.MM.YYYY'), '5,000', '600003', '0090600003', '100600')
     on conflict do nothing;
+insert into BELRORA_NAKLIYEBILGILERI (TESLIMAT_NO, NAKLIYECI, PLAKA, SOFOR, SOFOR_TELEFON, CIKIS_TARIHI) values
+    ('0080600001', 'Örnek Nakliyat', '34 ABC 123', 'Kemal Şoför', '05321111111', to_char(current_date - 4, 'DD.MM.YYYY')),
+    ('0080600003', 'Ege Nakliyat', '35 DEF 456', 'Hasan Şoför', '05322222222', to_char(current_date - 4, 'DD.MM.YYYY'))
+    on conflict do nothing;
 
 select setval('city_cityid_seq', (select max(CITYID) from CITY));
 select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));

@@ -66,7 +66,7 @@ namespace Dorlevel.CRM.DataAccess
         {
             var dictionary = parameters as IDictionary;
             if (dictionary != null)
-                return dictionary.Cast<DictionaryEntry>().Select(entry => new KeyValuePair<string, object>((string)entry.Key, entry.Value));
+                return dictionary.Keys.Cast<object>().Select(key => new KeyValuePair<string, object>((string)key, dictionary[key]));
             return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
         }
 
