@@ -31,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content");
+            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files", "App_Data");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -60,6 +60,11 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
+                // The ERP's report tables, as a script of its own: it may hold ':', which NHibernate reads as a
+                // parameter.
+                var schema = persister.CreateDbDataAdapter();
+                schema.SelectCommand.CommandText = File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql"));
+                schema.LoadTable();
                 persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
                 persister.Commit();
             }
@@ -75,6 +80,28 @@ namespace Quataza.Tests
             HttpRuntime.ProcessRequest(request);
             request.Finished.WaitOne();
             return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), SetCookies = request.SetCookies.ToArray() };
+        }
+
+        /// <summary>
+        /// The SMTP port of the example account (ACCOUNTID 1), where the pages send their mails.
+        /// </summary>
+        public int SmtpPort()
+        {
+            using (var persister = new NPersister())
+            {
+                return Convert.ToInt32(persister.CreateSQLQuery("select SMTPPORT from ACCOUNT where ACCOUNTID = 1").UniqueResult());
+            }
+        }
+
+        /// <summary>
+        /// Puts a file where the pages' upload control leaves what a user chose (NFileUpload), as if it had been
+        /// uploaded under that name.
+        /// </summary>
+        public void Upload(string fileName, byte[] content)
+        {
+            var path = Dorlevel.Common.Mvc.Controls.Provider.NFileUpload.GetFilePath(fileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, content);
         }
 
         /// <summary>
