@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Web;
 
 namespace Dorlevel.Common.Mvc.Controls.Provider
 {
@@ -16,6 +18,24 @@ namespace Dorlevel.Common.Mvc.Controls.Provider
         public static void Delete(string fileName)
         {
             File.Delete(GetFilePath(fileName));
+        }
+
+        /// <summary>
+        /// Keeps the posted file in the temporary folder as "{guid}_{name}" and gives that name.
+        /// </summary>
+        public static string Save(HttpPostedFile file)
+        {
+            string fileName = UniqueName(file);
+            file.SaveAs(GetFilePath(fileName));
+            return fileName;
+        }
+
+        /// <summary>
+        /// The name "{guid}_{name}" under which a posted file is kept.
+        /// </summary>
+        public static string UniqueName(HttpPostedFile file)
+        {
+            return Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(file.FileName);
         }
     }
 }
