@@ -155,7 +155,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess
             {
                 string hql = "select c.Code as CustomerId from CustomerLookupEntity c where c.ExternalRef = :externalRef";
                 return persister.CreateQuery(hql)
-                                .SetParameter("externalRef", externalRef).UniqueResult<int>();
+                                .SetParameter("externalRef", externalRef.ToString()).UniqueResult<int>();
             }
         }
     }
