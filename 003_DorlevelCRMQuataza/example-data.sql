@@ -93,7 +93,6 @@ select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUS
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
 
-<<<<<<< HEAD
 -- Reports (dashboard, ERP report views, company information, regional Excel reports) -----------------------------
 -- The example dealer "Örnek Yapı Market" (customer 2, ERP code 100001) is served by the representative temsilci
 -- (code T01) and belongs to the head office's node 1, the regional manager's node. A second dealer, "Deneme İnşaat"
@@ -375,7 +374,7 @@ insert into BELRORA_NAKLIYEBILGILERI (TESLIMAT_NO, NAKLIYECI, PLAKA, SOFOR, SOFO
 select setval('city_cityid_seq', (select max(CITYID) from CITY));
 select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
 select setval('node_nodeid_seq', (select max(NODEID) from NODE));
-=======
+
 -- Products, prices, basket and orders -----------------------------------------------------------
 -- Three products with their lots and units under three product groups, the pricing conditions of the
 -- example dealer (customer code 100001), a construction site it delivers to, a project with its own
@@ -474,7 +473,6 @@ select setval('currency_currencyid_seq', (select max(CURRENCYID) from CURRENCY))
 select setval('fxrate_fxrateid_seq', (select max(FXRATEID) from FXRATE));
 select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
 select setval('belrora_project_code_seq', (select max(CODE) from BELRORA_PROJECT));
->>>>>>> main
 
 -- Announcements, promotion material, wishes, contact lists, targets and product-group images ------
 -- Promotion card specs by card type (TYPEID = PromoCardTypeEnum: 1 card, 2 numbered card, 3 canvas),
