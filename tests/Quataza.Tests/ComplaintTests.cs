@@ -61,7 +61,7 @@ namespace Quataza.Tests
         private static int MaxId(string table, string column)
         {
             var rows = Portal.Current.Rows("select coalesce(max(" + column + "), 0) from " + table);
-            return int.Parse(rows[0][0]);
+            return int.Parse(Convert.ToString(rows[0][0]));
         }
 
         private static bool MailSentTo(int from, params string[] recipients)
