@@ -31,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files");
+            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files", "App_Data");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -60,10 +60,11 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
-                // The ERP's tables first (without their comments, which hold colons that NHibernate
-                // would read as parameters), then the example rows.
-                var reportSchema = File.ReadAllLines(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql")).Where(line => !line.TrimStart().StartsWith("--"));
-                persister.CreateSQLQuery(string.Join("\n", reportSchema)).ExecuteUpdate();
+                // The ERP's report tables, as a script of its own: it may hold ':', which NHibernate reads as a
+                // parameter.
+                var schema = persister.CreateDbDataAdapter();
+                schema.SelectCommand.CommandText = File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql"));
+                schema.LoadTable();
                 persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
                 persister.Commit();
             }
@@ -149,6 +150,17 @@ namespace Quataza.Tests
                     .Select(row => (row as object[] ?? new[] { row }).Select(v => v == null ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
                     .ToArray();
             }
+        }
+
+        /// <summary>
+        /// Puts a file where the pages' upload control leaves what a user chose (NFileUpload), as if it had been
+        /// uploaded under that name.
+        /// </summary>
+        public void Upload(string fileName, byte[] content)
+        {
+            var path = Dorlevel.Common.Mvc.Controls.Provider.NFileUpload.GetFilePath(fileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, content);
         }
 
         /// <summary>
