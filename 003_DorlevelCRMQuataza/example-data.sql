@@ -37,14 +37,14 @@ insert into PARTY (PARTYID, NAME, USERNAME, ACTIVATIONSTATUS, ACCOUNTID, ISADMIN
 insert into PARTY (PARTYID, NAME, NAMESURNAME, USERNAME, PARTYPASS, ACTIVATIONSTATUS, ACCOUNTID, NODEID, ISADMIN,
                    ISTECHNICALADMIN, GOOGLEUSER, EMAILFORMAILBOX, EXTERNALREF, PERSPECTIVE) values
     (11, 'Bayi Kullanıcısı', 'Bayi Kullanıcısı', 'bayi', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 2, false, false, false, 'bayi@dealer.example', 'B01', 0),
-    (12, 'Satış Temsilcisi', 'Selim Temsilci', 'temsilci', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'temsilci@company.example', 'T01', 0),
-    (13, 'Uygulama Ustası', 'Ulaş Usta', 'usta', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'usta@company.example', 'U01', 0),
-    (14, 'Satış Destek', 'Seda Destek', 'destek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'destek@company.example', 'S01', 0),
-    (15, 'Müşteri Destek', 'Murat Destek', 'musteridestek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'musteridestek@company.example', 'M01', 0),
-    (16, 'Pazarlama', 'Pelin Pazarlama', 'pazarlama', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'pazarlama@company.example', 'P01', 0),
-    (17, 'Satış Müdürü', 'Mehmet Müdür', 'mudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'mudur@company.example', 'SM01', 0),
-    (18, 'Satış Bölge Müdürü', 'Bora Bölge', 'bolgemudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'bolgemudur@company.example', 'BM01', 0),
-    (19, 'Ürün Yöneticisi', 'Ümit Ürün', 'urun', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun@company.example', 'UY01', 0),
+    (12, 'Selim Temsilci', 'Selim Temsilci', 'temsilci', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'temsilci@company.example', 'T01', 0),
+    (13, 'Ulaş Usta', 'Ulaş Usta', 'usta', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'usta@company.example', 'U01', 0),
+    (14, 'Seda Destek', 'Seda Destek', 'destek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'destek@company.example', 'S01', 0),
+    (15, 'Murat Destek', 'Murat Destek', 'musteridestek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'musteridestek@company.example', 'M01', 0),
+    (16, 'Pelin Pazarlama', 'Pelin Pazarlama', 'pazarlama', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'pazarlama@company.example', 'P01', 0),
+    (17, 'Mehmet Müdür', 'Mehmet Müdür', 'mudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'mudur@company.example', 'SM01', 0),
+    (18, 'Bora Bölge', 'Bora Bölge', 'bolgemudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'bolgemudur@company.example', 'BM01', 0),
+    (19, 'Ümit Ürün', 'Ümit Ürün', 'urun', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun@company.example', 'UY01', 0),
     (20, 'Yönetici', 'Ayşe Yönetici', 'admin', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, true, false, false, 'admin@company.example', 'A01', 0)
     on conflict do nothing;
 
@@ -136,6 +136,387 @@ select setval('contact_contactid_seq', (select max(CONTACTID) from CONTACT));
 select setval('eventdef_eventdefid_seq', (select max(EVENTDEFID) from EVENTDEF));
 select setval('winlosereason_winlosereasonid_seq', (select max(WINLOSEREASONID) from WINLOSEREASON));
 
+-- Reports (dashboard, ERP report views, company information, regional Excel reports) -----------------------------
+-- The example dealer "Örnek Yapı Market" (customer 2, ERP code 100001) is served by the representative temsilci
+-- (code T01) and belongs to the head office's node 1, the regional manager's node. A second dealer, "Deneme İnşaat"
+-- (customer 600, code 100600, representative T02, region 600), has rows too, so that each user's scoping can be
+-- seen dropping them. "Örnek Yapı Market Kadıköy" (customer 601, code 100601) is the dealer's delivery customer.
+-- Dates are relative to the day of loading; the ERP's texts keep its formats (amounts '1.234,56', dates 'dd.mm.yyyy').
+-- The report tables have no keys, so each insert skips a row already there.
+
+insert into CITY (CITYID, CITY) values (600, 'İstanbul'), (601, 'İzmir') on conflict do nothing;
+
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL, CITYID) values
+    (600, 'Deneme İnşaat', '100600', 'Bayi', '02322222222', 'info@deneme.example', 601),
+    (601, 'Örnek Yapı Market Kadıköy', '100601', 'Teslim noktası', '02163333333', 'kadikoy@dealer.example', 600)
+    on conflict do nothing;
+update CUSTOMER set CITYID = 600 where CUSTOMERID = 2 and CITYID is null;
+
+insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXTERNAL, CUSTOMERID) values
+    (600, 'Ege Bölgesi', 'Bölge', 1, 3, 1, false, null)
+    on conflict do nothing;
+
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, PLASIYER_KODU, CARI_ADRES, KILIT) values
+    (2, 'T01', 'Bağdat Caddesi 1, Kadıköy', false),
+    (600, 'T02', 'Kordon Boyu 5, Alsancak', false),
+    (601, 'T01', 'Moda Caddesi 10, Kadıköy', false)
+    on conflict (CUSTOMERID) do update set PLASIYER_KODU = excluded.PLASIYER_KODU, CARI_ADRES = excluded.CARI_ADRES,
+        KILIT = excluded.KILIT where BELRORA_CUSTOMEREXT.PLASIYER_KODU is null;
+
+insert into BELRORA_TESLIMCARI (CARI_KOD, TESLIM_CARI)
+    select * from (values ('100001', '100601')) v (CARI_KOD, TESLIM_CARI)
+    where not exists (select 1 from BELRORA_TESLIMCARI t where t.CARI_KOD = v.CARI_KOD and t.TESLIM_CARI = v.TESLIM_CARI);
+
+insert into BELRORA_COMPANY_INFO (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Bağdat Caddesi 1, Kadıköy', 'İstanbul', '02121111111', 'Kadıköy', '1111111111'),
+        ('100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', 'İstanbul', '02163333333', 'Kadıköy', '1111111111'),
+        ('100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', 'İzmir', '02322222222', 'Alsancak', '2222222222')
+    ) v (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
+    where not exists (select 1 from BELRORA_COMPANY_INFO t where t.CARI_KOD = v.CARI_KOD);
+
+-- Orders. 600001 five days ago and 600002 forty days ago for the example dealer, 600003 for the other dealer.
+insert into BELRORA_SIPARIS_OZET (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '12.500,00', 'T01', 1),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', '4.200,50', 'T01', 1),
+        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', '9.900,00', 'T02', 600)
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_SIPARIS_OZET t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_SIPARIS_TUMOZET (SAS_NO, MALZEME_ADI)
+    select * from (values ('600001', 'Seramik Yapıştırıcısı 25 kg'), ('600002', 'Derz Dolgu 5 kg'), ('600003', 'Seramik Yapıştırıcısı 25 kg')) v (SAS_NO, MALZEME_ADI)
+    where not exists (select 1 from BELRORA_SIPARIS_TUMOZET t where t.SAS_NO = v.SAS_NO and t.MALZEME_ADI = v.MALZEME_ADI);
+
+insert into BELRORA_ACIKSIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+    select * from (values
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 150, 'TORBA'),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 200, 0, 'TORBA'),
+        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 300, 'TORBA')
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+    where not exists (select 1 from BELRORA_ACIKSIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_BEKLEYEN_SIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('600011', current_date - 1, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 100, 'TORBA', '3.000,00', 'T01', 1),
+        ('600012', current_date - 20, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 50, 'TORBA', '750,00', 'T01', 1),
+        ('600013', current_date - 2, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 80, 'TORBA', '2.400,00', 'T02', 600)
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_BEKLEYEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_BUGUN_GIRILEN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '1500.00', '600021', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 50, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '500.00', '600022', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 40, 'TORBA', 'T01', 1),
+        ('100600', 'Deneme İnşaat', '2000.00', '600023', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 70, 'TORBA', 'T02', 600)
+    ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_BUGUN_GIRILEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_FATURALASAN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '8000.00', '600031', current_date - 4, '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '1200.00', '600032', current_date - 45, '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 80, 'TORBA', 'T01', 1),
+        ('100600', 'Deneme İnşaat', '6000.00', '600033', current_date - 4, '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 200, 'TORBA', 'T02', 600)
+    ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
+    where not exists (select 1 from BELRORA_FATURALASAN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
+
+insert into BELRORA_SIPARIS_KALEM (SAS_NO, KALEM, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    select * from (values
+        ('600001', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 'TORBA', '10.000,00'),
+        ('600001', '20', 'DD05', 'Derz Dolgu 5 kg', 100, 'TORBA', '2.500,00'),
+        ('600003', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 'TORBA', '9.900,00')
+    ) v (SAS_NO, KALEM, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    where not exists (select 1 from BELRORA_SIPARIS_KALEM t where t.SAS_NO = v.SAS_NO and t.KALEM = v.KALEM);
+
+insert into BELRORA_ORDERDETAIL (SASNO, DOCUMENTDATE, SALEDOCUMENT, DELIVERYAREACODE, DELIVERYAREANAME, DELIVERYAREAADDRESS, DELIVERYBLOCK, NETAMOUNT1, KDV, TOTAL, DEALERCODE, ORDEREXPLANATION) values
+    ('600001', current_date - 5, '0060000001', '100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', '', 12500, 2500, 15000, '100001', 'Kadıköy şubesine teslim'),
+    ('600003', current_date - 3, '0060000003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', '', 9900, 1980, 11880, '100600', '')
+    on conflict do nothing;
+
+-- Dashboard totals, the example dealer's and the other dealer's rows; the node figures are node 1's.
+insert into BELRORA_TODAYORDERSWITHTONE (BAYI_KODU, TOPLAM, TONE)
+    select * from (values ('100001', '2000,00', 2.25), ('100600', '2000,00', 1.75)) v (BAYI_KODU, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_TODAYORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_PENDINGORDERSWITHTONE (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    select * from (values ('100001', current_date, '3750,00', 3.5), ('100600', current_date, '2400,00', 2)) v (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_PENDINGORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_INVOICEDORDERSWITHTONE (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    select * from (values ('100001', current_date, '8000,00', 6.25), ('100600', current_date, '6000,00', 5)) v (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
+    where not exists (select 1 from BELRORA_INVOICEDORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
+insert into BELRORA_MONTHLY_REGIONAL_SALE (NODEID, AMOUNT, TONE)
+    select * from (values (1, 60000, 50), (600, 40000, 30)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_MONTHLY_REGIONAL_SALE t where t.NODEID = v.NODEID);
+insert into BELRORA_PERSONELACTUALTARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 45000, 40), (600, 10000, 8)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERSONELACTUALTARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERIODICNODETARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 180000, 150), (600, 120000, 90)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERIODICNODETARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERIODICACTUALPERSONELTARGET (NODEID, AMOUNT, TONE)
+    select * from (values (1, 90000, 60), (600, 30000, 20)) v (NODEID, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERIODICACTUALPERSONELTARGET t where t.NODEID = v.NODEID);
+insert into BELRORA_PERSONALSALETARGET (PARTYCODE, YEAR, AMOUNT, TONE)
+    select * from (values ('T01', CAST(extract(year from current_date) AS integer), '500,5', '400'), ('T02', CAST(extract(year from current_date) AS integer), '300', '200')) v (PARTYCODE, YEAR, AMOUNT, TONE)
+    where not exists (select 1 from BELRORA_PERSONALSALETARGET t where t.PARTYCODE = v.PARTYCODE and t.YEAR = v.YEAR);
+insert into BELRORA_RAPOR_SAPFATURA (BAYI_KODU, YARATMA_TARIHI, NET_DEGER, FATURALANAN_MIKTAR)
+    select * from (values
+        ('100001', to_char(current_date - 4, 'MM.DD.YYYY'), '125.000,00', '100.000'),
+        ('100001', to_char(current_date - 4, 'MM.DD.YYYY'), '-25.000,00', '20.000'),
+        ('100600', to_char(current_date - 4, 'MM.DD.YYYY'), '70.000,00', '50.000')
+    ) v (BAYI_KODU, YARATMA_TARIHI, NET_DEGER, FATURALANAN_MIKTAR)
+    where not exists (select 1 from BELRORA_RAPOR_SAPFATURA t where t.BAYI_KODU = v.BAYI_KODU and t.NET_DEGER = v.NET_DEGER);
+
+-- Invoices, ageing (open invoices) and banks.
+insert into BELRORA_ODEMEKOSUL (ANAHTAR, VADE)
+    select * from (values ('Z060', 60)) v (ANAHTAR, VADE) where not exists (select 1 from BELRORA_ODEMEKOSUL t where t.ANAHTAR = v.ANAHTAR);
+insert into BELRORA_FATURADETAY (BAYI_ADI, BAYI_KODU, YARATMA_TARIHI, FATURA_BELGESI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, GENEL_TOPLAM, SABIT_VADE, ODEME_KOSULU, VADE_TARIHI, MALZEME_ADI)
+    select * from (values
+        ('Örnek Yapı Market', '100001', current_date - 4, '0090600001', '100601', 'Örnek Yapı Market Kadıköy', '9.440,00', '00.00.0000', 'Z060', '5', 'Seramik Yapıştırıcısı 25 kg'),
+        ('Örnek Yapı Market', '100001', current_date - 45, '0090600002', '100001', 'Örnek Yapı Market', '1.416,00', to_char(current_date + 15, 'DD.MM.YYYY'), 'Z060', '0', 'Derz Dolgu 5 kg'),
+        ('Deneme İnşaat', '100600', current_date - 4, '0090600003', '100600', 'Deneme İnşaat', '7.080,00', '00.00.0000', 'Z060', '0', 'Seramik Yapıştırıcısı 25 kg')
+    ) v (BAYI_ADI, BAYI_KODU, YARATMA_TARIHI, FATURA_BELGESI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, GENEL_TOPLAM, SABIT_VADE, ODEME_KOSULU, VADE_TARIHI, MALZEME_ADI)
+    where not exists (select 1 from BELRORA_FATURADETAY t where t.FATURA_BELGESI = v.FATURA_BELGESI);
+insert into BELRORA_FATURA_DETAYBILGILERI (FATURA_BELGESI, BAYI_KODU, KALEM, MALZEME_KODU, MALZEME_ADI, FATURALANAN_MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    select * from (values
+        ('0090600001', '100001', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', '250', 'TORBA', '8.000,00'),
+        ('0090600003', '100600', '10', 'SY25', 'Seramik Yapıştırıcısı 25 kg', '200', 'TORBA', '6.000,00')
+    ) v (FATURA_BELGESI, BAYI_KODU, KALEM, MALZEME_KODU, MALZEME_ADI, FATURALANAN_MIKTAR, OLCU_BIRIMI, NET_TUTAR)
+    where not exists (select 1 from BELRORA_FATURA_DETAYBILGILERI t where t.FATURA_BELGESI = v.FATURA_BELGESI and t.KALEM = v.KALEM);
+insert into BELRORA_INVOICEDETAIL (INVOICEDOCUMENT, CREATIONDATE, DEALERCODE, DEALERNAME, DELIVERYCODE, DELIVERYNAME, SALEDOCUMENT, SASNO, SHIPPINGDATE, PAYMENTCONDITIONS, EXPIRYDATE, FIXEDEXPIRY, NETAMOUNT1, KDV, TOTALAMOUNT, INVOICETYPE) values
+    ('0090600001', current_date - 4, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '0060000001', '600001', current_date - 4, '60 gün', to_char(current_date + 61, 'DD.MM.YYYY'), '00.00.0000', '8.000,00', '1.440,00', '9.440,00', 'ZBFR'),
+    ('0090600003', current_date - 4, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', '0060000003', '600003', current_date - 4, '60 gün', to_char(current_date + 56, 'DD.MM.YYYY'), '00.00.0000', '6.000,00', '1.080,00', '7.080,00', 'ZBFR')
+    on conflict do nothing;
+insert into BELRORA_BANKALAR (KOD, BANKA_ADI)
+    select * from (values ('B01', 'Örnek Bankası')) v (KOD, BANKA_ADI) where not exists (select 1 from BELRORA_BANKALAR t where t.KOD = v.KOD);
+insert into BELRORA_YASLANDIRMA (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
+    select * from (values
+        ('Örnek Yapı Market', '0000100001', to_char(current_date - 4, 'DD.MM.YYYY'), 'Fatura 0090600001', to_char(current_date + 61, 'DD.MM.YYYY'), '9.440,00', 'B01', '566.400,00'),
+        ('Örnek Yapı Market', '0000100001', to_char(current_date - 45, 'DD.MM.YYYY'), 'Fatura 0090600002', to_char(current_date + 15, 'DD.MM.YYYY'), '1.416,00', 'B01', '21.240,00'),
+        ('Deneme İnşaat', '0000100600', to_char(current_date - 4, 'DD.MM.YYYY'), 'Fatura 0090600003', to_char(current_date + 56, 'DD.MM.YYYY'), '7.080,00', 'B01', '396.480,00')
+    ) v (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
+    where not exists (select 1 from BELRORA_YASLANDIRMA t where t.ACIKLAMA = v.ACIKLAMA);
+insert into BELRORA_INVOICETOTAL (PARENTID, TUTAR)
+    select * from (values (1, '10.856,00'), (600, '7.080,00')) v (PARENTID, TUTAR)
+    where not exists (select 1 from BELRORA_INVOICETOTAL t where t.PARENTID = v.PARENTID);
+insert into BELRORA_RAPOR_GUNCELLEME (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
+    select * from (values ('BELRORA_YASLANDIRMA', CAST(current_date AS timestamp))) v (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
+    where not exists (select 1 from BELRORA_RAPOR_GUNCELLEME t where t.RAPOR_TABLO_ADI = v.RAPOR_TABLO_ADI);
+
+-- Cheques, risk, account transactions, BA-BS and the account reconciliation of last month's end.
+insert into BELRORA_CEKSENET (ID_COSTOMER, CUSTOMER_NAME, DOCUMENT_TYPE, DOCUMENT_NO, DUE_DATE, AMOUNT)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Çek', 'C600001', to_char(current_date + 30, 'DD.MM.YYYY'), '5.000,00'),
+        ('100001', 'Örnek Yapı Market', 'Senet', 'S600002', to_char(current_date + 60, 'DD.MM.YYYY'), '2.500,00'),
+        ('100600', 'Deneme İnşaat', 'Çek', 'C600003', to_char(current_date + 45, 'DD.MM.YYYY'), '4.000,00')
+    ) v (ID_COSTOMER, CUSTOMER_NAME, DOCUMENT_TYPE, DOCUMENT_NO, DUE_DATE, AMOUNT)
+    where not exists (select 1 from BELRORA_CEKSENET t where t.DOCUMENT_NO = v.DOCUMENT_NO);
+insert into BELRORA_RAPOR_RISK_ZF075 (CARI_KOD, CARI_ISIM, TOPLAM_RISK, KULLANILABILIRLIK, KENDI_CEKI, CIROLU_CEKI, ACIK_HESABI, TEMINATLAR, ODEME_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', '18.356,00', '50.000,00', '5.000,00', '2.500,00', '10.856,00', '20.000,00', '3.750,00'),
+        ('100600', 'Deneme İnşaat', '11.080,00', '30.000,00', '4.000,00', '0,00', '7.080,00', '10.000,00', '2.400,00')
+    ) v (CARI_KOD, CARI_ISIM, TOPLAM_RISK, KULLANILABILIRLIK, KENDI_CEKI, CIROLU_CEKI, ACIK_HESABI, TEMINATLAR, ODEME_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_RISK_ZF075 t where t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_RAPOR_CARI_HAREKET (CARI_KOD, TARIHI, BELGE_NO, ACIKLAMA, BORC, ALACAK, BAKIYE)
+    select * from (values
+        ('100001', to_char(current_date - 45, 'DD.MM.YYYY'), '0090600002', 'Fatura', '1.416,00', '0,00', '1.416,00'),
+        ('100001', to_char(current_date - 4, 'DD.MM.YYYY'), '0090600001', 'Fatura', '9.440,00', '0,00', '10.856,00'),
+        ('100600', to_char(current_date - 4, 'DD.MM.YYYY'), '0090600003', 'Fatura', '7.080,00', '0,00', '7.080,00')
+    ) v (CARI_KOD, TARIHI, BELGE_NO, ACIKLAMA, BORC, ALACAK, BAKIYE)
+    where not exists (select 1 from BELRORA_RAPOR_CARI_HAREKET t where t.BELGE_NO = v.BELGE_NO);
+insert into BELRORA_AYLIKBA (CARI_KODU, CARI_ADI, DONEM, BELGE_SAYISI, TUTAR)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', to_char(current_date - 40, 'YYYY-MM'), 1, '1.416,00'),
+        ('100600', 'Deneme İnşaat', to_char(current_date - 40, 'YYYY-MM'), 2, '14.160,00')
+    ) v (CARI_KODU, CARI_ADI, DONEM, BELGE_SAYISI, TUTAR)
+    where not exists (select 1 from BELRORA_AYLIKBA t where t.CARI_KODU = v.CARI_KODU and t.DONEM = v.DONEM);
+insert into BELRORA_RAPOR_CARIHAREKET_ZF067 (TARIHI, CARI_KOD)
+    select * from (values (to_char(date_trunc('month', current_date) - interval '1 day', 'DD.MM.YYYY'), '100001')) v (TARIHI, CARI_KOD)
+    where not exists (select 1 from BELRORA_RAPOR_CARIHAREKET_ZF067 t where t.TARIHI = v.TARIHI and t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_CARIMUTABAKAT (TARIHI, CARI_KOD, MUSTERI_ADI, BORC_BAKIYE, ALACAK_BAKIYE, CARI_ADRES, SEHIRADI, FAX)
+    select * from (values (to_char(date_trunc('month', current_date) - interval '1 day', 'DD.MM.YYYY'), '100001', 'Örnek Yapı Market', 1416, 0, 'Bağdat Caddesi 1, Kadıköy', 'İstanbul', '02121111112')) v (TARIHI, CARI_KOD, MUSTERI_ADI, BORC_BAKIYE, ALACAK_BAKIYE, CARI_ADRES, SEHIRADI, FAX)
+    where not exists (select 1 from BELRORA_CARIMUTABAKAT t where t.TARIHI = v.TARIHI and t.CARI_KOD = v.CARI_KOD);
+
+-- Turnover comparison, campaigns and bonuses.
+insert into BELRORA_RAPOR_KARSILASTIRMA (CARI_KOD, CARI_ISIM, KUMULE_GECEN_YIL_AB, KUMULE_BU_YIL_AB, KUMULE_GECEN_YIL_C, KUMULE_BU_YIL_C, KUMULE_GECEN_YIL_D, KUMULE_BU_YIL_D, KUMULE_GECEN_YIL_E, KUMULE_BU_YIL_E, KUMULE_GECEN_YIL_F, KUMULE_BU_YIL_F, GECEN_YIL_TOPLAM, BU_YIL_TOPLAM)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 100000, 120000, 50000, 45000, 0, 10000, 20000, 20000, 5000, 6000, 175000, 201000),
+        ('100600', 'Deneme İnşaat', 80000, 60000, 30000, 30000, 0, 0, 10000, 12000, 0, 0, 120000, 102000)
+    ) v (CARI_KOD, CARI_ISIM, KUMULE_GECEN_YIL_AB, KUMULE_BU_YIL_AB, KUMULE_GECEN_YIL_C, KUMULE_BU_YIL_C, KUMULE_GECEN_YIL_D, KUMULE_BU_YIL_D, KUMULE_GECEN_YIL_E, KUMULE_BU_YIL_E, KUMULE_GECEN_YIL_F, KUMULE_BU_YIL_F, GECEN_YIL_TOPLAM, BU_YIL_TOPLAM)
+    where not exists (select 1 from BELRORA_RAPOR_KARSILASTIRMA t where t.CARI_KOD = v.CARI_KOD);
+insert into BELRORA_RAPOR_KAMPANYALAR (BAYI_KOD, BAYI_ADI, KAMPANYA_ADI, BASLANGIC_TARIHI, BITIS_TARIHI, HEDEF, GERCEKLESEN)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'Bahar Kampanyası', to_char(current_date - 30, 'DD.MM.YYYY'), to_char(current_date + 30, 'DD.MM.YYYY'), '50.000,00', '32.500,00'),
+        ('100600', 'Deneme İnşaat', 'Bahar Kampanyası', to_char(current_date - 30, 'DD.MM.YYYY'), to_char(current_date + 30, 'DD.MM.YYYY'), '40.000,00', '12.000,00')
+    ) v (BAYI_KOD, BAYI_ADI, KAMPANYA_ADI, BASLANGIC_TARIHI, BITIS_TARIHI, HEDEF, GERCEKLESEN)
+    where not exists (select 1 from BELRORA_RAPOR_KAMPANYALAR t where t.BAYI_KOD = v.BAYI_KOD and t.KAMPANYA_ADI = v.KAMPANYA_ADI);
+insert into BELRORA_RAPOR_PRIM1 (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'PS600001', '1. Çeyrek', '150.000,00', '120.000,00', '2.400,00'),
+        ('100600', 'Deneme İnşaat', 'PS600002', '1. Çeyrek', '100.000,00', '60.000,00', '0,00')
+    ) v (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_PRIM1 t where t.SOZLESMENO = v.SOZLESMENO);
+insert into BELRORA_RAPOR_PRIM2 (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    select * from (values
+        ('100001', 'Örnek Yapı Market', 'PS600001', 'Yıllık', '600.000,00', '201.000,00', '0,00'),
+        ('100600', 'Deneme İnşaat', 'PS600002', 'Yıllık', '400.000,00', '102.000,00', '0,00')
+    ) v (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
+    where not exists (select 1 from BELRORA_RAPOR_PRIM2 t where t.SOZLESMENO = v.SOZLESMENO);
+
+-- Card payments through the bank POS.
+insert into BELRORA_PAYMENT_MONITOR (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
+    select * from (values
+        (600, 'GET', '100001', CAST(current_date - 2 AS timestamp), 1, true, 'BO600001', 'Ali Bayi', 5000.00, 3, 'Onaylandı'),
+        (601, 'GET', '100001', CAST(current_date - 20 AS timestamp), 1, false, 'BO600002', 'Ali Bayi', 1200.00, 1, 'Yetersiz bakiye'),
+        (602, 'GET', '100600', CAST(current_date - 2 AS timestamp), 1, true, 'BO600003', 'Deniz Deneme', 3000.00, 1, 'Onaylandı')
+    ) v (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
+    where not exists (select 1 from BELRORA_PAYMENT_MONITOR t where t.BANKORDERID = v.BANKORDERID);
+insert into BELRORA_PAYMENT_MONITOR_INFO (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
+    select * from (values ('GET', 'BO600001', '100001', CAST(current_date - 2 AS timestamp), '4555 **** **** 1234', 'Ali Bayi', 5000.00, 5150.00, 3, 'Onaylandı')) v (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
+    where not exists (select 1 from BELRORA_PAYMENT_MONITOR_INFO t where t.BANKORDERID = v.BANKORDERID);
+
+-- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each.
+insert into BELRORA_SOZLESME (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
+    select * from (values
+        (12, 1, 2, 601, CAST(null AS integer), 1, 1, current_date - 60, current_date + 120, 'Kadıköy Konutları'),
+        (12, 1, 2, null, null, 1, 2, current_date - 200, current_date - 10, 'Moda Ofis Binası'),
+        (16, 600, 600, null, null, 2, 1, current_date - 30, current_date + 60, 'Alsancak AVM')
+    ) v (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
+    where not exists (select 1 from BELRORA_SOZLESME t where t.PROJE_ADI = v.PROJE_ADI);
+insert into BELRORA_VISITS (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
+    select * from (values
+        (12, 2, CAST(null AS integer), CAST(null AS integer), 1, '1', CAST(current_date - 3 AS timestamp), 'Örnek Yapı Market ziyareti'),
+        (12, 2, 601, null, 2, '1', CAST(current_date - 30 AS timestamp), 'Kadıköy şubesi ürün tanıtımı'),
+        (13, 2, null, null, 1, '2', CAST(current_date - 2 AS timestamp), 'Uygulama desteği'),
+        (17, 600, null, null, 1, '1', CAST(current_date - 1 AS timestamp), 'Deneme İnşaat ziyareti')
+    ) v (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
+    where not exists (select 1 from BELRORA_VISITS t where t.ACIKLAMA = v.ACIKLAMA);
+
+-- Waybills of order 600001 and 600003.
+insert into BELRORA_RAPOR_IRSALIYE_SEVK (BAYI_ADI, BAYI_KODU, IRSALIYE_NO, TESLIMAT_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, FIILI_MH_TARIHI, TOPLAM_AGIRLIK, TESLIMAT_MIKTARI, MALZEME_KODU, MALZEME_ADI, OLCU_BIRIMI, SAS_NO, ACIKLAMA)
+    select * from (values
+        ('Örnek Yapı Market', '100001', 'A600001', '0080600001', '100601', 'Örnek Yapı Market Kadıköy', to_char(current_date - 4, 'DD.MM.YYYY'), 6.25, 250, 'SY25', 'Seramik Yapıştırıcısı 25 kg', 'TORBA', '600001', 'Teslim edildi'),
+        ('Örnek Yapı Market', '100001', 'A600002', '0080600002', '100001', 'Örnek Yapı Market', to_char(current_date - 44, 'DD.MM.YYYY'), 0.40, 80, 'DD05', 'Derz Dolgu 5 kg', 'TORBA', '600002', 'Teslim edildi'),
+        ('Deneme İnşaat', '100600', 'A600003', '0080600003', '100600', 'Deneme İnşaat', to_char(current_date - 4, 'DD.MM.YYYY'), 5.00, 200, 'SY25', 'Seramik Yapıştırıcısı 25 kg', 'TORBA', '600003', 'Yolda')
+    ) v (BAYI_ADI, BAYI_KODU, IRSALIYE_NO, TESLIMAT_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, FIILI_MH_TARIHI, TOPLAM_AGIRLIK, TESLIMAT_MIKTARI, MALZEME_KODU, MALZEME_ADI, OLCU_BIRIMI, SAS_NO, ACIKLAMA)
+    where not exists (select 1 from BELRORA_RAPOR_IRSALIYE_SEVK t where t.TESLIMAT_NO = v.TESLIMAT_NO);
+insert into BELRORA_IRSALIYE_DETAY (TESLIMAT_NO, BAYI_KODU, IRSALIYE_NO, MALZEME_KODU, MALZEME_ADI, TESLIMAT_MIKTARI, OLCU_BIRIMI, SAS_NO)
+    select * from (values
+        ('0080600001', '100001', 'A600001', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', '600001'),
+        ('0080600003', '100600', 'A600003', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 200, 'TORBA', '600003')
+    ) v (TESLIMAT_NO, BAYI_KODU, IRSALIYE_NO, MALZEME_KODU, MALZEME_ADI, TESLIMAT_MIKTARI, OLCU_BIRIMI, SAS_NO)
+    where not exists (select 1 from BELRORA_IRSALIYE_DETAY t where t.TESLIMAT_NO = v.TESLIMAT_NO);
+insert into BELRORA_WAYBILLDETAIL (DELIVERYNO, WAYBILLNO, DELIVERYAREACODE, DELIVERYAREANAME, SHIPPINGADDRESS, DATEFIILI, TOTALWEIGHT, SASNO, INVOICE, DEALERCODE) values
+    ('0080600001', 'A600001', '100601', 'Örnek Yapı Market Kadıköy', 'Moda Caddesi 10, Kadıköy', to_char(current_date - 4, 'DD.MM.YYYY'), '6,250', '600001', '0090600001', '100001'),
+    ('0080600003', 'A600003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', to_char(current_date - 4, 'DD.MM.YYYY'), '5,000', '600003', '0090600003', '100600')
+    on conflict do nothing;
+insert into BELRORA_NAKLIYEBILGILERI (TESLIMAT_NO, NAKLIYECI, PLAKA, SOFOR, SOFOR_TELEFON, CIKIS_TARIHI) values
+    ('0080600001', 'Örnek Nakliyat', '34 ABC 123', 'Kemal Şoför', '05321111111', to_char(current_date - 4, 'DD.MM.YYYY')),
+    ('0080600003', 'Ege Nakliyat', '35 DEF 456', 'Hasan Şoför', '05322222222', to_char(current_date - 4, 'DD.MM.YYYY'))
+    on conflict do nothing;
+
+select setval('city_cityid_seq', (select max(CITYID) from CITY));
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('node_nodeid_seq', (select max(NODEID) from NODE));
+
+-- Products, prices, basket and orders -----------------------------------------------------------
+-- Three products with their lots and units under three product groups, the pricing conditions of the
+-- example dealer (customer code 100001), a construction site it delivers to, a project with its own
+-- price, the region's order mail address and the rates of two foreign currencies.
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL) values
+    (100, 'Örnek Şantiye Teslim Noktası', '100101', 'Şantiye', '02122222222', 'santiye@dealer.example')
+    on conflict do nothing;
+
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, SALESOFFICE, SHIPPINGCONDITION, PLASIYER_KODU, KILIT, RESELLERGROUP) values
+    (2, 'R01', 'FR', 'T01', false, 'Z001'),
+    (100, 'R01', 'FR', 'T01', false, 'Z001')
+    on conflict do nothing;
+
+insert into BELRORA_DELIVERYCUSTOMER (ID, CUSTOMERID, DELIVERYCUSTOMERID) values
+    (100, 2, 2),
+    (101, 2, 100)
+    on conflict do nothing;
+
+insert into BELRORA_EMAIL (REGIONCODE, EMAIL, DESCRIPTION) values
+    ('R01', 'bolge1@company.example', 'Bölge 1 sipariş')
+    on conflict do nothing;
+
+insert into VATRATE (VATRATEID, NAME, RATERATIO) values (100, 'KDV %18', 18) on conflict do nothing;
+
+insert into CURRENCY (CURRENCYID, NAME) values (100, 'EUR'), (101, 'USD') on conflict do nothing;
+
+insert into FXRATE (FXRATEID, RATEDATE, CURRENCYID, BUYINGRATE, SELLINGRATE) values
+    (100, current_date - 1, 100, 34.9, 35.1),
+    (101, current_date - 1, 101, 32.1, 32.3)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP1 (CODE, DESCRIPTION, PRODUCTTYPE) values
+    (101, 'Yapıştırıcılar', 'M'),
+    (102, 'Yalıtım', 'M')
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP2 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE) values
+    (111, 'Seramik Yapıştırıcıları', 101, 'M'),
+    (112, 'Derz Dolguları', 101, 'M'),
+    (121, 'Su Yalıtımı', 102, 'M')
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTGROUP3 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE, STOCKBEGINCODE, FLAG) values
+    (1111, 'Çimento Esaslı Yapıştırıcılar', 111, 'M', '1110', ' '),
+    (1121, 'Çimento Esaslı Derzler', 112, 'M', '1120', ' '),
+    (1211, 'Sürme Membranlar', 121, 'M', '1210', ' ')
+    on conflict do nothing;
+
+insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, PRODUCTSHORTNAME, EXTERNALREF, EXPLANATION, DESCRIPTION, VATRATEID, LISTPRICE, CURRENCYID) values
+    (101, 'Seramik Yapıştırıcı 25 kg', 'Seramik Yapıştırıcı 25 kg', 'SY25', '1110101', 'Gri, çimento esaslı seramik yapıştırıcısı', 'Torba', 100, 150, 1),
+    (102, 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu Beyaz 5 kg', 'DD5', '1120201', 'Beyaz derz dolgu', 'Kova', 100, 24, 1),
+    (103, 'Su Yalıtım Membranı 20 kg', 'Su Yalıtım Membranı 20 kg', 'SYM20', '1210301', 'Çift bileşenli sürme membran', 'Set', 100, 12.5, 100)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTEXT (PRODUCTID, MATERIALGROUP, MATERIALGROUP2, MATERIALGROUP5, SHIPPINGPOINT, MEASUREMENT, UNITWEIGHT) values
+    (101, '11', '111', '1111', '1000', 'TORBA', 25),
+    (102, '12', '112', '1121', '1000', 'KOVA', 5),
+    (103, '61', '121', '1211', '1000', 'SET', 20)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTLIST (PRODUCTID, ACCOUNTID, QUAMTITY, PRODUCTSHORTNAME, PRODUCTNAME, EXPLANATION, PRODUCTGROUPID,
+                                 PRODUCTGROUPDESC, STATUSID, STATUSDESC, LISTPRICE, RATERATIO, CURRENCYID, CURRENCY, EXTERNALREF,
+                                 CURRENCYCODE, MATERIALGROUP, MATERIALGROUP2, MATERIALGROUP5, SHIPPINGPOINT, MEASUREMENT, UNITWEIGHT) values
+    (101, 1, 0, 'SY25', 'Seramik Yapıştırıcı 25 kg', 'Gri, çimento esaslı seramik yapıştırıcısı', 1111, 'Çimento Esaslı Yapıştırıcılar', 1, 'Aktif', 150, 18, 1, 'TL', '1110101', 'TL', '11', '111', '1111', '1000', 'TORBA', 25),
+    (102, 1, 0, 'DD5', 'Derz Dolgu Beyaz 5 kg', 'Beyaz derz dolgu', 1121, 'Çimento Esaslı Derzler', 1, 'Aktif', 24, 18, 1, 'TL', '1120201', 'TL', '12', '112', '1121', '1000', 'KOVA', 5),
+    (103, 1, 0, 'SYM20', 'Su Yalıtım Membranı 20 kg', 'Çift bileşenli sürme membran', 1211, 'Sürme Membranlar', 1, 'Aktif', 12.5, 18, 100, 'EUR', '1210301', 'EUR', '61', '121', '1211', '1000', 'SET', 20)
+    on conflict do nothing;
+
+insert into BELRORA_LOT (PRODUCTID, LOT) values (101, 40), (102, 12), (103, 10) on conflict do nothing;
+
+insert into BELRORA_MOSTORDEREDPRODUCTS (PRODUCTID, PARTYID, CUSTOMERID) values (101, 11, 2) on conflict do nothing;
+
+insert into BELRORA_PROJECT (CODE, NAME, PROJECTCODE, BUILDER, RESELLERID, SUBRESELLERID, STATUS, PARTYID, ISETICS) values
+    (100, 'Örnek Konut Projesi', 'PRJ100', 'Örnek İnşaat', 2, 100, 1, 12, false)
+    on conflict do nothing;
+
+-- ZP61 is the price per OLCU_MIKTARI units: 150 TL a bag, 240 TL for ten buckets, 12.5 EUR a set, 140 TL a bag in
+-- the project. ZD61 10 % and ZD65 2 % on everything of the dealer, ZD63 5 % on the grout; ZD67 60 days;
+-- ZL62 freight for delivery by the company (FR) from 500 kg.
+delete from BELRORA_KOSUL where MUSTERI_KODU = '100001';
+insert into BELRORA_KOSUL (KOSUL, MUSTERI_KODU, MALZEME_KODU, TESLIM_MUSTERI_KODU, PROJE_KODU, ETIC, TESLIM_SEKLI, AGIRLIK, TUTAR, PARA_BIRIMI, TURU, OLCU_MIKTARI, VADE_TARIHI) values
+    ('ZP61', '100001', '1110101', null, null, null, null, null, 150, 'TL', 0, 1, null),
+    ('ZP61', '100001', '1120201', null, null, null, null, null, 240, 'TL', 0, 10, null),
+    ('ZP61', '100001', '1210301', null, null, null, null, null, 12.5, 'EUR', 0, 1, null),
+    ('ZP61', '100001', '1110101', null, 'PRJ100', null, null, null, 140, 'TL', 0, 1, null),
+    ('ZD61', '100001', null, null, null, null, null, null, 10, null, 0, null, null),
+    ('ZD63', '100001', '1120201', null, null, null, null, null, 5, null, 0, null, null),
+    ('ZD65', '100001', null, null, null, null, null, null, 2, null, 0, null, null),
+    ('ZD67', '100001', null, null, null, null, null, null, 60, null, 0, null, null),
+    ('ZL62', '100001', null, null, null, null, 'FR', 500, 192, 'TL', 1, null, null);
+
+select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
+select setval('belrora_deliverycustomer_id_seq', (select max(ID) from BELRORA_DELIVERYCUSTOMER));
+select setval('vatrate_vatrateid_seq', (select max(VATRATEID) from VATRATE));
+select setval('currency_currencyid_seq', (select max(CURRENCYID) from CURRENCY));
+select setval('fxrate_fxrateid_seq', (select max(FXRATEID) from FXRATE));
+select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
+select setval('belrora_project_code_seq', (select max(CODE) from BELRORA_PROJECT));
+
 -- Announcements, promotion material, wishes, contact lists, targets and product-group images ------
 -- Promotion card specs by card type (TYPEID = PromoCardTypeEnum: 1 card, 2 numbered card, 3 canvas),
 -- the request statuses (STATUSID = StatusPromoCardEnum) and the card types.
@@ -201,3 +582,27 @@ select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER))
 select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
 select setval('belrora_nodetarget_pkid_seq', (select max(PKID) from BELRORA_NODETARGET));
 select setval('belrora_personaltarget_pkid_seq', (select max(PKID) from BELRORA_PERSONALTARGET));
+
+-- Complaints, product destruction and returns. Products 401-403 with their unit (BELRORA_PRODUCTEXT), which the
+-- complaint, destruction and return forms pick from, and a second product manager (the complaint form lists the
+-- group Ürün Yöneticisi). Complaint statuses and results are enums; their rows need nothing here.
+insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, PRODUCTSHORTNAME, EXTERNALREF, DESCRIPTION, CURRENCYID) values
+    (401, 'Seramik Yapıştırıcı 25 kg', 'Seramik Yapıştırıcı 25 kg', 'Yapıştırıcı', '40000401', 'Seramik Yapıştırıcı 25 kg', 1),
+    (402, 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu Beyaz 5 kg', 'Derz Dolgu', '40000402', 'Derz Dolgu Beyaz 5 kg', 1),
+    (403, 'Su Yalıtım Harcı 20 kg', 'Su Yalıtım Harcı 20 kg', 'Yalıtım Harcı', '40000403', 'Su Yalıtım Harcı 20 kg', 1)
+    on conflict do nothing;
+
+insert into BELRORA_PRODUCTEXT (PRODUCTID, MATERIALGROUP, MEASUREMENT, UNITWEIGHT) values
+    (401, '10', 'TORBA', 25), (402, '20', 'TORBA', 5), (403, '30', 'KOVA', 20)
+    on conflict do nothing;
+
+insert into PARTY (PARTYID, NAME, NAMESURNAME, USERNAME, PARTYPASS, ACTIVATIONSTATUS, ACCOUNTID, NODEID, ISADMIN,
+                   ISTECHNICALADMIN, GOOGLEUSER, EMAILFORMAILBOX, EXTERNALREF, PERSPECTIVE) values
+    (401, 'Ürün Yöneticisi 2', 'Ülkü Ürün', 'urun2', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun2@company.example', 'UY02', 0)
+    on conflict do nothing;
+
+insert into PARTYUSER (PARTYUSERID, USERID, GROUPID) values (401, 401, 9) on conflict do nothing;
+
+select setval('product_productid_seq', (select max(PRODUCTID) from PRODUCT));
+select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
+select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));

@@ -398,7 +398,7 @@ CREATE TABLE IF NOT EXISTS BELRORA_VISITS (
     SUBRESELLERID integer,
     PROJECTID integer,
     VISITREASONID smallint,
-    VISITTYPEID integer,
+    VISITTYPEID varchar(20),
     STARTDATE timestamp,
     ACIKLAMA varchar(500)
 );
@@ -460,3 +460,26 @@ left join CUSTOMER s on s.CUSTOMERID = x.SUBRESELLERID
 left join EVENTDEF d on d.EVENTDEFID = e.EVENTDEFID
 left join BELRORA_VISITREASON r on r.REASONID = x.VISITREASON
 left join BELRORA_PROJECTMASTER p on p.CODE = x.PROJECTID;
+
+-- Pricing conditions ---------------------------------------------------------------------------
+-- The ERP's price (ZP61), discount (ZD61, ZD63, ZD65), payment term (ZD67) and freight (ZL62)
+-- conditions that the named queries BELRORA_GET* of WCondition.hbm.xml read. An empty key applies
+-- to every value; TESLIM_SEKLI is FR, EN or TR; AGIRLIK is the basket weight from which a freight
+-- condition applies. TUTAR is the price per OLCU_MIKTARI units in PARA_BIRIMI, the discount in
+-- percent or the term in days; VADE_TARIHI makes the term a fixed date; TURU above 0 charges freight.
+
+CREATE TABLE IF NOT EXISTS BELRORA_KOSUL (
+    KOSUL varchar(4) NOT NULL,
+    MUSTERI_KODU varchar(20),
+    MALZEME_KODU varchar(20),
+    TESLIM_MUSTERI_KODU varchar(20),
+    PROJE_KODU varchar(20),
+    ETIC boolean,
+    TESLIM_SEKLI varchar(2),
+    AGIRLIK numeric(18,3),
+    TUTAR numeric(18,4),
+    PARA_BIRIMI varchar(5),
+    TURU smallint,
+    OLCU_MIKTARI numeric(18,3),
+    VADE_TARIHI date
+);

@@ -3,7 +3,9 @@
 //   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
 // - Dorlevel.Window shows a page (links marked "window") over the current one;
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
-//   v1 {data, total}), one cell per th with data-field (a path like Contact.Name reads a member's member), linking a cell where the th has data-link;
+//   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value, a v1 date
+//   "/Date(ms)/" is shown as a date), linking a
+//   cell where the th has data-link (shown as the th's data-text where it has one);
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
 
@@ -50,9 +52,13 @@ Dorlevel.reply = function (text, type, from) {
     } else if (type.indexOf("javascript") >= 0) {
         eval(text);
     } else {
-        var target = from && from.closest && from.closest(".window, [data-container]") || from;
+        var target = from && from.closest && from.closest("div.window, [data-container]") || from;
         target.innerHTML = text;
         Dorlevel.bind(target);
+        // grids that came with the HTML (a picker window's list) are filled at once
+        Array.prototype.forEach.call(target.querySelectorAll("table[data-grid]"), function (table) {
+            $net.jgrid(table.getAttribute("data-grid")).load();
+        });
     }
 };
 
@@ -67,7 +73,7 @@ Dorlevel.Window = {
         return false;
     },
     close: function () {
-        var windows = document.querySelectorAll(".window");
+        var windows = document.querySelectorAll("div.window");
         if (windows.length) windows[windows.length - 1].remove();
         $net.jgrid.loadAll();
     }
@@ -91,14 +97,16 @@ var $net = {
                     (items || []).forEach(function (item) {
                         var row = body.insertRow();
                         Array.prototype.forEach.call(heads, function (head) {
-                            var value = head.getAttribute("data-field").split(".").reduce(function (v, key) { return v == null ? v : v[key]; }, item);
+                            var value = head.getAttribute("data-field").split(".").reduce(function (v, name) { return v == null ? v : v[name]; }, item);
+                            var date = /^\/Date\((-?\d+)\)\/$/.exec(value);
+                            if (date) value = new Date(parseInt(date[1], 10)).toLocaleString("tr-TR");
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
                             if (link) {
                                 var a = document.createElement("a");
                                 a.href = link.replace(/\{(\w+)\}/g, function (m, field) { return encodeURIComponent(item[field]); });
                                 if (head.hasAttribute("data-window")) a.className = "window";
-                                a.textContent = value == null ? "" : value;
+                                a.textContent = head.getAttribute("data-text") || (value == null ? "" : value);
                                 cell.appendChild(a);
                             } else {
                                 cell.textContent = value == null ? "" : value;

@@ -31,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content");
+            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files", "App_Data");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -60,9 +60,33 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
+                // The ERP's report tables, as a script of its own: it may hold ':', which NHibernate reads as a
+                // parameter.
+                var schema = persister.CreateDbDataAdapter();
+                schema.SelectCommand.CommandText = File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql"));
+                schema.LoadTable();
                 persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
                 persister.Commit();
             }
+        }
+
+        /// <summary>
+        /// Runs the code in the portal's application, in a request of the user (signed in as the sign-in
+        /// page would: party, account and node), and answers its result.
+        /// </summary>
+        public object Run(string userName, Func<object> code)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test",
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            var party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyByUserName(userName);
+            var logon = Dorlevel.CRM.Lib.LogonDetail.Current;
+            logon.PartyId = party.PartyId;
+            logon.AccountId = party.AccountId.GetValueOrDefault();
+            logon.NodeId = party.NodeId.GetValueOrDefault();
+            logon.Node = party.Node;
+            return code();
         }
 
         /// <summary>
@@ -71,10 +95,44 @@ namespace Quataza.Tests
         /// </summary>
         public Reply Send(string method, string path, string form, string cookies)
         {
-            var request = new Request(method, path, form, cookies);
+            return Send(method, path, form, cookies, null);
+        }
+
+        /// <summary>
+        /// Sends a request whose body (form) has the content type given (a multipart form).
+        /// </summary>
+        public Reply Send(string method, string path, string form, string cookies, string contentType)
+        {
+            var request = new Request(method, path, form, cookies) { ContentType = contentType };
             HttpRuntime.ProcessRequest(request);
             request.Finished.WaitOne();
-            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), SetCookies = request.SetCookies.ToArray() };
+            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), Bytes = request.Body.ToArray(), SetCookies = request.SetCookies.ToArray() };
+        }
+
+        /// <summary>
+        /// Runs the SQL statement (values as parameters p0, p1, ...) on the portal's database.
+        /// </summary>
+        public void Execute(string sql, params object[] values)
+        {
+            using (var persister = new NPersister())
+            {
+                var query = persister.CreateSQLQuery(sql);
+                for (int i = 0; i < values.Length; i++)
+                    query.SetParameter("p" + i, values[i]);
+                query.ExecuteUpdate();
+                persister.Commit();
+            }
+        }
+
+        /// <summary>
+        /// The SMTP port of the example account (ACCOUNTID 1), where the pages send their mails.
+        /// </summary>
+        public int SmtpPort()
+        {
+            using (var persister = new NPersister())
+            {
+                return Convert.ToInt32(persister.CreateSQLQuery("select SMTPPORT from ACCOUNT where ACCOUNTID = 1").UniqueResult());
+            }
         }
 
         /// <summary>
@@ -92,6 +150,17 @@ namespace Quataza.Tests
                     .Select(row => (row as object[] ?? new[] { row }).Select(v => v == null ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
                     .ToArray();
             }
+        }
+
+        /// <summary>
+        /// Puts a file where the pages' upload control leaves what a user chose (NFileUpload), as if it had been
+        /// uploaded under that name.
+        /// </summary>
+        public void Upload(string fileName, byte[] content)
+        {
+            var path = Dorlevel.Common.Mvc.Controls.Provider.NFileUpload.GetFilePath(fileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, content);
         }
 
         /// <summary>
@@ -115,6 +184,7 @@ namespace Quataza.Tests
             public int Status;
             public string Location;
             public string Body;
+            public byte[] Bytes;
             public string[] SetCookies;
         }
 
@@ -127,17 +197,31 @@ namespace Quataza.Tests
 
             public Reply Get(string path)
             {
-                return Send("GET", path, null);
+                return Send("GET", path, null, null);
             }
 
             public Reply Post(string path, string form)
             {
-                return Send("POST", path, form);
+                return Send("POST", path, form, null);
             }
 
-            private Reply Send(string method, string path, string form)
+            /// <summary>
+            /// Posts a multipart form with the fields and one file (a text) under the input name "file".
+            /// </summary>
+            public Reply PostFile(string path, IDictionary<string, string> fields, string fileName, string fileText)
             {
-                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)));
+                const string boundary = "----quataza-test";
+                var body = new StringBuilder();
+                foreach (var field in fields)
+                    body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n\r\n" + field.Value + "\r\n");
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fileName + "\"\r\nContent-Type: text/plain\r\n\r\n" + fileText + "\r\n");
+                body.Append("--" + boundary + "--\r\n");
+                return Send("POST", path, body.ToString(), "multipart/form-data; boundary=" + boundary);
+            }
+
+            private Reply Send(string method, string path, string form, string contentType)
+            {
+                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)), contentType);
                 foreach (var setCookie in reply.SetCookies)
                 {
                     var pair = setCookie.Split(';')[0].Split(new[] { '=' }, 2);
@@ -161,6 +245,7 @@ namespace Quataza.Tests
             public readonly List<string> SetCookies = new List<string>();
             public int Status;
             public string Location;
+            public string ContentType;
 
             public Request(string method, string path, string form, string cookies)
                 : base(path.Split('?')[0], path.Contains("?") ? path.Split('?')[1] : "", TextWriter.Null)
@@ -175,6 +260,12 @@ namespace Quataza.Tests
                 Body.Write(data, 0, length);
             }
 
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                var data = File.ReadAllBytes(filename);
+                Body.Write(data, (int)offset, length < 0 ? data.Length - (int)offset : (int)length);
+            }
+
             public override string GetHttpVerbName()
             {
                 return method;
@@ -185,7 +276,7 @@ namespace Quataza.Tests
                 if (index == HeaderCookie)
                     return cookies;
                 if (form != null && index == HeaderContentType)
-                    return "application/x-www-form-urlencoded; charset=utf-8";
+                    return ContentType ?? "application/x-www-form-urlencoded; charset=utf-8";
                 if (form != null && index == HeaderContentLength)
                     return form.Length.ToString();
                 return base.GetKnownRequestHeader(index);

@@ -76,7 +76,7 @@ namespace Dorlevel.CRM.Quataza.Web
         {
             BasketContainer basket = Get();
 
-            if (basket.Assigned())
+            if (basket.Assigned() && basket.Header.OrderNo != null)
             {
                 if (!basket.Header.OrderNo.Equals(model.Order.OrderNum))
                 {
