@@ -92,3 +92,40 @@ select setval('party_partyid_seq', (select max(PARTYID) from PARTY));
 select setval('partyuser_partyuserid_seq', (select max(PARTYUSERID) from PARTYUSER));
 select setval('menuitem_menuitemid_seq', (select max(MENUITEMID) from MENUITEM));
 select setval('menuitemgroup_menuitemgroupid_seq', (select max(MENUITEMGROUPID) from MENUITEMGROUP));
+
+-- Card payments of orders and on account --------------------------------------------------------
+-- Two banks with POS settings and installment plans, Akbank through the cc5 component and Garanti
+-- through its XML gateway. A bank's id is its number in SaleUtility.BankType (AkBank 3, Garanti 10),
+-- which the payment hands to SaleService. The charged total is the amount times INTERESTMULTIPLIER
+-- over INTERESTDIVIDER. Then the example dealer's (customer code 100001) orders awaiting payment and
+-- open invoices, which a payment on account may pay.
+insert into BELRORA_BANK (BANKID, BANKNAME) values
+    (3, 'Akbank'),
+    (10, 'Garanti Bankası')
+    on conflict do nothing;
+
+insert into BELRORA_POSINFO (ID, BANKID, FIRMCODE, FIRMCODE2, USERNAME, PASSWORD, ISDEFAULT, ACTIVE) values
+    (200, 3, '700100000', '', 'AKTESTAPI', 'AKBANK01', true, true),
+    (201, 10, '7000679', '30691297', 'PROVAUT', '123qweASD', false, true)
+    on conflict do nothing;
+
+insert into BELRORA_BANKAGREEMENT (ID, BANKID, INSTALLMENT, BANKADDINSTALLMENT, COMMISSION, CUSTOMERDUE, INTEREST, INTERESTMULTIPLIER, INTERESTDIVIDER) values
+    (200, 3, 1, 0, 0, 0, 0, 100, 100),
+    (201, 3, 3, 0, 2.5, 30, 4, 104, 100),
+    (202, 10, 1, 0, 0, 0, 0, 100, 100),
+    (203, 10, 6, 2, 3.5, 60, 8, 108, 100)
+    on conflict do nothing;
+
+delete from BELRORA_ODENECEK_SIPARISLER where CARI_KODU = '100001';
+insert into BELRORA_ODENECEK_SIPARISLER (CARI_KODU, TARIH, FATIRS_NO, ODEMETARIHI, GENELTOPLAM) values
+    ('100001', current_date - 3, 'SIP000201', current_date + 4, 1770.00),
+    ('100001', current_date - 1, 'SIP000202', current_date + 6, 2950.50);
+
+delete from BELRORA_YASLANDIRMA where BELGE_NO in ('FTR000201', 'FTR000202');
+insert into BELRORA_YASLANDIRMA (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT, BELGE_NO) values
+    ('Örnek Yapı Market', '0000100001', to_char(current_date - 40, 'DD.MM.YYYY'), 'Satış faturası', to_char(current_date + 20, 'DD.MM.YYYY'), '4.130,00', '', '0', 'FTR000201'),
+    ('Örnek Yapı Market', '0000100001', to_char(current_date - 70, 'DD.MM.YYYY'), 'Satış faturası', to_char(current_date - 10, 'DD.MM.YYYY'), '1.180,00', '', '0', 'FTR000202');
+
+select setval('belrora_bank_bankid_seq', (select max(BANKID) from BELRORA_BANK));
+select setval('belrora_posinfo_id_seq', (select max(ID) from BELRORA_POSINFO));
+select setval('belrora_bankagreement_id_seq', (select max(ID) from BELRORA_BANKAGREEMENT));

@@ -433,3 +433,18 @@ CREATE TABLE IF NOT EXISTS BELRORA_IRSALIYE_DETAY (
     OLCU_BIRIMI varchar(10),
     SAS_NO varchar(20)
 );
+
+-- Card payments on account ---------------------------------------------------------------------
+-- The orders awaiting payment and the document number of the open invoices, which the named
+-- queries BELRORA_GETORDERS and BELRORA_GETINVOICES of WPayable.hbm.xml read. CARI_KODU of the
+-- orders is the customer code as the CRM holds it (EXTERNALREF).
+
+CREATE TABLE IF NOT EXISTS BELRORA_ODENECEK_SIPARISLER (
+    CARI_KODU varchar(20),
+    TARIH date,
+    FATIRS_NO varchar(20),
+    ODEMETARIHI date,
+    GENELTOPLAM numeric(18,2)
+);
+
+ALTER TABLE BELRORA_YASLANDIRMA ADD COLUMN IF NOT EXISTS BELGE_NO varchar(30);
