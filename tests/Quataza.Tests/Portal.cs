@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -15,7 +17,7 @@ namespace Quataza.Tests
     /// The portal hosted by ASP.NET as the server hosts it: a copy of 003's application folder (Global.asax,
     /// Web.config, views) whose bin holds this test's output, so hibernate.cfg.xml names the test database.
     /// Requests go through the whole pipeline: forms authentication, session, routes, controllers, views.
-    /// The database holds example-data.sql.
+    /// The database holds the ERP's tables of report-schema.sql and example-data.sql.
     /// </summary>
     public class Portal : MarshalByRefObject
     {
@@ -58,10 +60,13 @@ namespace Quataza.Tests
 
         private void LoadExampleData()
         {
-            using (var persister = new NPersister())
+            foreach (var file in new[] { "report-schema.sql", "example-data.sql" })
             {
-                persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
-                persister.Commit();
+                using (var persister = new NPersister())
+                {
+                    persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, file))).ExecuteUpdate();
+                    persister.Commit();
+                }
             }
         }
 
@@ -90,6 +95,25 @@ namespace Quataza.Tests
             Dorlevel.CRM.Lib.LogonDetail.Current.PartyId = party.PartyId;
             Dorlevel.CRM.Lib.LogonDetail.Current.IsAdmin = party.IsAdmin;
             return Dorlevel.CRM.Quataza.Configurator.AccessConfigurator.CanAccess(group);
+        }
+
+        /// <summary>
+        /// The rows that a query on the test database answers, each as its columns.
+        /// </summary>
+        public List<object[]> Query(string sql)
+        {
+            using (var persister = new NPersister())
+            {
+                return persister.CreateSQLQuery(sql).List().Cast<object>().Select(row => row as object[] ?? new[] { row }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Has the card stand-in of the cc5 banks approve the sales that follow (true) or decline them again (false).
+        /// </summary>
+        public void ApproveCardPayments(bool approve)
+        {
+            ePayment.cc5payment.ApproveForTests = approve;
         }
 
         [Serializable]
@@ -130,6 +154,66 @@ namespace Quataza.Tests
                         cookies[pair[0]] = pair[1];
                 }
                 return reply;
+            }
+        }
+
+        /// <summary>
+        /// An SMTP server on the account's address of example-data.sql (127.0.0.1:2525) that takes every mail, for the
+        /// jobs that fail when no mail server answers. Where another server already listens there, that one answers.
+        /// </summary>
+        public static class MailServer
+        {
+            private static TcpListener listener;
+
+            public static void Start()
+            {
+                lock (typeof(MailServer))
+                {
+                    if (listener != null)
+                        return;
+                    listener = new TcpListener(IPAddress.Loopback, 2525);
+                    try
+                    {
+                        listener.Start();
+                    }
+                    catch (SocketException)
+                    {
+                        return;
+                    }
+                    new Thread(Serve) { IsBackground = true }.Start();
+                }
+            }
+
+            private static void Serve()
+            {
+                while (true)
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    using (var stream = client.GetStream())
+                    {
+                        var reader = new StreamReader(stream, Encoding.ASCII);
+                        var writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+                        writer.WriteLine("220 localhost");
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            var command = line.Length < 4 ? line.ToUpperInvariant() : line.Substring(0, 4).ToUpperInvariant();
+                            if (command == "QUIT")
+                            {
+                                writer.WriteLine("221 bye");
+                                break;
+                            }
+                            if (command == "DATA")
+                            {
+                                writer.WriteLine("354 end with a dot");
+                                while ((line = reader.ReadLine()) != null && line != ".")
+                                {
+                                }
+                            }
+                            writer.WriteLine("250 OK");
+                        }
+                    }
+                }
             }
         }
 

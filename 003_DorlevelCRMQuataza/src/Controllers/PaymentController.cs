@@ -98,7 +98,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 }
             }
 
-            return Redirect(Url.Action("Edit", "../Quataza/Order", new { id = orderId }));
+            return Redirect(Url.Action("Edit", "../Quataza/Order", new { orderId = orderId }));
         }
 
         public ActionResult PayableOrderList(int customerId)
