@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Quataza.Tests
@@ -14,6 +16,74 @@ namespace Quataza.Tests
             var browser = new Portal.Browser();
             browser.Post("Quataza/Account/LogOn", "UserName=bayi&Password=Quataza1&RememberMe=false");
             return browser;
+        }
+
+        /// <summary>
+        /// A saved order of 40 bags of product 101 (150 TL a bag for the dealer), made through the order pages;
+        /// answers its id.
+        /// </summary>
+        private static int SavedOrder(Portal.Browser browser)
+        {
+            var form = browser.Post("Quataza/Order2/Form", "Order.OrderId=0&Order.CustomerId=2&Order.DeliveryCustomerId=2"
+                + "&OrderExt.DeliveryCondition=CustomerDelivery&OrderExt.IsEtic=No&OrderExt.IsReserve=No&OrderExt.IsContinueWork=No"
+                + "&OrderExt.IsCompleteDelivery=No&UseAdditionalAddress=false");
+            var orderId = int.Parse(Regex.Match(form.Body, "Edit\\?orderId=(\\d+)").Groups[1].Value);
+            browser.Get("Quataza/Order2/Edit?orderId=" + orderId);
+            browser.Post("Quataza/Basket2/AddItem", "ProductId=101&Quantity=40");
+            browser.Post("Quataza/Order2/Save?orderId=" + orderId, "");
+            return orderId;
+        }
+
+        private static string Status(int orderId)
+        {
+            return Portal.Current.Query("select STATUS from BELRORA_ORDEREXT where ORDERID = " + orderId)[0][0].ToString();
+        }
+
+        [Fact]
+        public void ADeclinedPaymentLeavesTheOrderOpenAndAnApprovedOneCompletesIt()
+        {
+            var browser = SignIn();
+            var orderId = SavedOrder(browser);
+            var owner = "Kart " + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+            var pay = browser.Post("Quataza/Order/Pay?orderId=" + orderId, "");
+            Assert.Equal("/Quataza/Payment/PaymentOrder?orderId=" + orderId, pay.Location);
+            var plan = browser.Get("Quataza/Payment/PaymentOrder?orderId=" + orderId);
+            var amount = Regex.Match(plan.Body, "name=\"Amount\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains("value=\"200\"", plan.Body);
+            var card = "&CardOwner=" + Uri.EscapeDataString(owner) + "&CardNumber=4111111111111111&Month=12&Year=30&CVV=123";
+            var order = "CustomerId=2&ByOrder=True&OrderId=" + orderId + "&BankAgreementId=200";
+
+            var less = browser.Post("Quataza/Payment/Pay", order + "&Amount=1" + card);
+            Assert.Contains("QUATAZA_CreditCard_AmountIsRequired", less.Body);
+            Assert.Empty(Portal.Current.Query("select ID from BELRORA_POSLOG where CARDOWNER = '" + owner + "'"));
+
+            var declined = browser.Post("Quataza/Payment/Pay", order + "&Amount=" + Uri.EscapeDataString(amount) + card);
+            Assert.Contains("PaymentFailed", declined.Body);
+            Assert.Contains("Declined at", declined.Body);
+            var log = Portal.Current.Query("select PACKET, ISPAID, CUSTOMERCODE, CREDITCARD, BANKRESPONSE from BELRORA_POSLOG where CARDOWNER = '" + owner + "' order by ID");
+            Assert.Equal(2, log.Count);
+            Assert.Equal(new object[] { "SEND", false, "100001", "4111 *** 1111" }, log[0].Take(4));
+            Assert.Equal(new object[] { "GET", false }, log[1].Take(2));
+            Assert.Contains("<IsSuccessful>false</IsSuccessful>", (string)log[1][4]);
+            // Saved (3) until paid, then Completed (1).
+            Assert.Equal("3", Status(orderId));
+
+            Portal.MailServer.Start();
+            Portal.Current.ApproveCardPayments(true);
+            try
+            {
+                var approved = browser.Post("Quataza/Payment/Pay", order + "&Amount=" + Uri.EscapeDataString(amount) + card);
+                Assert.Contains("Ödeme yapıldı", approved.Body);
+            }
+            finally
+            {
+                Portal.Current.ApproveCardPayments(false);
+            }
+            var paid = Portal.Current.Query("select DORLEVELORDERID from BELRORA_POSLOG where CARDOWNER = '" + owner + "' and PACKET = 'GET' and ISPAID");
+            Assert.Single(paid);
+            Assert.Equal(Portal.Current.Query("select ORDERNUM from CUSTOMERORDER where ORDERID = " + orderId)[0][0], paid[0][0]);
+            Assert.Equal("1", Status(orderId));
         }
 
         [Fact]
