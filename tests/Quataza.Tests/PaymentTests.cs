@@ -18,15 +18,17 @@ namespace Quataza.Tests
             return browser;
         }
 
+        private const string OrderForm = "Order.OrderId=0&Order.CustomerId=2&Order.DeliveryCustomerId=2"
+            + "&OrderExt.DeliveryCondition=CustomerDelivery&OrderExt.IsEtic=No&OrderExt.IsReserve=No&OrderExt.IsContinueWork=No"
+            + "&OrderExt.IsCompleteDelivery=No&UseAdditionalAddress=false";
+
         /// <summary>
         /// A saved order of 40 bags of product 101 (150 TL a bag for the dealer), made through the order pages;
         /// answers its id.
         /// </summary>
         private static int SavedOrder(Portal.Browser browser)
         {
-            var form = browser.Post("Quataza/Order2/Form", "Order.OrderId=0&Order.CustomerId=2&Order.DeliveryCustomerId=2"
-                + "&OrderExt.DeliveryCondition=CustomerDelivery&OrderExt.IsEtic=No&OrderExt.IsReserve=No&OrderExt.IsContinueWork=No"
-                + "&OrderExt.IsCompleteDelivery=No&UseAdditionalAddress=false");
+            var form = browser.Post("Quataza/Order2/Form", OrderForm);
             var orderId = int.Parse(Regex.Match(form.Body, "Edit\\?orderId=(\\d+)").Groups[1].Value);
             browser.Get("Quataza/Order2/Edit?orderId=" + orderId);
             browser.Post("Quataza/Basket2/AddItem", "ProductId=101&Quantity=40");
@@ -84,6 +86,20 @@ namespace Quataza.Tests
             Assert.Single(paid);
             Assert.Equal(Portal.Current.Query("select ORDERNUM from CUSTOMERORDER where ORDERID = " + orderId)[0][0], paid[0][0]);
             Assert.Equal("1", Status(orderId));
+        }
+
+        [Fact]
+        public void AnOrderWithNothingToPayLeadsBackToItsPage()
+        {
+            var browser = SignIn();
+            var form = browser.Post("Quataza/Order2/Form", OrderForm);
+            var orderId = int.Parse(Regex.Match(form.Body, "Edit\\?orderId=(\\d+)").Groups[1].Value);
+
+            var reply = browser.Get("Quataza/Payment/PaymentOrder?orderId=" + orderId);
+
+            Assert.Equal(302, reply.Status);
+            Assert.Equal("/Quataza/Order/Edit?orderId=" + orderId, reply.Location);
+            Assert.Equal(200, browser.Get(reply.Location.Substring(1)).Status);
         }
 
         [Fact]
