@@ -3,7 +3,9 @@
 //   or followed, a JavaScript reply is run, an HTML reply replaces the form's window or container;
 // - Dorlevel.Window shows a page (links marked "window") over the current one;
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
-//   v1 {data, total}), one cell per th with data-field, linking a cell where the th has data-link;
+//   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value, a v1 date
+//   "/Date(ms)/" is shown as a date), linking a
+//   cell where the th has data-link (shown as the th's data-text where it has one);
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
 
@@ -41,15 +43,22 @@ Dorlevel.reply = function (text, type, from) {
             window.location = reply.Redirect;
             return;
         }
-        Dorlevel.showNotifications(reply.Notifications, from);
-        if ((!reply.Notifications || !reply.Notifications.length) && from && from.getAttribute("data-done") !== null)
+        // A model that carries its own notifications (a ModelDto) is answered without separate ones.
+        var notifications = reply.Notifications && reply.Notifications.length ? reply.Notifications
+            : reply.Model && reply.Model.Notifications || [];
+        Dorlevel.showNotifications(notifications, from);
+        if (!notifications.length && from && from.getAttribute("data-done") !== null)
             eval(from.getAttribute("data-done"));
     } else if (type.indexOf("javascript") >= 0) {
         eval(text);
     } else {
-        var target = from && from.closest && from.closest(".window, [data-container]") || from;
+        var target = from && from.closest && from.closest("div.window, [data-container]") || from;
         target.innerHTML = text;
         Dorlevel.bind(target);
+        // grids that came with the HTML (a picker window's list) are filled at once
+        Array.prototype.forEach.call(target.querySelectorAll("table[data-grid]"), function (table) {
+            $net.jgrid(table.getAttribute("data-grid")).load();
+        });
     }
 };
 
@@ -64,7 +73,7 @@ Dorlevel.Window = {
         return false;
     },
     close: function () {
-        var windows = document.querySelectorAll(".window");
+        var windows = document.querySelectorAll("div.window");
         if (windows.length) windows[windows.length - 1].remove();
         $net.jgrid.loadAll();
     }
@@ -88,14 +97,16 @@ var $net = {
                     (items || []).forEach(function (item) {
                         var row = body.insertRow();
                         Array.prototype.forEach.call(heads, function (head) {
-                            var value = item[head.getAttribute("data-field")];
+                            var value = head.getAttribute("data-field").split(".").reduce(function (v, name) { return v == null ? v : v[name]; }, item);
+                            var date = /^\/Date\((-?\d+)\)\/$/.exec(value);
+                            if (date) value = new Date(parseInt(date[1], 10)).toLocaleString("tr-TR");
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
                             if (link) {
                                 var a = document.createElement("a");
                                 a.href = link.replace(/\{(\w+)\}/g, function (m, field) { return encodeURIComponent(item[field]); });
                                 if (head.hasAttribute("data-window")) a.className = "window";
-                                a.textContent = value == null ? "" : value;
+                                a.textContent = head.getAttribute("data-text") || (value == null ? "" : value);
                                 cell.appendChild(a);
                             } else {
                                 cell.textContent = value == null ? "" : value;
@@ -165,6 +176,25 @@ Dorlevel.bind = function (root) {
         });
     });
     Array.prototype.forEach.call(root.querySelectorAll("input[data-lookup-url]"), Dorlevel.lookup);
+    Array.prototype.forEach.call(root.querySelectorAll("input[type=file][data-upload]"), Dorlevel.upload);
+};
+
+// A file input with data-upload sends the chosen file to the upload handler (data-upload-url) and
+// puts the name it answers into the field that data-upload names; with data-upload-image the file
+// is kept as a picture and the field gets its address (handler?file=name). data-upload-done is run
+// then, with the answered name and the field's value (value) at hand.
+Dorlevel.upload = function (input) {
+    input.addEventListener("change", function () {
+        var data = new FormData();
+        data.append("file", input.files[0]);
+        var url = input.getAttribute("data-upload-url");
+        var image = input.hasAttribute("data-upload-image");
+        Dorlevel.request("POST", url + (image ? "?image=1" : ""), data, function (name) {
+            var value = image ? url + "?file=" + encodeURIComponent(name) : name;
+            document.getElementsByName(input.getAttribute("data-upload"))[0].value = value;
+            if (input.hasAttribute("data-upload-done")) eval(input.getAttribute("data-upload-done"));
+        });
+    });
 };
 
 // Replies of the contact, project and visit forms: their window closes and the page's grids reload.

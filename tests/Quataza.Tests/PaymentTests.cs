@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -38,7 +39,7 @@ namespace Quataza.Tests
 
         private static string Status(int orderId)
         {
-            return Portal.Current.Query("select STATUS from BELRORA_ORDEREXT where ORDERID = " + orderId)[0][0].ToString();
+            return Portal.Current.Rows("select STATUS from BELRORA_ORDEREXT where ORDERID = :p0", orderId)[0][0];
         }
 
         [Fact]
@@ -58,20 +59,20 @@ namespace Quataza.Tests
 
             var less = browser.Post("Quataza/Payment/Pay", order + "&Amount=1" + card);
             Assert.Contains("QUATAZA_CreditCard_AmountIsRequired", less.Body);
-            Assert.Empty(Portal.Current.Query("select ID from BELRORA_POSLOG where CARDOWNER = '" + owner + "'"));
+            Assert.Empty(Portal.Current.Rows("select ID from BELRORA_POSLOG where CARDOWNER = :p0", owner));
 
             var declined = browser.Post("Quataza/Payment/Pay", order + "&Amount=" + Uri.EscapeDataString(amount) + card);
             Assert.Contains("PaymentFailed", declined.Body);
             Assert.Contains("Declined at", declined.Body);
-            var log = Portal.Current.Query("select PACKET, ISPAID, CUSTOMERCODE, CREDITCARD, BANKRESPONSE from BELRORA_POSLOG where CARDOWNER = '" + owner + "' order by ID");
-            Assert.Equal(2, log.Count);
-            Assert.Equal(new object[] { "SEND", false, "100001", "4111 *** 1111" }, log[0].Take(4));
-            Assert.Equal(new object[] { "GET", false }, log[1].Take(2));
-            Assert.Contains("<IsSuccessful>false</IsSuccessful>", (string)log[1][4]);
+            var log = Portal.Current.Rows("select PACKET, ISPAID, CUSTOMERCODE, CREDITCARD, BANKRESPONSE from BELRORA_POSLOG where CARDOWNER = :p0 order by ID", owner);
+            Assert.Equal(2, log.Length);
+            Assert.Equal(new[] { "SEND", "False", "100001", "4111 *** 1111" }, log[0].Take(4));
+            Assert.Equal(new[] { "GET", "False" }, log[1].Take(2));
+            Assert.Contains("<IsSuccessful>false</IsSuccessful>", log[1][4]);
             // Saved (3) until paid, then Completed (1).
             Assert.Equal("3", Status(orderId));
 
-            Portal.MailServer.Start();
+            int mails = MailServer.Mails.Count;
             Portal.Current.ApproveCardPayments(true);
             try
             {
@@ -82,10 +83,18 @@ namespace Quataza.Tests
             {
                 Portal.Current.ApproveCardPayments(false);
             }
-            var paid = Portal.Current.Query("select DORLEVELORDERID from BELRORA_POSLOG where CARDOWNER = '" + owner + "' and PACKET = 'GET' and ISPAID");
+            var paid = Portal.Current.Rows("select DORLEVELORDERID from BELRORA_POSLOG where CARDOWNER = :p0 and PACKET = 'GET' and ISPAID", owner);
             Assert.Single(paid);
-            Assert.Equal(Portal.Current.Query("select ORDERNUM from CUSTOMERORDER where ORDERID = " + orderId)[0][0], paid[0][0]);
+            Assert.Equal(Portal.Current.Rows("select ORDERNUM from CUSTOMERORDER where ORDERID = :p0", orderId)[0][0], paid[0][0]);
             Assert.Equal("1", Status(orderId));
+            string mail;
+            lock (MailServer.Mails)
+            {
+                mail = MailServer.Mails.Skip(mails).Single(m => m.Contains("To: payments@company.example"));
+            }
+            var body = Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\n\n") + 2).Replace("\n", "")));
+            Assert.Contains(owner, body);
+            Assert.Contains("4111 *** 1111", body);
         }
 
         [Fact]
@@ -116,7 +125,7 @@ namespace Quataza.Tests
             Assert.Contains("QUATAZA_CreditCard_CardNumberIsNotNumeric", reply.Body);
             Assert.Contains("QUATAZA_CreditCard_CVVIsRequired", reply.Body);
             Assert.Contains("action=\"/Quataza/Payment/Pay\"", reply.Body);
-            Assert.Empty(Portal.Current.Query("select ID from BELRORA_POSLOG where DORLEVELORDERID = '" + marker + "'"));
+            Assert.Empty(Portal.Current.Rows("select ID from BELRORA_POSLOG where DORLEVELORDERID = :p0", marker));
         }
 
         [Fact]

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -17,7 +15,7 @@ namespace Quataza.Tests
     /// The portal hosted by ASP.NET as the server hosts it: a copy of 003's application folder (Global.asax,
     /// Web.config, views) whose bin holds this test's output, so hibernate.cfg.xml names the test database.
     /// Requests go through the whole pipeline: forms authentication, session, routes, controllers, views.
-    /// The database holds the ERP's tables of report-schema.sql and example-data.sql.
+    /// The database holds example-data.sql.
     /// </summary>
     public class Portal : MarshalByRefObject
     {
@@ -33,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content");
+            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -60,14 +58,46 @@ namespace Quataza.Tests
 
         private void LoadExampleData()
         {
-            foreach (var file in new[] { "report-schema.sql", "example-data.sql" })
+            using (var persister = new NPersister())
             {
-                using (var persister = new NPersister())
-                {
-                    persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, file))).ExecuteUpdate();
-                    persister.Commit();
-                }
+                // The ERP's tables first (without their comments, which hold colons that NHibernate
+                // would read as parameters), then the example rows.
+                var reportSchema = File.ReadAllLines(Path.Combine(HttpRuntime.BinDirectory, "report-schema.sql")).Where(line => !line.TrimStart().StartsWith("--"));
+                persister.CreateSQLQuery(string.Join("\n", reportSchema)).ExecuteUpdate();
+                persister.CreateSQLQuery(File.ReadAllText(Path.Combine(HttpRuntime.BinDirectory, "example-data.sql"))).ExecuteUpdate();
+                persister.Commit();
             }
+        }
+
+        /// <summary>
+        /// The rows of an SQL query on the portal's database, each as its column values.
+        /// </summary>
+        public List<object[]> Rows(string sql)
+        {
+            using (var persister = new NPersister())
+            {
+                return persister.CreateSQLQuery(sql).List().Cast<object>()
+                    .Select(row => row as object[] ?? new[] { row }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Runs the code in the portal's application, in a request of the user (signed in as the sign-in
+        /// page would: party, account and node), and answers its result.
+        /// </summary>
+        public object Run(string userName, Func<object> code)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test",
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            var party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyByUserName(userName);
+            var logon = Dorlevel.CRM.Lib.LogonDetail.Current;
+            logon.PartyId = party.PartyId;
+            logon.AccountId = party.AccountId.GetValueOrDefault();
+            logon.NodeId = party.NodeId.GetValueOrDefault();
+            logon.Node = party.Node;
+            return code();
         }
 
         /// <summary>
@@ -76,10 +106,61 @@ namespace Quataza.Tests
         /// </summary>
         public Reply Send(string method, string path, string form, string cookies)
         {
-            var request = new Request(method, path, form, cookies);
+            return Send(method, path, form, cookies, null);
+        }
+
+        /// <summary>
+        /// Sends a request whose body (form) has the content type given (a multipart form).
+        /// </summary>
+        public Reply Send(string method, string path, string form, string cookies, string contentType)
+        {
+            var request = new Request(method, path, form, cookies) { ContentType = contentType };
             HttpRuntime.ProcessRequest(request);
             request.Finished.WaitOne();
-            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), SetCookies = request.SetCookies.ToArray() };
+            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), Bytes = request.Body.ToArray(), SetCookies = request.SetCookies.ToArray() };
+        }
+
+        /// <summary>
+        /// Runs the SQL statement (values as parameters p0, p1, ...) on the portal's database.
+        /// </summary>
+        public void Execute(string sql, params object[] values)
+        {
+            using (var persister = new NPersister())
+            {
+                var query = persister.CreateSQLQuery(sql);
+                for (int i = 0; i < values.Length; i++)
+                    query.SetParameter("p" + i, values[i]);
+                query.ExecuteUpdate();
+                persister.Commit();
+            }
+        }
+
+        /// <summary>
+        /// The SMTP port of the example account (ACCOUNTID 1), where the pages send their mails.
+        /// </summary>
+        public int SmtpPort()
+        {
+            using (var persister = new NPersister())
+            {
+                return Convert.ToInt32(persister.CreateSQLQuery("select SMTPPORT from ACCOUNT where ACCOUNTID = 1").UniqueResult());
+            }
+        }
+
+        /// <summary>
+        /// The rows that the SQL (values as parameters p0, p1, ...) reads from the portal's database, each
+        /// value as text ("" for null).
+        /// </summary>
+        public string[][] Rows(string sql, params object[] values)
+        {
+            using (var persister = new NPersister())
+            {
+                var query = persister.CreateSQLQuery(sql);
+                for (int i = 0; i < values.Length; i++)
+                    query.SetParameter("p" + i, values[i]);
+                return query.List().Cast<object>()
+                    .Select(row => (row as object[] ?? new[] { row }).Select(v => v == null ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+                    .ToArray();
+            }
         }
 
         /// <summary>
@@ -98,17 +179,6 @@ namespace Quataza.Tests
         }
 
         /// <summary>
-        /// The rows that a query on the test database answers, each as its columns.
-        /// </summary>
-        public List<object[]> Query(string sql)
-        {
-            using (var persister = new NPersister())
-            {
-                return persister.CreateSQLQuery(sql).List().Cast<object>().Select(row => row as object[] ?? new[] { row }).ToList();
-            }
-        }
-
-        /// <summary>
         /// Has the card stand-in of the cc5 banks approve the sales that follow (true) or decline them again (false).
         /// </summary>
         public void ApproveCardPayments(bool approve)
@@ -122,6 +192,7 @@ namespace Quataza.Tests
             public int Status;
             public string Location;
             public string Body;
+            public byte[] Bytes;
             public string[] SetCookies;
         }
 
@@ -134,17 +205,31 @@ namespace Quataza.Tests
 
             public Reply Get(string path)
             {
-                return Send("GET", path, null);
+                return Send("GET", path, null, null);
             }
 
             public Reply Post(string path, string form)
             {
-                return Send("POST", path, form);
+                return Send("POST", path, form, null);
             }
 
-            private Reply Send(string method, string path, string form)
+            /// <summary>
+            /// Posts a multipart form with the fields and one file (a text) under the input name "file".
+            /// </summary>
+            public Reply PostFile(string path, IDictionary<string, string> fields, string fileName, string fileText)
             {
-                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)));
+                const string boundary = "----quataza-test";
+                var body = new StringBuilder();
+                foreach (var field in fields)
+                    body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n\r\n" + field.Value + "\r\n");
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fileName + "\"\r\nContent-Type: text/plain\r\n\r\n" + fileText + "\r\n");
+                body.Append("--" + boundary + "--\r\n");
+                return Send("POST", path, body.ToString(), "multipart/form-data; boundary=" + boundary);
+            }
+
+            private Reply Send(string method, string path, string form, string contentType)
+            {
+                var reply = Current.Send(method, path, form, string.Join("; ", cookies.Select(c => c.Key + "=" + c.Value)), contentType);
                 foreach (var setCookie in reply.SetCookies)
                 {
                     var pair = setCookie.Split(';')[0].Split(new[] { '=' }, 2);
@@ -154,66 +239,6 @@ namespace Quataza.Tests
                         cookies[pair[0]] = pair[1];
                 }
                 return reply;
-            }
-        }
-
-        /// <summary>
-        /// An SMTP server on the account's address of example-data.sql (127.0.0.1:2525) that takes every mail, for the
-        /// jobs that fail when no mail server answers. Where another server already listens there, that one answers.
-        /// </summary>
-        public static class MailServer
-        {
-            private static TcpListener listener;
-
-            public static void Start()
-            {
-                lock (typeof(MailServer))
-                {
-                    if (listener != null)
-                        return;
-                    listener = new TcpListener(IPAddress.Loopback, 2525);
-                    try
-                    {
-                        listener.Start();
-                    }
-                    catch (SocketException)
-                    {
-                        return;
-                    }
-                    new Thread(Serve) { IsBackground = true }.Start();
-                }
-            }
-
-            private static void Serve()
-            {
-                while (true)
-                {
-                    using (var client = listener.AcceptTcpClient())
-                    using (var stream = client.GetStream())
-                    {
-                        var reader = new StreamReader(stream, Encoding.ASCII);
-                        var writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
-                        writer.WriteLine("220 localhost");
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            var command = line.Length < 4 ? line.ToUpperInvariant() : line.Substring(0, 4).ToUpperInvariant();
-                            if (command == "QUIT")
-                            {
-                                writer.WriteLine("221 bye");
-                                break;
-                            }
-                            if (command == "DATA")
-                            {
-                                writer.WriteLine("354 end with a dot");
-                                while ((line = reader.ReadLine()) != null && line != ".")
-                                {
-                                }
-                            }
-                            writer.WriteLine("250 OK");
-                        }
-                    }
-                }
             }
         }
 
@@ -228,6 +253,7 @@ namespace Quataza.Tests
             public readonly List<string> SetCookies = new List<string>();
             public int Status;
             public string Location;
+            public string ContentType;
 
             public Request(string method, string path, string form, string cookies)
                 : base(path.Split('?')[0], path.Contains("?") ? path.Split('?')[1] : "", TextWriter.Null)
@@ -242,6 +268,12 @@ namespace Quataza.Tests
                 Body.Write(data, 0, length);
             }
 
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                var data = File.ReadAllBytes(filename);
+                Body.Write(data, (int)offset, length < 0 ? data.Length - (int)offset : (int)length);
+            }
+
             public override string GetHttpVerbName()
             {
                 return method;
@@ -252,7 +284,7 @@ namespace Quataza.Tests
                 if (index == HeaderCookie)
                     return cookies;
                 if (form != null && index == HeaderContentType)
-                    return "application/x-www-form-urlencoded; charset=utf-8";
+                    return ContentType ?? "application/x-www-form-urlencoded; charset=utf-8";
                 if (form != null && index == HeaderContentLength)
                     return form.Length.ToString();
                 return base.GetKnownRequestHeader(index);
