@@ -178,6 +178,14 @@ namespace Quataza.Tests
             return Dorlevel.CRM.Quataza.Configurator.AccessConfigurator.CanAccess(group);
         }
 
+        /// <summary>
+        /// Has the card stand-in of the cc5 banks approve the sales that follow (true) or decline them again (false).
+        /// </summary>
+        public void ApproveCardPayments(bool approve)
+        {
+            ePayment.cc5payment.ApproveForTests = approve;
+        }
+
         [Serializable]
         public class Reply
         {
