@@ -6,7 +6,7 @@ namespace Quataza.Tests
 {
     /// <summary>
     /// Project requests (v1), master projects with their contracts (v2) and the visits to them, as the sales
-    /// representative and the sales manager of example-data.sql file and approve them. Each test makes its own
+    /// representative of example-data.sql files them and the sales manager approves them. Each test makes its own
     /// projects under a name of its own.
     /// </summary>
     public class ProjectTests
