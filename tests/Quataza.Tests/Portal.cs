@@ -31,7 +31,7 @@ namespace Quataza.Tests
             var output = AppDomain.CurrentDomain.BaseDirectory;
             var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
             var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "Views", "Scripts", "Content", "Files", "App_Data");
+            Copy(source, folder, "Global.asax", "Web.config", "App_Code", "Views", "Scripts", "Content", "Files", "App_Data");
             Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
             var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
             portal.LoadExampleData();
@@ -72,7 +72,7 @@ namespace Quataza.Tests
 
         /// <summary>
         /// Runs the code in the portal's application, in a request of the user (signed in as the sign-in
-        /// page would: party, account and node), and answers its result.
+        /// page would: party, administrator or not, account and node), and answers its result.
         /// </summary>
         public object Run(string userName, Func<object> code)
         {
@@ -83,6 +83,7 @@ namespace Quataza.Tests
             var party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyByUserName(userName);
             var logon = Dorlevel.CRM.Lib.LogonDetail.Current;
             logon.PartyId = party.PartyId;
+            logon.IsAdmin = party.IsAdmin;
             logon.AccountId = party.AccountId.GetValueOrDefault();
             logon.NodeId = party.NodeId.GetValueOrDefault();
             logon.Node = party.Node;
@@ -116,12 +117,17 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
-                var query = persister.CreateSQLQuery(sql);
-                for (int i = 0; i < values.Length; i++)
-                    query.SetParameter("p" + i, values[i]);
-                query.ExecuteUpdate();
+                Query(persister, sql, values).ExecuteUpdate();
                 persister.Commit();
             }
+        }
+
+        private static NHibernate.ISQLQuery Query(NPersister persister, string sql, object[] values)
+        {
+            var query = persister.CreateSQLQuery(sql);
+            for (int i = 0; i < values.Length; i++)
+                query.SetParameter("p" + i, values[i]);
+            return query;
         }
 
         /// <summary>
@@ -143,10 +149,7 @@ namespace Quataza.Tests
         {
             using (var persister = new NPersister())
             {
-                var query = persister.CreateSQLQuery(sql);
-                for (int i = 0; i < values.Length; i++)
-                    query.SetParameter("p" + i, values[i]);
-                return query.List().Cast<object>()
+                return Query(persister, sql, values).List().Cast<object>()
                     .Select(row => (row as object[] ?? new[] { row }).Select(v => v == null ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
                     .ToArray();
             }
@@ -168,14 +171,7 @@ namespace Quataza.Tests
         /// </summary>
         public bool CanAccess(string userName, string group)
         {
-            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test",
-                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = context;
-            var party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyByUserName(userName);
-            Dorlevel.CRM.Lib.LogonDetail.Current.PartyId = party.PartyId;
-            Dorlevel.CRM.Lib.LogonDetail.Current.IsAdmin = party.IsAdmin;
-            return Dorlevel.CRM.Quataza.Configurator.AccessConfigurator.CanAccess(group);
+            return (bool)Run(userName, () => Dorlevel.CRM.Quataza.Configurator.AccessConfigurator.CanAccess(group));
         }
 
         /// <summary>
