@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Dorlevel.Framework.Core.DataAccess.Result;
 using Dorlevel.Framework.Persister;
-using NHibernate;
 
 namespace Dorlevel.CRM.DataAccess
 {
@@ -37,8 +36,8 @@ namespace Dorlevel.CRM.DataAccess
                 var query = persister.CreateQuery(hql);
                 foreach (var parameter in Parameters(parameters))
                 {
-                    Bind(countQuery, parameter.Key, parameter.Value);
-                    Bind(query, parameter.Key, parameter.Value);
+                    countQuery.SetParameterOrList(parameter.Key, parameter.Value);
+                    query.SetParameterOrList(parameter.Key, parameter.Value);
                 }
                 var total = Convert.ToInt32(countQuery.UniqueResult());
                 var results = query
@@ -71,15 +70,6 @@ namespace Dorlevel.CRM.DataAccess
             if (dictionary != null)
                 return dictionary.Keys.Cast<object>().Select(key => new KeyValuePair<string, object>((string)key, dictionary[key]));
             return (IEnumerable<KeyValuePair<string, object>>)parameters ?? Enumerable.Empty<KeyValuePair<string, object>>();
-        }
-
-        private static void Bind(IQuery query, string name, object value)
-        {
-            var list = value as ICollection;
-            if (list != null && !(value is string))
-                query.SetParameterList(name, list);
-            else
-                query.SetParameter(name, value);
         }
     }
 }

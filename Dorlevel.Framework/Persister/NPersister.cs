@@ -212,8 +212,7 @@ namespace Dorlevel.Framework.Persister
         {
             if (unit != this)
                 return;
-            if (outermost == this)
-                outermost = null;
+            EndJoining();
             try
             {
                 if (transaction.IsActive)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
@@ -139,13 +138,7 @@ namespace Dorlevel.Framework.Core.DataAccess
             {
                 var query = persister.CreateQuery(hql);
                 foreach (var parameter in where.Parameters)
-                {
-                    var list = parameter.Value as IEnumerable;
-                    if (list != null && !(parameter.Value is string))
-                        query.SetParameterList(parameter.Key, list);
-                    else
-                        query.SetParameter(parameter.Key, parameter.Value);
-                }
+                    query.SetParameterOrList(parameter.Key, parameter.Value);
                 return query
                     .SetFirstResult((pageNumber - 1) * pageSize)
                     .SetMaxResults(pageSize)
