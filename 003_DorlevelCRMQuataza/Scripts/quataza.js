@@ -56,9 +56,7 @@ Dorlevel.reply = function (text, type, from) {
         target.innerHTML = text;
         Dorlevel.bind(target);
         // grids that came with the HTML (a picker window's list) are filled at once
-        Array.prototype.forEach.call(target.querySelectorAll("table[data-grid]"), function (table) {
-            $net.jgrid(table.getAttribute("data-grid")).load();
-        });
+        $net.jgrid.loadAll(target);
     }
 };
 
@@ -119,8 +117,9 @@ var $net = {
         };
     }
 };
-$net.jgrid.loadAll = function () {
-    Array.prototype.forEach.call(document.querySelectorAll("table[data-grid]"), function (table) {
+// Fills every grid below root (the whole page without one).
+$net.jgrid.loadAll = function (root) {
+    Array.prototype.forEach.call((root || document).querySelectorAll("table[data-grid]"), function (table) {
         $net.jgrid(table.getAttribute("data-grid")).load();
     });
 };
