@@ -1,17 +1,20 @@
 using System;
-using System.Web.Mvc;
 using Dorlevel.CRM.Entity;
-using Dorlevel.CRM.MailUtil.Controllers;
 using Dorlevel.Framework.Persister;
+using Quataza.Tests;
 using Xunit;
 
 namespace MailUtil.Tests
 {
     /// <summary>
-    /// HomeController.MailRead on the PostgreSQL database of hibernate.cfg.xml.
+    /// Home/MailRead, sent to the application as the server hosts it (its Global.asax and routes), on the
+    /// PostgreSQL database of hibernate.cfg.xml.
     /// </summary>
     public class MailReadTests
     {
+        private static readonly Lazy<WebHost> application = new Lazy<WebHost>(() =>
+            WebHost.Start<WebHost>("001_DorlevelCRMMailUtil", "Global.asax", "Web.config", "Views"));
+
         private static string LinkId(int mailId)
         {
             return (mailId ^ 0x2F3C5A1E).ToString();
@@ -38,11 +41,12 @@ namespace MailUtil.Tests
             }
         }
 
-        private static void AssertImage(ActionResult result)
+        private static void AssertImage(string linkId)
         {
-            var image = Assert.IsType<FileContentResult>(result);
-            Assert.Equal("image/png", image.ContentType);
-            Assert.Single(image.FileContents);
+            var reply = application.Value.Send("GET", "Home/MailRead?mailId=" + linkId, null, null);
+            Assert.Equal(200, reply.Status);
+            Assert.Equal("image/png", reply.ContentType);
+            Assert.Single(reply.Bytes);
         }
 
         [Fact]
@@ -50,14 +54,14 @@ namespace MailUtil.Tests
         {
             var mail = StoreMail();
 
-            AssertImage(new HomeController().MailRead(LinkId(mail.Id)));
+            AssertImage(LinkId(mail.Id));
             var read = Load(mail.Id);
             Assert.True(read.Item1.IsRead);
             Assert.Null(read.Item1.UpdateDate);
             Assert.Null(read.Item1.UpdatedBy);
 
             // A read mail is not written again.
-            AssertImage(new HomeController().MailRead(LinkId(mail.Id)));
+            AssertImage(LinkId(mail.Id));
             Assert.Equal(read.Item2, Load(mail.Id).Item2);
         }
 
@@ -67,7 +71,7 @@ namespace MailUtil.Tests
             var mail = StoreMail();
             var before = Load(mail.Id).Item2;
 
-            AssertImage(new HomeController().MailRead(LinkId(mail.Id + 1000000)));
+            AssertImage(LinkId(mail.Id + 1000000));
             var after = Load(mail.Id);
             Assert.False(after.Item1.IsRead);
             Assert.Equal(before, after.Item2);

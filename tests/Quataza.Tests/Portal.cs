@@ -3,21 +3,17 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using System.Web;
-using System.Web.Hosting;
 using System.Web.SessionState;
 using Dorlevel.Framework.Persister;
 
 namespace Quataza.Tests
 {
     /// <summary>
-    /// The portal hosted by ASP.NET as the server hosts it: a copy of 003's application folder (Global.asax,
-    /// Web.config, views) whose bin holds this test's output, so hibernate.cfg.xml names the test database.
-    /// Requests go through the whole pipeline: forms authentication, session, routes, controllers, views.
-    /// The database holds example-data.sql.
+    /// The portal hosted by ASP.NET as the server hosts it (WebHost), on the test database, which holds
+    /// example-data.sql.
     /// </summary>
-    public class Portal : MarshalByRefObject
+    public class Portal : WebHost
     {
         private static readonly Lazy<Portal> current = new Lazy<Portal>(Start);
 
@@ -28,32 +24,9 @@ namespace Quataza.Tests
 
         private static Portal Start()
         {
-            var output = AppDomain.CurrentDomain.BaseDirectory;
-            var source = Path.GetFullPath(Path.Combine(output, "../../../../../003_DorlevelCRMQuataza"));
-            var folder = Path.Combine(Path.GetTempPath(), "quataza-" + Guid.NewGuid().ToString("N"));
-            Copy(source, folder, "Global.asax", "Web.config", "App_Code", "Views", "Scripts", "Content", "Files", "App_Data");
-            Copy(output, Path.Combine(folder, "bin"), Directory.GetFileSystemEntries(output).Select(Path.GetFileName).ToArray());
-            var portal = (Portal)ApplicationHost.CreateApplicationHost(typeof(Portal), "/", folder);
+            var portal = Start<Portal>("003_DorlevelCRMQuataza", "Global.asax", "Web.config", "App_Code", "Views", "Scripts", "Content", "Files", "App_Data");
             portal.LoadExampleData();
             return portal;
-        }
-
-        private static void Copy(string from, string to, params string[] names)
-        {
-            Directory.CreateDirectory(to);
-            foreach (var name in names)
-            {
-                var path = Path.Combine(from, name);
-                if (Directory.Exists(path))
-                    Copy(path, Path.Combine(to, name), Directory.GetFileSystemEntries(path).Select(Path.GetFileName).ToArray());
-                else
-                    File.Copy(path, Path.Combine(to, name), true);
-            }
-        }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
         }
 
         private void LoadExampleData()
@@ -88,26 +61,6 @@ namespace Quataza.Tests
             logon.NodeId = party.NodeId.GetValueOrDefault();
             logon.Node = party.Node;
             return code();
-        }
-
-        /// <summary>
-        /// Sends a request to the path (below the application, e.g. "Quataza/Account/LogOn") with the cookies,
-        /// and a form body for a POST.
-        /// </summary>
-        public Reply Send(string method, string path, string form, string cookies)
-        {
-            return Send(method, path, form, cookies, null);
-        }
-
-        /// <summary>
-        /// Sends a request whose body (form) has the content type given (a multipart form).
-        /// </summary>
-        public Reply Send(string method, string path, string form, string cookies, string contentType)
-        {
-            var request = new Request(method, path, form, cookies) { ContentType = contentType };
-            HttpRuntime.ProcessRequest(request);
-            request.Finished.WaitOne();
-            return new Reply { Status = request.Status, Location = request.Location, Body = Encoding.UTF8.GetString(request.Body.ToArray()), Bytes = request.Body.ToArray(), SetCookies = request.SetCookies.ToArray() };
         }
 
         /// <summary>
@@ -182,16 +135,6 @@ namespace Quataza.Tests
             ePayment.cc5payment.ApproveForTests = approve;
         }
 
-        [Serializable]
-        public class Reply
-        {
-            public int Status;
-            public string Location;
-            public string Body;
-            public byte[] Bytes;
-            public string[] SetCookies;
-        }
-
         /// <summary>
         /// A browser: sends requests to the portal with the cookies that earlier replies set.
         /// </summary>
@@ -235,89 +178,6 @@ namespace Quataza.Tests
                         cookies[pair[0]] = pair[1];
                 }
                 return reply;
-            }
-        }
-
-        private class Request : SimpleWorkerRequest
-        {
-            private readonly string method;
-            private readonly byte[] form;
-            private readonly string cookies;
-
-            public readonly ManualResetEvent Finished = new ManualResetEvent(false);
-            public readonly MemoryStream Body = new MemoryStream();
-            public readonly List<string> SetCookies = new List<string>();
-            public int Status;
-            public string Location;
-            public string ContentType;
-
-            public Request(string method, string path, string form, string cookies)
-                : base(path.Split('?')[0], path.Contains("?") ? path.Split('?')[1] : "", TextWriter.Null)
-            {
-                this.method = method;
-                this.form = form == null ? null : Encoding.UTF8.GetBytes(form);
-                this.cookies = cookies;
-            }
-
-            public override void SendResponseFromMemory(byte[] data, int length)
-            {
-                Body.Write(data, 0, length);
-            }
-
-            public override void SendResponseFromFile(string filename, long offset, long length)
-            {
-                var data = File.ReadAllBytes(filename);
-                Body.Write(data, (int)offset, length < 0 ? data.Length - (int)offset : (int)length);
-            }
-
-            public override string GetHttpVerbName()
-            {
-                return method;
-            }
-
-            public override string GetKnownRequestHeader(int index)
-            {
-                if (index == HeaderCookie)
-                    return cookies;
-                if (form != null && index == HeaderContentType)
-                    return ContentType ?? "application/x-www-form-urlencoded; charset=utf-8";
-                if (form != null && index == HeaderContentLength)
-                    return form.Length.ToString();
-                return base.GetKnownRequestHeader(index);
-            }
-
-            public override byte[] GetPreloadedEntityBody()
-            {
-                return form;
-            }
-
-            public override bool IsEntireEntityBodyIsPreloaded()
-            {
-                return true;
-            }
-
-            public override void SendStatus(int statusCode, string statusDescription)
-            {
-                Status = statusCode;
-            }
-
-            public override void SendKnownResponseHeader(int index, string value)
-            {
-                if (index == HeaderLocation)
-                    Location = value;
-                else if (index == HeaderSetCookie)
-                    SetCookies.Add(value);
-            }
-
-            public override void SendUnknownResponseHeader(string name, string value)
-            {
-                if (string.Equals(name, "Set-Cookie", StringComparison.OrdinalIgnoreCase))
-                    SetCookies.Add(value);
-            }
-
-            public override void EndOfRequest()
-            {
-                Finished.Set();
             }
         }
     }
