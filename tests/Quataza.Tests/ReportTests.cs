@@ -187,6 +187,11 @@ namespace Quataza.Tests
             var admin = SignIn("admin");
             Assert.Contains("Uygulama desteği", Text(admin.Post("Quataza/Report2/Visits", visitForm)));
             Assert.Contains("Alsancak AVM", Text(admin.Post("Quataza/Report2/Projects", projectForm)));
+
+            // The application master's export, as his page, holds his own visits (user 13).
+            var master = Text(SignIn("usta").Post("Quataza/Report2/ExportVisits?reportType=html", visitForm));
+            Assert.Contains("<td>13</td>", master);
+            Assert.DoesNotContain("<td>12</td>", master);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             //EYS13 için model temsilcileri barındırıyorsa seçimi sabitlemek(hepsini)
             List<string> partyGroupList = AccessConfigurator.GetStrPartyGroupList();
-            if (partyGroupList.Contains("Satış Temsilcisi"))
+            if (partyGroupList.Contains("Satış Temsilcisi") || partyGroupList.Contains("Uygulama Ustası"))
             {
                 ViewBag.isSalesRep = "true";
                 model.Party = PartyDAO.GetPartyById(LogonDetail.Current.PartyId);
