@@ -107,6 +107,8 @@ namespace Quataza.Tests
         {
             var mails = MailServer.Mails;
             var browser = SignIn("bayi");
+            // The reconciliation has no dates to filter by.
+            Assert.DoesNotContain("DocumentDateLowerBound", Text(browser.Get("Quataza/Report2/BA_BS")));
 
             var reply = browser.Get("Quataza/Report2/SendBA_BSMail?approved=false&customerId=2&cancelText=" + Uri.EscapeDataString("Ekim tutarı eksik"));
             Assert.Contains("\"Result\":true", reply.Body);
