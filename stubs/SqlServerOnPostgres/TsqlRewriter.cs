@@ -11,8 +11,9 @@ namespace SqlServerOnPostgres
     /// a CAST, ISNULL becomes COALESCE, the bare date part of DATEADD, DATEDIFF and DATEPART
     /// becomes a string and [name] becomes a PostgreSQL name. A statement with any of these is
     /// T-SQL, and there a cast to an integer type truncates as in T-SQL instead of rounding.
+    /// In every statement LIKE becomes ILIKE: SQL Server's usual collation compares without case.
     /// Everything else, string literals and comments included, is left as written, so PostgreSQL
-    /// SQL comes out unchanged.
+    /// SQL comes out unchanged but for LIKE.
     /// </summary>
     public static class TsqlRewriter
     {
@@ -70,10 +71,10 @@ namespace SqlServerOnPostgres
                 return sql;
             var tokens = Tokenize(sql);
             var rewriter = new Rewriting(tokens, false);
-            rewriter.Emit(0, tokens.Count);
+            var text = rewriter.Emit(0, tokens.Count);
             isTsql = rewriter.Changed;
             if (!isTsql)
-                return sql;
+                return text;
             return new Rewriting(tokens, true).Emit(0, tokens.Count);
         }
 
@@ -122,6 +123,11 @@ namespace SqlServerOnPostgres
                             sb.Append(call);
                             i = end;
                             Changed = true;
+                            continue;
+                        }
+                        if (token.Is("LIKE"))
+                        {
+                            sb.Append("ILIKE");
                             continue;
                         }
                         if (isTsql && token.Is("CAST") && IsIntegerCast(i, to, out call, out end))
