@@ -107,6 +107,8 @@ namespace Quataza.Tests
         {
             var mails = MailServer.Mails;
             var browser = SignIn("bayi");
+            // The reconciliation has no dates to filter by.
+            Assert.DoesNotContain("DocumentDateLowerBound", Text(browser.Get("Quataza/Report2/BA_BS")));
 
             var reply = browser.Get("Quataza/Report2/SendBA_BSMail?approved=false&customerId=2&cancelText=" + Uri.EscapeDataString("Ekim tutarı eksik"));
             Assert.Contains("\"Result\":true", reply.Body);
@@ -187,6 +189,11 @@ namespace Quataza.Tests
             var admin = SignIn("admin");
             Assert.Contains("Uygulama desteği", Text(admin.Post("Quataza/Report2/Visits", visitForm)));
             Assert.Contains("Alsancak AVM", Text(admin.Post("Quataza/Report2/Projects", projectForm)));
+
+            // The application master's export, as his page, holds his own visits (user 13).
+            var master = Text(SignIn("usta").Post("Quataza/Report2/ExportVisits?reportType=html", visitForm));
+            Assert.Contains("<td>13</td>", master);
+            Assert.DoesNotContain("<td>12</td>", master);
         }
 
         /// <summary>
