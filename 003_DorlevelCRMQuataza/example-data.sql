@@ -1,5 +1,6 @@
 -- What a try of the CRM web application needs. The company's account with its SMTP server, the example
--- dealer customer, the head office and the dealer's nodes, the user groups with one user each, and the menu.
+-- dealer customer, the nodes (the head office, its region Marmara, where the representative and the regional
+-- manager sit, and the dealer's node under that region), the user groups with one user each, and the menu.
 -- The tables are created by the application at its start (hbm2ddl); load this file after that, as the
 -- application's role (psql -h 127.0.0.1 -U quataza quataza -f example-data.sql). Loading it twice changes nothing.
 -- Every user's password is Quataza1 (stored as its SHA-512).
@@ -15,10 +16,14 @@ insert into ACCOUNT (ACCOUNTID, NAME, CUSTOMERID, EMAILFORMAILBOX, SMTPHOST, SMT
     (1, 'Dorlevel', 1, 'crm@company.example', '127.0.0.1', 2525, '', false)
     on conflict do nothing;
 
+-- Node types: 1 the head office, 3 a region (the regions that the reports list), 4 a dealer. A dealer's node
+-- sits under its region. The types and parents are set again on every load (earlier versions had the dealer's
+-- node as a region under the head office).
 insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXTERNAL, CUSTOMERID) values
     (1, 'Merkez', 'Genel Müdürlük', 1, 1, null, false, 1),
-    (2, 'Örnek Yapı Market', 'Bayi', 1, 3, 1, true, 2)
-    on conflict do nothing;
+    (3, 'Marmara Bölgesi', 'Bölge', 1, 3, 1, false, null),
+    (2, 'Örnek Yapı Market', 'Bayi', 1, 4, 3, true, 2)
+    on conflict (NODEID) do update set NODETYPEID = excluded.NODETYPEID, PARENTID = excluded.PARENTID;
 
 -- The groups that AccessConfigurator.UserGroup names are parties too (PARTYUSER links a user to a group).
 insert into PARTY (PARTYID, NAME, USERNAME, ACTIVATIONSTATUS, ACCOUNTID, ISADMIN, ISTECHNICALADMIN, GOOGLEUSER, PERSPECTIVE) values
@@ -37,16 +42,16 @@ insert into PARTY (PARTYID, NAME, USERNAME, ACTIVATIONSTATUS, ACCOUNTID, ISADMIN
 insert into PARTY (PARTYID, NAME, NAMESURNAME, USERNAME, PARTYPASS, ACTIVATIONSTATUS, ACCOUNTID, NODEID, ISADMIN,
                    ISTECHNICALADMIN, GOOGLEUSER, EMAILFORMAILBOX, EXTERNALREF, PERSPECTIVE) values
     (11, 'Bayi Kullanıcısı', 'Bayi Kullanıcısı', 'bayi', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 2, false, false, false, 'bayi@dealer.example', 'B01', 0),
-    (12, 'Selim Temsilci', 'Selim Temsilci', 'temsilci', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'temsilci@company.example', 'T01', 0),
+    (12, 'Selim Temsilci', 'Selim Temsilci', 'temsilci', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 3, false, false, false, 'temsilci@company.example', 'T01', 0),
     (13, 'Ulaş Usta', 'Ulaş Usta', 'usta', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'usta@company.example', 'U01', 0),
     (14, 'Seda Destek', 'Seda Destek', 'destek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'destek@company.example', 'S01', 0),
     (15, 'Murat Destek', 'Murat Destek', 'musteridestek', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'musteridestek@company.example', 'M01', 0),
     (16, 'Pelin Pazarlama', 'Pelin Pazarlama', 'pazarlama', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'pazarlama@company.example', 'P01', 0),
     (17, 'Mehmet Müdür', 'Mehmet Müdür', 'mudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'mudur@company.example', 'SM01', 0),
-    (18, 'Bora Bölge', 'Bora Bölge', 'bolgemudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'bolgemudur@company.example', 'BM01', 0),
+    (18, 'Bora Bölge', 'Bora Bölge', 'bolgemudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 3, false, false, false, 'bolgemudur@company.example', 'BM01', 0),
     (19, 'Ümit Ürün', 'Ümit Ürün', 'urun', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun@company.example', 'UY01', 0),
     (20, 'Yönetici', 'Ayşe Yönetici', 'admin', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, true, false, false, 'admin@company.example', 'A01', 0)
-    on conflict do nothing;
+    on conflict (PARTYID) do update set NODEID = excluded.NODEID; -- earlier versions had everyone on node 1
 
 insert into PARTYUSER (PARTYUSERID, USERID, GROUPID) values
     (1, 11, 1), (2, 12, 2), (3, 13, 3), (4, 14, 4), (5, 15, 5), (6, 16, 6), (7, 17, 7), (8, 18, 8), (9, 19, 9), (10, 20, 10)
@@ -138,7 +143,8 @@ select setval('winlosereason_winlosereasonid_seq', (select max(WINLOSEREASONID) 
 
 -- Reports (dashboard, ERP report views, company information, regional Excel reports) -----------------------------
 -- The example dealer "Örnek Yapı Market" (customer 2, ERP code 100001) is served by the representative temsilci
--- (code T01) and belongs to the head office's node 1, the regional manager's node. A second dealer, "Deneme İnşaat"
+-- (code T01) and its node 2 sits under the region node 3 (Marmara), the representative's and the regional manager's
+-- node, which the rows' node and region values name. A second dealer, "Deneme İnşaat"
 -- (customer 600, code 100600, representative T02, region 600), has rows too, so that each user's scoping can be
 -- seen dropping them. "Örnek Yapı Market Kadıköy" (customer 601, code 100601) is the dealer's delivery customer.
 -- Dates are relative to the day of loading; the ERP's texts keep its formats (amounts '1.234,56', dates 'dd.mm.yyyy').
@@ -156,12 +162,18 @@ insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXT
     (600, 'Ege Bölgesi', 'Bölge', 1, 3, 1, false, null)
     on conflict do nothing;
 
-insert into BELRORA_CUSTOMEREXT (CUSTOMERID, PLASIYER_KODU, CARI_ADRES, KILIT) values
-    (2, 'T01', 'Bağdat Caddesi 1, Kadıköy', false),
-    (600, 'T02', 'Kordon Boyu 5, Alsancak', false),
-    (601, 'T01', 'Moda Caddesi 10, Kadıköy', false)
-    on conflict (CUSTOMERID) do update set PLASIYER_KODU = excluded.PLASIYER_KODU, CARI_ADRES = excluded.CARI_ADRES,
-        KILIT = excluded.KILIT where BELRORA_CUSTOMEREXT.PLASIYER_KODU is null;
+-- The example dealer's sales office R01 names the region whose addresses get its order mails (BELRORA_EMAIL), and its
+-- reseller group Z001 (not Z002) lets the representative pick it as a dealer. A row already there gets the values
+-- it lacks (earlier versions left the dealer's sales office, shipping condition and reseller group out).
+insert into BELRORA_CUSTOMEREXT (CUSTOMERID, PLASIYER_KODU, CARI_ADRES, KILIT, SALESOFFICE, SHIPPINGCONDITION, RESELLERGROUP) values
+    (2, 'T01', 'Bağdat Caddesi 1, Kadıköy', false, 'R01', 'FR', 'Z001'),
+    (600, 'T02', 'Kordon Boyu 5, Alsancak', false, null, null, null),
+    (601, 'T01', 'Moda Caddesi 10, Kadıköy', false, null, null, null)
+    on conflict (CUSTOMERID) do update set PLASIYER_KODU = coalesce(BELRORA_CUSTOMEREXT.PLASIYER_KODU, excluded.PLASIYER_KODU),
+        CARI_ADRES = coalesce(BELRORA_CUSTOMEREXT.CARI_ADRES, excluded.CARI_ADRES), KILIT = coalesce(BELRORA_CUSTOMEREXT.KILIT, excluded.KILIT),
+        SALESOFFICE = coalesce(BELRORA_CUSTOMEREXT.SALESOFFICE, excluded.SALESOFFICE),
+        SHIPPINGCONDITION = coalesce(BELRORA_CUSTOMEREXT.SHIPPINGCONDITION, excluded.SHIPPINGCONDITION),
+        RESELLERGROUP = coalesce(BELRORA_CUSTOMEREXT.RESELLERGROUP, excluded.RESELLERGROUP);
 
 insert into BELRORA_TESLIMCARI (CARI_KOD, TESLIM_CARI)
     select * from (values ('100001', '100601')) v (CARI_KOD, TESLIM_CARI)
@@ -175,11 +187,23 @@ insert into BELRORA_COMPANY_INFO (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL,
     ) v (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
     where not exists (select 1 from BELRORA_COMPANY_INFO t where t.CARI_KOD = v.CARI_KOD);
 
+-- Earlier versions had the rows of the representative's and the regional manager's node on node 1.
+update BELRORA_SIPARIS_OZET set PARENTID = 3 where PARENTID = 1;
+update BELRORA_BEKLEYEN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
+update BELRORA_BUGUN_GIRILEN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
+update BELRORA_FATURALASAN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
+update BELRORA_MONTHLY_REGIONAL_SALE set NODEID = 3 where NODEID = 1;
+update BELRORA_PERSONELACTUALTARGET set NODEID = 3 where NODEID = 1;
+update BELRORA_PERIODICNODETARGET set NODEID = 3 where NODEID = 1;
+update BELRORA_PERIODICACTUALPERSONELTARGET set NODEID = 3 where NODEID = 1;
+update BELRORA_INVOICETOTAL set PARENTID = 3 where PARENTID = 1;
+update BELRORA_SOZLESME set BOLGEID = 3 where BOLGEID = 1;
+
 -- Orders. 600001 five days ago and 600002 forty days ago for the example dealer, 600003 for the other dealer.
 insert into BELRORA_SIPARIS_OZET (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
     select * from (values
-        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '12.500,00', 'T01', 1),
-        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', '4.200,50', 'T01', 1),
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', '12.500,00', 'T01', 3),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', '4.200,50', 'T01', 3),
         ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', '9.900,00', 'T02', 600)
     ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
     where not exists (select 1 from BELRORA_SIPARIS_OZET t where t.SAS_NO = v.SAS_NO);
@@ -198,24 +222,24 @@ insert into BELRORA_ACIKSIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, T
 
 insert into BELRORA_BEKLEYEN_SIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
     select * from (values
-        ('600011', current_date - 1, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 100, 'TORBA', '3.000,00', 'T01', 1),
-        ('600012', current_date - 20, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 50, 'TORBA', '750,00', 'T01', 1),
+        ('600011', current_date - 1, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 100, 'TORBA', '3.000,00', 'T01', 3),
+        ('600012', current_date - 20, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 50, 'TORBA', '750,00', 'T01', 3),
         ('600013', current_date - 2, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 80, 'TORBA', '2.400,00', 'T02', 600)
     ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)
     where not exists (select 1 from BELRORA_BEKLEYEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
 
 insert into BELRORA_BUGUN_GIRILEN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     select * from (values
-        ('100001', 'Örnek Yapı Market', '1500.00', '600021', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 50, 'TORBA', 'T01', 1),
-        ('100001', 'Örnek Yapı Market', '500.00', '600022', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 40, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '1500.00', '600021', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 50, 'TORBA', 'T01', 3),
+        ('100001', 'Örnek Yapı Market', '500.00', '600022', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 40, 'TORBA', 'T01', 3),
         ('100600', 'Deneme İnşaat', '2000.00', '600023', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 70, 'TORBA', 'T02', 600)
     ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     where not exists (select 1 from BELRORA_BUGUN_GIRILEN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
 
 insert into BELRORA_FATURALASAN_SIPARISLER (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     select * from (values
-        ('100001', 'Örnek Yapı Market', '8000.00', '600031', current_date - 4, '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', 'T01', 1),
-        ('100001', 'Örnek Yapı Market', '1200.00', '600032', current_date - 45, '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 80, 'TORBA', 'T01', 1),
+        ('100001', 'Örnek Yapı Market', '8000.00', '600031', current_date - 4, '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 250, 'TORBA', 'T01', 3),
+        ('100001', 'Örnek Yapı Market', '1200.00', '600032', current_date - 45, '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 80, 'TORBA', 'T01', 3),
         ('100600', 'Deneme İnşaat', '6000.00', '600033', current_date - 4, '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 200, 'TORBA', 'T02', 600)
     ) v (BAYI_KODU, BAYI_ADI, TOPLAM, SAS_NO, BELGE_TARIHI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     where not exists (select 1 from BELRORA_FATURALASAN_SIPARISLER t where t.SAS_NO = v.SAS_NO);
@@ -233,7 +257,7 @@ insert into BELRORA_ORDERDETAIL (SASNO, DOCUMENTDATE, SALEDOCUMENT, DELIVERYAREA
     ('600003', current_date - 3, '0060000003', '100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', '', 9900, 1980, 11880, '100600', '')
     on conflict do nothing;
 
--- Dashboard totals, the example dealer's and the other dealer's rows; the node figures are node 1's.
+-- Dashboard totals, the example dealer's and the other dealer's rows; the node figures are node 3's and node 600's.
 insert into BELRORA_TODAYORDERSWITHTONE (BAYI_KODU, TOPLAM, TONE)
     select * from (values ('100001', '2000,00', 2.25), ('100600', '2000,00', 1.75)) v (BAYI_KODU, TOPLAM, TONE)
     where not exists (select 1 from BELRORA_TODAYORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
@@ -244,16 +268,16 @@ insert into BELRORA_INVOICEDORDERSWITHTONE (BAYI_KODU, BELGE_TARIHI, TOPLAM, TON
     select * from (values ('100001', current_date, '8000,00', 6.25), ('100600', current_date, '6000,00', 5)) v (BAYI_KODU, BELGE_TARIHI, TOPLAM, TONE)
     where not exists (select 1 from BELRORA_INVOICEDORDERSWITHTONE t where t.BAYI_KODU = v.BAYI_KODU);
 insert into BELRORA_MONTHLY_REGIONAL_SALE (NODEID, AMOUNT, TONE)
-    select * from (values (1, 60000, 50), (600, 40000, 30)) v (NODEID, AMOUNT, TONE)
+    select * from (values (3, 60000, 50), (600, 40000, 30)) v (NODEID, AMOUNT, TONE)
     where not exists (select 1 from BELRORA_MONTHLY_REGIONAL_SALE t where t.NODEID = v.NODEID);
 insert into BELRORA_PERSONELACTUALTARGET (NODEID, AMOUNT, TONE)
-    select * from (values (1, 45000, 40), (600, 10000, 8)) v (NODEID, AMOUNT, TONE)
+    select * from (values (3, 45000, 40), (600, 10000, 8)) v (NODEID, AMOUNT, TONE)
     where not exists (select 1 from BELRORA_PERSONELACTUALTARGET t where t.NODEID = v.NODEID);
 insert into BELRORA_PERIODICNODETARGET (NODEID, AMOUNT, TONE)
-    select * from (values (1, 180000, 150), (600, 120000, 90)) v (NODEID, AMOUNT, TONE)
+    select * from (values (3, 180000, 150), (600, 120000, 90)) v (NODEID, AMOUNT, TONE)
     where not exists (select 1 from BELRORA_PERIODICNODETARGET t where t.NODEID = v.NODEID);
 insert into BELRORA_PERIODICACTUALPERSONELTARGET (NODEID, AMOUNT, TONE)
-    select * from (values (1, 90000, 60), (600, 30000, 20)) v (NODEID, AMOUNT, TONE)
+    select * from (values (3, 90000, 60), (600, 30000, 20)) v (NODEID, AMOUNT, TONE)
     where not exists (select 1 from BELRORA_PERIODICACTUALPERSONELTARGET t where t.NODEID = v.NODEID);
 insert into BELRORA_PERSONALSALETARGET (PARTYCODE, YEAR, AMOUNT, TONE)
     select * from (values ('T01', CAST(extract(year from current_date) AS integer), '500,5', '400'), ('T02', CAST(extract(year from current_date) AS integer), '300', '200')) v (PARTYCODE, YEAR, AMOUNT, TONE)
@@ -296,7 +320,7 @@ insert into BELRORA_YASLANDIRMA (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, V
     ) v (CARI_ADI, CARI_KODU, FATURA_TARIHI, ACIKLAMA, VADETARIHI, TUTAR, BANKA, ADAT)
     where not exists (select 1 from BELRORA_YASLANDIRMA t where t.ACIKLAMA = v.ACIKLAMA);
 insert into BELRORA_INVOICETOTAL (PARENTID, TUTAR)
-    select * from (values (1, '10.856,00'), (600, '7.080,00')) v (PARENTID, TUTAR)
+    select * from (values (3, '10.856,00'), (600, '7.080,00')) v (PARENTID, TUTAR)
     where not exists (select 1 from BELRORA_INVOICETOTAL t where t.PARENTID = v.PARENTID);
 insert into BELRORA_RAPOR_GUNCELLEME (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
     select * from (values ('BELRORA_YASLANDIRMA', CAST(current_date AS timestamp))) v (RAPOR_TABLO_ADI, GUNCELLEME_TARIHI)
@@ -362,23 +386,24 @@ insert into BELRORA_RAPOR_PRIM2 (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEK
     ) v (KOD, FIRMAADI, SOZLESMENO, DONEM, HEDEF, GERCEKLESEN, PRIM_TUTARI)
     where not exists (select 1 from BELRORA_RAPOR_PRIM2 t where t.SOZLESMENO = v.SOZLESMENO);
 
--- Card payments through the bank POS.
-insert into BELRORA_PAYMENT_MONITOR (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
+-- Card payments through the bank POS: the answers (GET rows) of the POS log that the payment monitoring lists, for
+-- Akbank (3). The portal's own payments add theirs.
+insert into BELRORA_POSLOG (OPERATIONID, BANKID, CUSTOMERCODE, BANKORDERID, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRATE, BANKRESPONSE, ISPAID, PACKET, OPERATIONDATE)
     select * from (values
-        (600, 'GET', '100001', CAST(current_date - 2 AS timestamp), 1, true, 'BO600001', 'Ali Bayi', 5000.00, 3, 'Onaylandı'),
-        (601, 'GET', '100001', CAST(current_date - 20 AS timestamp), 1, false, 'BO600002', 'Ali Bayi', 1200.00, 1, 'Yetersiz bakiye'),
-        (602, 'GET', '100600', CAST(current_date - 2 AS timestamp), 1, true, 'BO600003', 'Deniz Deneme', 3000.00, 1, 'Onaylandı')
-    ) v (ID, PACKET, CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE, INSTALLMENT, BANKRESPONSE)
-    where not exists (select 1 from BELRORA_PAYMENT_MONITOR t where t.BANKORDERID = v.BANKORDERID);
-insert into BELRORA_PAYMENT_MONITOR_INFO (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
-    select * from (values ('GET', 'BO600001', '100001', CAST(current_date - 2 AS timestamp), '4555 **** **** 1234', 'Ali Bayi', 5000.00, 5150.00, 3, 'Onaylandı')) v (PACKET, BANKORDERID, CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRESPONSE)
-    where not exists (select 1 from BELRORA_PAYMENT_MONITOR_INFO t where t.BANKORDERID = v.BANKORDERID);
+        ('OP600001', 3, '100001', 'BO600001', '4555 *** 1234', 'Ali Bayi', 5000.00, 5150.00, 3, 0, 'Onaylandı', true, 'GET', CAST(current_date - 2 AS timestamp)),
+        ('OP600002', 3, '100001', 'BO600002', '4555 *** 1234', 'Ali Bayi', 1200.00, 1200.00, 1, 0, 'Yetersiz bakiye', false, 'GET', CAST(current_date - 20 AS timestamp)),
+        ('OP600003', 3, '100600', 'BO600003', '5400 *** 5678', 'Deniz Deneme', 3000.00, 3000.00, 1, 0, 'Onaylandı', true, 'GET', CAST(current_date - 2 AS timestamp))
+    ) v (OPERATIONID, BANKID, CUSTOMERCODE, BANKORDERID, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE, INSTALLMENT, BANKRATE, BANKRESPONSE, ISPAID, PACKET, OPERATIONDATE)
+    where not exists (select 1 from BELRORA_POSLOG t where t.BANKORDERID = v.BANKORDERID and t.PACKET = v.PACKET);
+
+-- The regional manager bolgemudur (18) sees the projects and visits of his representative temsilci (12).
+insert into ALLOWEDPARTIES (OWNERID, PARTYID) values (18, 12) on conflict do nothing;
 
 -- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each.
 insert into BELRORA_SOZLESME (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
     select * from (values
-        (12, 1, 2, 601, CAST(null AS integer), 1, 1, current_date - 60, current_date + 120, 'Kadıköy Konutları'),
-        (12, 1, 2, null, null, 1, 2, current_date - 200, current_date - 10, 'Moda Ofis Binası'),
+        (12, 3, 2, 601, CAST(null AS integer), 1, 1, current_date - 60, current_date + 120, 'Kadıköy Konutları'),
+        (12, 3, 2, null, null, 1, 2, current_date - 200, current_date - 10, 'Moda Ofis Binası'),
         (16, 600, 600, null, null, 2, 1, current_date - 30, current_date + 60, 'Alsancak AVM')
     ) v (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
     where not exists (select 1 from BELRORA_SOZLESME t where t.PROJE_ADI = v.PROJE_ADI);
@@ -427,7 +452,6 @@ insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE,
     on conflict do nothing;
 
 insert into BELRORA_CUSTOMEREXT (CUSTOMERID, SALESOFFICE, SHIPPINGCONDITION, PLASIYER_KODU, KILIT, RESELLERGROUP) values
-    (2, 'R01', 'FR', 'T01', false, 'Z001'),
     (100, 'R01', 'FR', 'T01', false, 'Z001')
     on conflict do nothing;
 

@@ -348,34 +348,31 @@ CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_PRIM2 (
     PRIM_TUTARI varchar(30)
 );
 
--- Payments by POS: the GET rows of the POS log ---------------------------------------------------
+-- Payments by POS: the POS log ---------------------------------------------------------------------
+-- BELRORA_PAYMENT_MONITOR and BELRORA_PAYMENT_MONITOR_INFO are the POS log that the card payments write
+-- (BELRORA_POSLOG, created by the application), in the column order that the report reads: each sale
+-- has a SEND row (the request) and a GET row (the bank's answer), and the report reads the GET rows.
+-- An earlier version of this file made them tables; this replaces such tables with the views.
+do $$
+begin
+    if exists (select 1 from information_schema.tables
+               where table_name = 'belrora_payment_monitor' and table_type = 'BASE TABLE') then
+        drop table BELRORA_PAYMENT_MONITOR;
+    end if;
+    if exists (select 1 from information_schema.tables
+               where table_name = 'belrora_payment_monitor_info' and table_type = 'BASE TABLE') then
+        drop table BELRORA_PAYMENT_MONITOR_INFO;
+    end if;
+end $$;
+create or replace view BELRORA_PAYMENT_MONITOR as
+select ID, PACKET, CUSTOMERCODE as CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE,
+       INSTALLMENT, BANKRESPONSE
+from BELRORA_POSLOG;
 
-CREATE TABLE IF NOT EXISTS BELRORA_PAYMENT_MONITOR (
-    ID integer,
-    PACKET varchar(10),
-    CARIKOD varchar(20),
-    OPERATIONDATE timestamp,
-    BANKID integer,
-    ISPAID boolean,
-    BANKORDERID varchar(50),
-    CARDOWNER varchar(100),
-    PRICE numeric(18,2),
-    INSTALLMENT integer,
-    BANKRESPONSE varchar(200)
-);
-
-CREATE TABLE IF NOT EXISTS BELRORA_PAYMENT_MONITOR_INFO (
-    PACKET varchar(10),
-    BANKORDERID varchar(50),
-    CARIKOD varchar(20),
-    OPERATIONDATE timestamp,
-    CREDITCARD varchar(20),
-    CARDOWNER varchar(100),
-    PRICE numeric(18,2),
-    CALCULATEDPRICE numeric(18,2),
-    INSTALLMENT integer,
-    BANKRESPONSE varchar(200)
-);
+create or replace view BELRORA_PAYMENT_MONITOR_INFO as
+select PACKET, BANKORDERID, CUSTOMERCODE as CARIKOD, OPERATIONDATE, CREDITCARD, CARDOWNER, PRICE, CALCULATEDPRICE,
+       INSTALLMENT, BANKRESPONSE
+from BELRORA_POSLOG;
 
 -- Projects and visits -------------------------------------------------------------------------
 
@@ -401,6 +398,15 @@ CREATE TABLE IF NOT EXISTS BELRORA_VISITS (
     VISITTYPEID varchar(20),
     STARTDATE timestamp,
     ACIKLAMA varchar(500)
+);
+
+-- The parties (PARTYID) whose projects and visits a regional manager (OWNERID, a user of the group
+-- Satış Bölge Müdürü) sees in these reports when he names no representative: the CRM's own table,
+-- which no entity maps.
+CREATE TABLE IF NOT EXISTS ALLOWEDPARTIES (
+    OWNERID integer NOT NULL,
+    PARTYID integer NOT NULL,
+    PRIMARY KEY (OWNERID, PARTYID)
 );
 
 -- Waybills ------------------------------------------------------------------------------------
@@ -438,7 +444,8 @@ CREATE TABLE IF NOT EXISTS BELRORA_IRSALIYE_DETAY (
 -- BELRORA_RESELLERCUSTOMERVISITLIST is the list of visits that BELRORA_ResellerCustomerVisitListEntity
 -- reads: a view over the CRM's events and their extension, not an ERP table. The application
 -- creates it as an empty table at its first start; this replaces that table with the view. The
--- status is the name of EventStatusEnum's member.
+-- status is the name of EventStatusEnum's member. A visit to another place is saved on the company's
+-- own customer with the place typed in (OTHERRESELLER), which it is listed under.
 do $$
 begin
     if exists (select 1 from information_schema.tables
@@ -448,7 +455,7 @@ begin
 end $$;
 create or replace view BELRORA_RESELLERCUSTOMERVISITLIST as
 select e.EVENTID, x.PROJECTID, x.INSERTUSERID, coalesce(u.NAMESURNAME, u.NAME)::varchar as INSERTUSERNAME,
-       x.INSERTDATE, coalesce(c.CUSTOMERNAME, x.OTHERRESELLER)::varchar as RESELLERNAME,
+       x.INSERTDATE, coalesce(nullif(x.OTHERRESELLER, ''), c.CUSTOMERNAME)::varchar as RESELLERNAME,
        s.CUSTOMERNAME as SUBRESELLERNAME, e.STARTDATETIME as EVENTDATE,
        (case e.EVENTSTATUS when 1 then 'New' when 2 then 'EventPlanned' else '' end)::varchar as EVENTSTATUS,
        d.NAME as EVENTTYPE, r.REASONDESC as EVENTREASON, p.NAME as PROJECTNAME

@@ -39,6 +39,7 @@ namespace Quataza.Tests
         [Fact]
         public void AnOrderIsPricedFromTheConditionsRoundedToLotsSavedCompletedAndRenewed()
         {
+            int mails = MailServer.Mails.Count;
             var browser = SignIn("bayi");
             var orderId = NewOrder(browser);
             Assert.Equal(200, browser.Get("Quataza/Order/Edit?orderId=" + orderId).Status);
@@ -63,6 +64,10 @@ namespace Quataza.Tests
                 + " join CUSTOMERORDER o on o.ORDERID = e.ORDERID where e.ORDERID = " + orderId).Single();
             Assert.Equal(1, Convert.ToInt32(totals[0]));
             Assert.StartsWith("100001W", (string)totals[1]);
+            // The order mail goes to the addresses of the dealer's region (sales office R01); its subject is Q-encoded.
+            lock (MailServer.Mails)
+                Assert.Contains("Yeni Sipariş | SAS No: " + totals[1] + " - Bölge: R01", MailServer.Mails.Skip(mails).Select(m => Uri.UnescapeDataString(
+                    System.Text.RegularExpressions.Regex.Match(m, @"Subject: =\?utf-8\?Q\?(.*)\?=", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups[1].Value.Replace('_', ' ').Replace('=', '%'))));
             Assert.Equal(6288, Convert.ToDouble(totals[2], System.Globalization.CultureInfo.InvariantCulture), 6);
             Assert.Equal(10.6, Convert.ToDouble(totals[3], System.Globalization.CultureInfo.InvariantCulture), 6);
             Assert.Equal(5605.135936, Convert.ToDouble(totals[4], System.Globalization.CultureInfo.InvariantCulture), 6);

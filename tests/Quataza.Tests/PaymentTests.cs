@@ -64,11 +64,14 @@ namespace Quataza.Tests
             var declined = browser.Post("Quataza/Payment/Pay", order + "&Amount=" + Uri.EscapeDataString(amount) + card);
             Assert.Contains("PaymentFailed", declined.Body);
             Assert.Contains("Declined at", declined.Body);
-            var log = Portal.Current.Rows("select PACKET, ISPAID, CUSTOMERCODE, CREDITCARD, BANKRESPONSE from BELRORA_POSLOG where CARDOWNER = :p0 order by ID", owner);
+            var log = Portal.Current.Rows("select PACKET, ISPAID, CUSTOMERCODE, CREDITCARD, BANKRESPONSE, BANKORDERID from BELRORA_POSLOG where CARDOWNER = :p0 order by ID", owner);
             Assert.Equal(2, log.Length);
             Assert.Equal(new[] { "SEND", "False", "100001", "4111 *** 1111" }, log[0].Take(4));
             Assert.Equal(new[] { "GET", "False" }, log[1].Take(2));
             Assert.Contains("<IsSuccessful>false</IsSuccessful>", log[1][4]);
+            // The payment monitoring lists it, with its detail.
+            Assert.Contains(owner, browser.Post("Quataza/Report2/PaymentMonitoring", "Bank.Code=0").Body);
+            Assert.Contains(owner, browser.Get("Quataza/Report2/PaymentMonitoringDetail?id=" + log[1][5]).Body);
             // Saved (3) until paid, then Completed (1).
             Assert.Equal("3", Status(orderId));
 

@@ -208,6 +208,12 @@ namespace Quataza.Tests
                 "Event.Description=Bayi", "mode=save"));
             Assert.Equal(200, reply.Status);
             Assert.Contains("VisitProductGroupError", reply.Body);
+
+            // Without the dealer it is saved, and listed under the place.
+            string place = Unique("Depo");
+            SignIn("temsilci").Post("Quataza/Visit/NewVisit", Form("Event.SEventDefId=300", "EventExt.OtherReSeller=" + place,
+                "Event.SStartDateTime=22.12.2030 09:00", "EventExt.VisitDurationByte=3", "Event.Description=Depo", "mode=save"));
+            Assert.Contains("<td>" + place + "</td>", SignIn("temsilci").Get("Quataza/Visit/GetPartyVisitRecords?type=2").Body);
         }
     }
 }

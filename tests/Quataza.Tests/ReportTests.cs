@@ -146,6 +146,17 @@ namespace Quataza.Tests
             Assert.Equal("second", browser.Get("Quataza/Report2/DownloadExcelFile?reportId=" + id).Body);
             browser.Post("Quataza/Report2/DeleteExcelReport?reportId=" + id, "");
             Assert.Contains("\"Total\":0", browser.Get("Quataza/Report2/GetExcelReportData?reportType=MonthlyResultReport&nodeId=600").Body);
+
+            // The representative's list offers his region (node 3) alone and lists its reports; the dealer's node is no region.
+            var marmara = "marmara-" + Guid.NewGuid().ToString("N") + ".xls";
+            Portal.Current.Upload(marmara, Encoding.ASCII.GetBytes("marmara"));
+            Assert.Contains("\"done\":true", browser.Post("Quataza/Report2/OverrideExistingReport", "ReportType=DealerReport&NodeId=3&Attachments[0].FileName=" + marmara).Body);
+            Assert.DoesNotContain("Örnek Yapı Market", Text(browser.Get("Quataza/Report2/ListExcelReports")));
+            var representative = SignIn("temsilci");
+            var regions = Text(representative.Get("Quataza/Report2/ListExcelReports"));
+            Assert.Contains("<option value=\"3\">Marmara Bölgesi</option>", regions);
+            Assert.DoesNotContain("Ege Bölgesi", regions);
+            Assert.Contains(marmara, representative.Get("Quataza/Report2/GetExcelReportData?reportType=DealerReport").Body);
         }
 
         [Fact]
@@ -182,6 +193,15 @@ namespace Quataza.Tests
             Assert.Contains("Kadıköy Konutları", projects);
             Assert.DoesNotContain("Alsancak AVM", projects);
             Assert.DoesNotContain("Alsancak AVM", Text(representative.Post("Quataza/Report2/ExportProjects?reportType=xls", projectForm)));
+
+            // The regional manager's are narrowed to his representatives' (ALLOWEDPARTIES).
+            var manager = SignIn("bolgemudur");
+            var managerVisits = Text(manager.Post("Quataza/Report2/Visits", visitForm));
+            Assert.Contains("Örnek Yapı Market ziyareti", managerVisits);
+            Assert.DoesNotContain("Uygulama desteği", managerVisits);
+            var managerProjects = Text(manager.Post("Quataza/Report2/Projects", projectForm));
+            Assert.Contains("Kadıköy Konutları", managerProjects);
+            Assert.DoesNotContain("Alsancak AVM", managerProjects);
 
             // Another user's report is not narrowed to its own rows.
             var admin = SignIn("admin");
