@@ -17,13 +17,12 @@ insert into ACCOUNT (ACCOUNTID, NAME, CUSTOMERID, EMAILFORMAILBOX, SMTPHOST, SMT
     on conflict do nothing;
 
 -- Node types: 1 the head office, 3 a region (the regions that the reports list), 4 a dealer. A dealer's node
--- sits under its region. The types and parents are set again on every load (earlier versions had the dealer's
--- node as a region under the head office).
+-- sits under its region.
 insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXTERNAL, CUSTOMERID) values
     (1, 'Merkez', 'Genel Müdürlük', 1, 1, null, false, 1),
     (3, 'Marmara Bölgesi', 'Bölge', 1, 3, 1, false, null),
     (2, 'Örnek Yapı Market', 'Bayi', 1, 4, 3, true, 2)
-    on conflict (NODEID) do update set NODETYPEID = excluded.NODETYPEID, PARENTID = excluded.PARENTID;
+    on conflict do nothing;
 
 -- The groups that AccessConfigurator.UserGroup names are parties too (PARTYUSER links a user to a group).
 insert into PARTY (PARTYID, NAME, USERNAME, ACTIVATIONSTATUS, ACCOUNTID, ISADMIN, ISTECHNICALADMIN, GOOGLEUSER, PERSPECTIVE) values
@@ -51,7 +50,7 @@ insert into PARTY (PARTYID, NAME, NAMESURNAME, USERNAME, PARTYPASS, ACTIVATIONST
     (18, 'Bora Bölge', 'Bora Bölge', 'bolgemudur', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 3, false, false, false, 'bolgemudur@company.example', 'BM01', 0),
     (19, 'Ümit Ürün', 'Ümit Ürün', 'urun', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, false, false, false, 'urun@company.example', 'UY01', 0),
     (20, 'Yönetici', 'Ayşe Yönetici', 'admin', '6b1d1f0e6a51c7bbc0aa23f331ea4ecc0873006c75b133167f82df882954096b337a450830f7aba1e764558c1932b1ef8abc260325030e94f473f91d970ae3c0', 2, 1, 1, true, false, false, 'admin@company.example', 'A01', 0)
-    on conflict (PARTYID) do update set NODEID = excluded.NODEID; -- earlier versions had everyone on node 1
+    on conflict do nothing;
 
 insert into PARTYUSER (PARTYUSERID, USERID, GROUPID) values
     (1, 11, 1), (2, 12, 2), (3, 13, 3), (4, 14, 4), (5, 15, 5), (6, 16, 6), (7, 17, 7), (8, 18, 8), (9, 19, 9), (10, 20, 10)
@@ -163,17 +162,12 @@ insert into NODE (NODEID, NAME, NODEDESC, ACCOUNTID, NODETYPEID, PARENTID, ISEXT
     on conflict do nothing;
 
 -- The example dealer's sales office R01 names the region whose addresses get its order mails (BELRORA_EMAIL), and its
--- reseller group Z001 (not Z002) lets the representative pick it as a dealer. A row already there gets the values
--- it lacks (earlier versions left the dealer's sales office, shipping condition and reseller group out).
+-- reseller group Z001 (not Z002) lets the representative pick it as a dealer.
 insert into BELRORA_CUSTOMEREXT (CUSTOMERID, PLASIYER_KODU, CARI_ADRES, KILIT, SALESOFFICE, SHIPPINGCONDITION, RESELLERGROUP) values
     (2, 'T01', 'Bağdat Caddesi 1, Kadıköy', false, 'R01', 'FR', 'Z001'),
     (600, 'T02', 'Kordon Boyu 5, Alsancak', false, null, null, null),
     (601, 'T01', 'Moda Caddesi 10, Kadıköy', false, null, null, null)
-    on conflict (CUSTOMERID) do update set PLASIYER_KODU = coalesce(BELRORA_CUSTOMEREXT.PLASIYER_KODU, excluded.PLASIYER_KODU),
-        CARI_ADRES = coalesce(BELRORA_CUSTOMEREXT.CARI_ADRES, excluded.CARI_ADRES), KILIT = coalesce(BELRORA_CUSTOMEREXT.KILIT, excluded.KILIT),
-        SALESOFFICE = coalesce(BELRORA_CUSTOMEREXT.SALESOFFICE, excluded.SALESOFFICE),
-        SHIPPINGCONDITION = coalesce(BELRORA_CUSTOMEREXT.SHIPPINGCONDITION, excluded.SHIPPINGCONDITION),
-        RESELLERGROUP = coalesce(BELRORA_CUSTOMEREXT.RESELLERGROUP, excluded.RESELLERGROUP);
+    on conflict do nothing;
 
 insert into BELRORA_TESLIMCARI (CARI_KOD, TESLIM_CARI)
     select * from (values ('100001', '100601')) v (CARI_KOD, TESLIM_CARI)
@@ -186,18 +180,6 @@ insert into BELRORA_COMPANY_INFO (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL,
         ('100600', 'Deneme İnşaat', 'Kordon Boyu 5, Alsancak', 'İzmir', '02322222222', 'Alsancak', '2222222222')
     ) v (CARI_KOD, CARI_ISIM, CARI_ADRES, IL, CARI_TEL, VERGI_DAIRESI, VERGI_NO)
     where not exists (select 1 from BELRORA_COMPANY_INFO t where t.CARI_KOD = v.CARI_KOD);
-
--- Earlier versions had the rows of the representative's and the regional manager's node on node 1.
-update BELRORA_SIPARIS_OZET set PARENTID = 3 where PARENTID = 1;
-update BELRORA_BEKLEYEN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
-update BELRORA_BUGUN_GIRILEN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
-update BELRORA_FATURALASAN_SIPARISLER set PARENTID = 3 where PARENTID = 1;
-update BELRORA_MONTHLY_REGIONAL_SALE set NODEID = 3 where NODEID = 1;
-update BELRORA_PERSONELACTUALTARGET set NODEID = 3 where NODEID = 1;
-update BELRORA_PERIODICNODETARGET set NODEID = 3 where NODEID = 1;
-update BELRORA_PERIODICACTUALPERSONELTARGET set NODEID = 3 where NODEID = 1;
-update BELRORA_INVOICETOTAL set PARENTID = 3 where PARENTID = 1;
-update BELRORA_SOZLESME set BOLGEID = 3 where BOLGEID = 1;
 
 -- Orders. 600001 five days ago and 600002 forty days ago for the example dealer, 600003 for the other dealer.
 insert into BELRORA_SIPARIS_OZET (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, TOPLAM, PLASIYER_KODU, PARENTID)
@@ -485,9 +467,9 @@ insert into BELRORA_PRODUCTGROUP2 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE) 
     on conflict do nothing;
 
 insert into BELRORA_PRODUCTGROUP3 (CODE, DESCRIPTION, GROUPCODEID, PRODUCTTYPE, STOCKBEGINCODE, FLAG) values
-    (1111, 'Çimento Esaslı Yapıştırıcılar', 111, 'M', '1110', ' '),
-    (1121, 'Çimento Esaslı Derzler', 112, 'M', '1120', ' '),
-    (1211, 'Sürme Membranlar', 121, 'M', '1210', ' ')
+    (1111, 'Çimento Esaslı Yapıştırıcılar', 111, 'M', '1110', 'A'),
+    (1121, 'Çimento Esaslı Derzler', 112, 'M', '1120', 'A'),
+    (1211, 'Sürme Membranlar', 121, 'M', '1210', 'A')
     on conflict do nothing;
 
 insert into PRODUCT (PRODUCTID, NAME, PRODUCTNAME, PRODUCTSHORTNAME, EXTERNALREF, EXPLANATION, DESCRIPTION, VATRATEID, LISTPRICE, CURRENCYID) values

@@ -352,18 +352,6 @@ CREATE TABLE IF NOT EXISTS BELRORA_RAPOR_PRIM2 (
 -- BELRORA_PAYMENT_MONITOR and BELRORA_PAYMENT_MONITOR_INFO are the POS log that the card payments write
 -- (BELRORA_POSLOG, created by the application), in the column order that the report reads: each sale
 -- has a SEND row (the request) and a GET row (the bank's answer), and the report reads the GET rows.
--- An earlier version of this file made them tables; this replaces such tables with the views.
-do $$
-begin
-    if exists (select 1 from information_schema.tables
-               where table_name = 'belrora_payment_monitor' and table_type = 'BASE TABLE') then
-        drop table BELRORA_PAYMENT_MONITOR;
-    end if;
-    if exists (select 1 from information_schema.tables
-               where table_name = 'belrora_payment_monitor_info' and table_type = 'BASE TABLE') then
-        drop table BELRORA_PAYMENT_MONITOR_INFO;
-    end if;
-end $$;
 create or replace view BELRORA_PAYMENT_MONITOR as
 select ID, PACKET, CUSTOMERCODE as CARIKOD, OPERATIONDATE, BANKID, ISPAID, BANKORDERID, CARDOWNER, PRICE,
        INSTALLMENT, BANKRESPONSE
