@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Quataza.Tests
@@ -91,10 +93,12 @@ namespace Quataza.Tests
             Assert.Contains("\"success\":true", browser.Get("Quataza/Project/AddProjectRival?projectId=" + id + "&firm=Rakip&product=Derz&price=40.5").Body);
             browser.Get("Quataza/Project/AddProjectProduct?projectId=" + id + "&ProductId=101&Quantity=10&UnitPrice=120&StandardDiscount=10&UnitSalesPrice=108&ExpectedSalesAmount=1080");
             browser.Get("Quataza/Project/AddProjectProduct?projectId=" + id + "&ProductId=101&Quantity=5&UnitPrice=80&StandardDiscount=5&UnitSalesPrice=76&ExpectedSalesAmount=380");
+            string line = Regex.Match(browser.Get("Quataza/Project/EditProjectRequest?projectId=" + id).Body, "data-line=\"([^\"]*UnitPrice=120&amp;[^\"]*)\"").Groups[1].Value;
+            Assert.Contains("\"success\":true", browser.Get("Quataza/Project/UpdateProjectProduct?projectId=" + id + "&" + WebUtility.HtmlDecode(line) + "&Quantity=12&ExpectedSalesAmount=1296").Body);
 
             Assert.Equal("1", Rows("select count(*) from BELRORA_PROJECTCONTACT where PROJECTID = :p0 and CONTACTID = 301", id)[0][0]);
             Assert.Equal("40.5", Rows("select RIVALPRICE from BELRORA_PROJECTRIVAL where PROJECTID = :p0", id)[0][0]);
-            Assert.Equal(new[] { "1080", "380" }, Rows("select EXPECTEDSALESAMOUNT from BELRORA_PROJECTPRODUCT where PROJECTID = :p0 order by CODE", id).Select(r => r[0]));
+            Assert.Equal(new[] { "12 1296 120", "5 380 80" }, Rows("select QUANTITY || ' ' || EXPECTEDSALESAMOUNT || ' ' || UNITPRICE from BELRORA_PROJECTPRODUCT where PROJECTID = :p0 and INSERTDATE is not null order by CODE", id).Select(r => r[0]));
             Assert.Contains("Aylin Mimar", browser.Get("Quataza/Project/ListProjectContacts?projectId=" + id).Body);
         }
 
