@@ -170,6 +170,10 @@ namespace Quataza.Tests
             rep.Post("Quataza/Project2/StartTransfer", ContractForm(contractId, masterId, contract, true));
             SignIn("mudur").Post("Quataza/Project2/ApproveProject", ContractForm(contractId, masterId, contract, true, "isApproved=false"));
             Assert.Equal(new[] { "6", "" }, Rows("select STATUS, APPROVALDATE from BELRORA_PROJECT where CODE = :p0", contractId)[0]);
+
+            Assert.Contains("Project.NewDeliveryAddress.AuthorizedPerson", rep.Get("Quataza/Project2/EditProject/" + contractId).Body);
+            rep.Get("Quataza/Project2/DeleteNoneticProducts?projectId=" + contractId);
+            Assert.Equal("0", Rows("select count(*) from BELRORA_PROJECTPRODUCT where PROJECTID = :p0", contractId)[0][0]);
         }
 
         private static string VisitForm(int masterId, string eventId, string start, params string[] more)
