@@ -14,6 +14,11 @@ Dorlevel.request = function (method, url, body, done) {
     xhr.open(method, url);
     xhr.setRequestHeader("X-Requested-With", "XMLHttpRequest");
     xhr.onload = function () {
+        // A post answered with a plain redirect (RedirectToAction) moves the page to where it led.
+        if (method === "POST" && xhr.responseURL && xhr.responseURL !== new URL(url, location.href).href) {
+            window.location = xhr.responseURL;
+            return;
+        }
         done(xhr.responseText, xhr.getResponseHeader("Content-Type") || "", xhr.status);
     };
     xhr.send(body || null);
