@@ -5,7 +5,8 @@
 // - $net.jgrid(name) fills the table of that grid from its data-url (v2 {Model: {Items, Total}} or
 //   v1 {data, total}), one cell per th with data-field (a dotted path reads a nested value, a v1 date
 //   "/Date(ms)/" is shown as a date), linking a
-//   cell where the th has data-link (shown as the th's data-text where it has one);
+//   cell where the th has data-link (shown as the th's data-text where it has one; a cell that shows its own
+//   value is left empty where that is 0 or empty, as an announcement without a document);
 // - inputs with data-lookup-url (Html.NLookUp) offer what the lookup action answers for the typed text.
 var Dorlevel = Dorlevel || {};
 
@@ -105,14 +106,14 @@ var $net = {
                             if (date) value = new Date(parseInt(date[1], 10)).toLocaleString("tr-TR");
                             var cell = row.insertCell();
                             var link = head.getAttribute("data-link");
-                            if (link) {
+                            if (link && (value || head.hasAttribute("data-text"))) {
                                 var a = document.createElement("a");
                                 a.href = link.replace(/\{(\w+)\}/g, function (m, field) { return encodeURIComponent(item[field]); });
                                 if (head.hasAttribute("data-window")) a.className = "window";
                                 a.textContent = head.getAttribute("data-text") || (value == null ? "" : value);
                                 cell.appendChild(a);
                             } else {
-                                cell.textContent = value == null ? "" : value;
+                                cell.textContent = value == null || link ? "" : value;
                             }
                         });
                     });
