@@ -150,6 +150,8 @@ select setval('winlosereason_winlosereasonid_seq', (select max(WINLOSEREASONID) 
 -- The report tables have no keys, so each insert skips a row already there.
 
 insert into CITY (CITYID, CITY) values (600, 'İstanbul'), (601, 'İzmir') on conflict do nothing;
+-- A district of each city: a contract's new delivery address names one.
+insert into DISTRICT (DISTRICTID, DISTRICT, CITYID) values (6001, 'Kadıköy', 600), (6011, 'Konak', 601) on conflict do nothing;
 
 insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL, CITYID) values
     (600, 'Deneme İnşaat', '100600', 'Bayi', '02322222222', 'info@deneme.example', 601),
@@ -422,6 +424,7 @@ insert into BELRORA_NAKLIYEBILGILERI (TESLIMAT_NO, NAKLIYECI, PLAKA, SOFOR, SOFO
     on conflict do nothing;
 
 select setval('city_cityid_seq', (select max(CITYID) from CITY));
+select setval('district_districtid_seq', (select max(DISTRICTID) from DISTRICT));
 select setval('customer_customerid_seq', (select max(CUSTOMERID) from CUSTOMER));
 select setval('node_nodeid_seq', (select max(NODEID) from NODE));
 
