@@ -29,6 +29,10 @@ namespace Quataza.Tests
             Assert.Contains("Siparişler", page.Body);
             Assert.DoesNotContain("Ayarlar", page.Body);
 
+            // The password page's link to a new password opens the form with the user's name, not its encrypted form.
+            var reset = System.Text.RegularExpressions.Regex.Match(browser.Get("Quataza/Account/ChangePassword").Body, "href=\"/(Quataza/Account/ResetPassword[^\"]*)\"").Groups[1].Value;
+            Assert.Contains("name=\"UserName\" type=\"text\" value=\"bayi\"", browser.Get(System.Net.WebUtility.HtmlDecode(reset)).Body);
+
             Assert.Equal(302, browser.Get("Quataza/Account/SignOut").Status);
             Assert.Contains("/Quataza/Account/LogOn", browser.Get("Quataza/Home2/Index").Location);
         }
