@@ -32,6 +32,9 @@ namespace Quataza.Tests
             Assert.Contains(subject, dealer.Get("Quataza/WishSuggestOpinion2/_GetWso?page=1&size=1000").Body);
             Assert.Contains(subject, SignIn("destek").Get("Quataza/WishSuggestOpinion2/_GetWso?page=1&size=1000").Body);
             Assert.DoesNotContain(subject, SignIn("musteridestek").Get("Quataza/WishSuggestOpinion2/_GetWso?page=1&size=1000").Body);
+
+            // The v1 form, which posts a new wish's code as 0.
+            Assert.Equal(302, dealer.Post("Quataza/WishSuggestOpinion/NewWishSuggestOpinion", "Code=0&InsertUserId=&InsertDate=&ReasonId=Wish&UnitId=4&Subject=v1" + subject + "&Message=Mesaj&Response=").Status);
         }
 
         [Fact]
