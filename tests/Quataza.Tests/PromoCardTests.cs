@@ -70,6 +70,10 @@ namespace Quataza.Tests
             var page = dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", "PromoCardId=" + v1 + "&PromoCardTypeId=5&PromoQuantity=&Width=2&Height=1" + Delivery);
             Assert.Equal(200, page.Status);
             Assert.Contains("PromoQuantityCanNotBeNull", page.Body);
+
+            // Saved with a quantity, the request's edit form shows that quantity chosen.
+            Assert.Equal(302, dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", "PromoCardId=" + v1 + "&PromoCardTypeId=5&PromoQuantity=7&Width=2&Height=1" + Delivery).Status);
+            Assert.Contains("<option selected=\"selected\" value=\"7\">7</option>", dealer.Get("Quataza/PromoCard/EditPromoCardRequest?promoCardId=" + v1).Body);
         }
     }
 }
