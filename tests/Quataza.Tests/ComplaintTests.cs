@@ -185,9 +185,11 @@ namespace Quataza.Tests
             Assert.Contains("Lütfen ürün seçiniz.", reply.Body);
             Assert.Empty(Portal.Current.Rows("select COMPLAINTID from BELRORA_COMPLAINT where ADDRESS = :p0", address));
 
-            // The form's empty choice of product manager posts -1, which is refused with its message.
+            // The form's empty choice of product manager posts -1, which is refused with its message; a picked customer
+            // fills its phone and address.
             var page = SignIn("bayi").Get("Quataza/CustomerComplaint2/NewComplaint").Body;
             Assert.Contains("<option value=\"-1\"", page);
+            Assert.Contains("/Quataza/CustomerComplaint2/SetCustomerInformation?customerId=", page);
             Assert.Contains("Lütfen ürün yöneticisini seçiniz.", SignIn("bayi").Post("Quataza/CustomerComplaint2/NewComplaint", ComplaintForm(address, "401").Replace("ProductManagerId=19", "ProductManagerId=-1")).Body);
         }
 
