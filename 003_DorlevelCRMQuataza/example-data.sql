@@ -7,9 +7,9 @@
 
 insert into CURRENCY (CURRENCYID, NAME) values (1, 'TL') on conflict do nothing;
 
-insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL) values
-    (1, 'Dorlevel Yapı Kimyasalları', '1000', 'Dorlevel', '02120000000', 'info@company.example'),
-    (2, 'Örnek Yapı Market', '100001', 'Örnek Bayi', '02121111111', 'bayi@dealer.example')
+insert into CUSTOMER (CUSTOMERID, CUSTOMERNAME, EXTERNALREF, DESCRIPTION, PHONE, EMAIL, ADDRESS1LINE1) values
+    (1, 'Dorlevel Yapı Kimyasalları', '1000', 'Dorlevel', '02120000000', 'info@company.example', null),
+    (2, 'Örnek Yapı Market', '100001', 'Örnek Bayi', '02121111111', 'bayi@dealer.example', 'Bağdat Caddesi 1, Kadıköy')
     on conflict do nothing;
 
 insert into ACCOUNT (ACCOUNTID, NAME, CUSTOMERID, EMAILFORMAILBOX, SMTPHOST, SMTPPORT, SMTPUSER, SMTPSSL) values
