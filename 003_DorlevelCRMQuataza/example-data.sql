@@ -383,22 +383,33 @@ insert into BELRORA_POSLOG (OPERATIONID, BANKID, CUSTOMERCODE, BANKORDERID, CRED
 -- The regional manager bolgemudur (18) sees the projects and visits of his representative temsilci (12).
 insert into ALLOWEDPARTIES (OWNERID, PARTYID) values (18, 12) on conflict do nothing;
 
--- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each.
-insert into BELRORA_SOZLESME (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
-    select * from (values
-        (12, 3, 2, 601, CAST(null AS integer), 1, 1, current_date - 60, current_date + 120, 'Kadıköy Konutları'),
-        (12, 3, 2, null, null, 1, 2, current_date - 200, current_date - 10, 'Moda Ofis Binası'),
-        (16, 600, 600, null, null, 2, 1, current_date - 30, current_date + 60, 'Alsancak AVM')
-    ) v (PARTYID, BOLGEID, RESELLERID, SUBRESELLERID, MASTERPROJECTID, PROJE_TIPI, STATUSID, BASLANGIC_TARIHI, BITIS_TARIHI, PROJE_ADI)
-    where not exists (select 1 from BELRORA_SOZLESME t where t.PROJE_ADI = v.PROJE_ADI);
-insert into BELRORA_VISITS (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
-    select * from (values
-        (12, 2, CAST(null AS integer), CAST(null AS integer), 1, '1', CAST(current_date - 3 AS timestamp), 'Örnek Yapı Market ziyareti'),
-        (12, 2, 601, null, 2, '1', CAST(current_date - 30 AS timestamp), 'Kadıköy şubesi ürün tanıtımı'),
-        (13, 2, null, null, 1, '2', CAST(current_date - 2 AS timestamp), 'Uygulama desteği'),
-        (17, 600, null, null, 1, '1', CAST(current_date - 1 AS timestamp), 'Deneme İnşaat ziyareti')
-    ) v (INSERTUSERID, RESELLERID, SUBRESELLERID, PROJECTID, VISITREASONID, VISITTYPEID, STARTDATE, ACIKLAMA)
-    where not exists (select 1 from BELRORA_VISITS t where t.ACIKLAMA = v.ACIKLAMA);
+-- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each, which
+-- the reports read through the views BELRORA_SOZLESME and BELRORA_VISITS. A contract's type is its master project's.
+insert into BELRORA_PROJECTMASTER (CODE, NAME, PARTYID, PROJECTTYPE, STATUS, RESELLERID) values
+    (700, 'Kadıköy Konutları', 12, 1, 1, 2),
+    (701, 'Moda Ofis Binası', 12, 1, 3, 2),
+    (702, 'Alsancak AVM', 16, 2, 1, 600)
+    on conflict do nothing;
+insert into BELRORA_PROJECT (CODE, NAME, RESELLERID, SUBRESELLERID, MASTERPROJECTID, STATUS, STARTDATE, ENDDATE, PARTYID, ISETICS) values
+    (700, 'Kadıköy Konutları', 2, 601, 700, 1, current_date - 60, current_date + 120, 12, false),
+    (701, 'Moda Ofis Binası', 2, null, 701, 2, current_date - 200, current_date - 10, 12, false),
+    (702, 'Alsancak AVM', 600, null, 702, 1, current_date - 30, current_date + 60, 16, false)
+    on conflict do nothing;
+insert into EVENT (EVENTID, EVENTDEFID, CUSTOMERID, PARTYID, STARTDATETIME, ENDDATETIME, EVENTSTATUS, EXPLANATION, DESCRIPTION) values
+    (700, 300, 2, 12, current_date - 3, current_date - 3, 1, 'Örnek Yapı Market ziyareti', 'Bayi ziyareti'),
+    (701, 300, 2, 12, current_date - 30, current_date - 30, 1, 'Kadıköy şubesi ürün tanıtımı', 'Ürün tanıtımı'),
+    (702, 301, 2, 13, current_date - 2, current_date - 2, 1, 'Uygulama desteği', 'Uygulama'),
+    (703, 300, 600, 17, current_date - 1, current_date - 1, 1, 'Deneme İnşaat ziyareti', 'Bayi ziyareti')
+    on conflict do nothing;
+insert into BELRORA_EVENTEXT (EVENTID, SUBRESELLERID, VISITREASON, VISITDURATION, INSERTUSERID, INSERTDATE) values
+    (700, null, 1, 6, 12, current_date - 3),
+    (701, 601, 2, 6, 12, current_date - 30),
+    (702, null, 1, 6, 13, current_date - 2),
+    (703, null, 1, 6, 17, current_date - 1)
+    on conflict do nothing;
+select setval('belrora_projectmaster_code_seq', (select max(CODE) from BELRORA_PROJECTMASTER));
+select setval('belrora_project_code_seq', (select max(CODE) from BELRORA_PROJECT));
+select setval('event_eventid_seq', (select max(EVENTID) from EVENT));
 
 -- Waybills of order 600001 and 600003.
 insert into BELRORA_RAPOR_IRSALIYE_SEVK (BAYI_ADI, BAYI_KODU, IRSALIYE_NO, TESLIMAT_NO, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, FIILI_MH_TARIHI, TOPLAM_AGIRLIK, TESLIMAT_MIKTARI, MALZEME_KODU, MALZEME_ADI, OLCU_BIRIMI, SAS_NO, ACIKLAMA)

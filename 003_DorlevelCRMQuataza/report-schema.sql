@@ -363,30 +363,22 @@ select PACKET, BANKORDERID, CUSTOMERCODE as CARIKOD, OPERATIONDATE, CREDITCARD, 
 from BELRORA_POSLOG;
 
 -- Projects and visits -------------------------------------------------------------------------
+-- BELRORA_SOZLESME and BELRORA_VISITS are the CRM's own contracts and visits, which the portal writes: the
+-- contracts (BELRORA_PROJECT) with their master project's type, and the region node of the contract's owner
+-- (a node of type 3, as the reports' region lists find it); the visits (EVENT with BELRORA_EVENTEXT).
+create or replace view BELRORA_SOZLESME as
+select p.PARTYID, n.NODEID as BOLGEID, p.RESELLERID, p.SUBRESELLERID, p.MASTERPROJECTID, m.PROJECTTYPE as PROJE_TIPI,
+       p.STATUS as STATUSID, p.STARTDATE::date as BASLANGIC_TARIHI, p.ENDDATE::date as BITIS_TARIHI, p.NAME as PROJE_ADI
+from BELRORA_PROJECT p
+left join BELRORA_PROJECTMASTER m on m.CODE = p.MASTERPROJECTID
+left join PARTY o on o.PARTYID = p.PARTYID
+left join NODE n on n.NODEID = o.NODEID and n.NODETYPEID = 3;
 
-CREATE TABLE IF NOT EXISTS BELRORA_SOZLESME (
-    PARTYID integer,
-    BOLGEID integer,
-    RESELLERID integer,
-    SUBRESELLERID integer,
-    MASTERPROJECTID integer,
-    PROJE_TIPI smallint,
-    STATUSID smallint,
-    BASLANGIC_TARIHI date,
-    BITIS_TARIHI date,
-    PROJE_ADI varchar(100)
-);
-
-CREATE TABLE IF NOT EXISTS BELRORA_VISITS (
-    INSERTUSERID integer,
-    RESELLERID integer,
-    SUBRESELLERID integer,
-    PROJECTID integer,
-    VISITREASONID smallint,
-    VISITTYPEID varchar(20),
-    STARTDATE timestamp,
-    ACIKLAMA varchar(500)
-);
+create or replace view BELRORA_VISITS as
+select x.INSERTUSERID, e.CUSTOMERID as RESELLERID, x.SUBRESELLERID, x.PROJECTID, x.VISITREASON as VISITREASONID,
+       e.EVENTDEFID::varchar as VISITTYPEID, e.STARTDATETIME as STARTDATE, e.EXPLANATION as ACIKLAMA
+from EVENT e
+join BELRORA_EVENTEXT x on x.EVENTID = e.EVENTID;
 
 -- The parties (PARTYID) whose projects and visits a regional manager (OWNERID, a user of the group
 -- Satış Bölge Müdürü) sees in these reports when he names no representative: the CRM's own table,

@@ -44,8 +44,9 @@ namespace Quataza.Tests
             var orderId = NewOrder(browser);
             Assert.Equal(200, browser.Get("Quataza/Order/Edit?orderId=" + orderId).Status);
 
-            // The product search compares without case, as SQL Server does.
+            // The product search compares without case, as SQL Server's Turkish collation does (I is ı).
             Assert.Contains("\"ExternalRef\":\"1120201\"", browser.Get("Quataza/Product2/GetFilteredProducts?_keyword=derz&page=1&size=20").Body);
+            Assert.Contains("\"ExternalRef\":\"1110101\"", browser.Get("Quataza/Product2/GetFilteredProducts?page=1&size=20&_keyword=" + Uri.EscapeDataString("YAPIŞTIRICI")).Body);
             browser.Post("Quataza/Basket/AddItem", "ProductId=101&Quantity=1");
             browser.Post("Quataza/Basket/AddItem", "ProductId=102&Quantity=1");
             browser.Post("Quataza/Basket/AddItem", "ProductId=103&Quantity=1");

@@ -143,6 +143,7 @@ namespace Quataza.Tests
             string contract = Unique("A Blok");
             int contractMasterId;
             int contractId = NewContract(rep, contract, out contractMasterId);
+            Assert.Contains(contract, rep.Post("Quataza/Report2/Projects", Form("Reseller.Code=0", "SubReseller.Code=0", "Party.Code=0", "MasterProjectId=" + contractMasterId)).Body);
             Assert.Equal(new[] { "3", "1" }, Rows("select p.STATUS, count(pp.CODE) from BELRORA_PROJECT p join BELRORA_PROJECTPRODUCT pp on pp.PROJECTID = p.CODE where p.CODE = :p0 group by p.STATUS", contractId)[0]);
 
             rep.Post("Quataza/Project2/StartTransfer", ContractForm(contractId, contractMasterId, contract, true));
@@ -196,6 +197,7 @@ namespace Quataza.Tests
             Assert.Equal("/Quataza/Project2/EditMasterProject/" + masterId + "?fromVisit=True", saved.Location);
             Assert.Equal(200, rep.Get("Quataza/Project2/EditMasterProject/" + masterId + "?fromVisit=True").Status);
             string eventId = Rows("select EVENTID from BELRORA_EVENTEXT where PROJECTID = :p0", masterId)[0][0];
+            Assert.Contains("Numune", rep.Post("Quataza/Report2/Visits", Form("Customer.Code=0", "SubReseller.Code=0", "Project.Code=0", "SEventDef.Code=0", "Party.Code=0", "ProjectId=" + masterId)).Body);
             Assert.Equal(new[] { "2030-12-20 11:30:00" }, Rows("select to_char(ENDDATETIME, 'YYYY-MM-DD HH24:MI:SS') from EVENT where EVENTID = :p0", int.Parse(eventId))[0]);
             Assert.Equal(new[] { "2030-12-20 09:30:00", "False" }, Rows("select to_char(NOTIFICATIONDATE, 'YYYY-MM-DD HH24:MI:SS'), ISDISMISSED from SYSTEMNOTIFICATION where OBJECTID = :p0", int.Parse(eventId))[0]);
 

@@ -27,6 +27,7 @@ namespace Quataza.Tests
             Assert.Equal(before, Portal.Current.Rows("select IMAGEPATH from PRODUCT where PRODUCTID = 500").Single()[0]);
             Assert.Contains("src=\"/NFileUpload.axd?file=derz.png\"", admin.Get("Quataza/Product2/Detail?productId=502").Body);
             Assert.Contains("src=\"/NFileUpload.axd?file=derz.png\"", admin.Get("Quataza/Product/Detail?productId=502").Body);
+            Assert.Contains("value=\"/NFileUpload.axd?file=derz.png\"", admin.Get("Quataza/Setting/EditProductGroup/501").Body);
         }
     }
 }
