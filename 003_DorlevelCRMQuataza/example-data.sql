@@ -408,7 +408,6 @@ insert into BELRORA_EVENTEXT (EVENTID, SUBRESELLERID, VISITREASON, VISITDURATION
     (703, null, 1, 6, 17, current_date - 1)
     on conflict do nothing;
 select setval('belrora_projectmaster_code_seq', (select max(CODE) from BELRORA_PROJECTMASTER));
-select setval('belrora_project_code_seq', (select max(CODE) from BELRORA_PROJECT));
 select setval('event_eventid_seq', (select max(EVENTID) from EVENT));
 
 -- Waybills of order 600001 and 600003.
