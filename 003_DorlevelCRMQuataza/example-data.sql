@@ -385,15 +385,16 @@ insert into ALLOWEDPARTIES (OWNERID, PARTYID) values (18, 12) on conflict do not
 
 -- Contracts and visits, two of the representative's, one of the installer's or the marketing user's each, which
 -- the reports read through the views BELRORA_SOZLESME and BELRORA_VISITS. A contract's type is its master project's.
+-- The master projects keep low numbers: their contacts and rivals share one table with the project requests', by number.
 insert into BELRORA_PROJECTMASTER (CODE, NAME, PARTYID, PROJECTTYPE, STATUS, RESELLERID) values
-    (700, 'Kadıköy Konutları', 12, 1, 1, 2),
-    (701, 'Moda Ofis Binası', 12, 1, 3, 2),
-    (702, 'Alsancak AVM', 16, 2, 1, 600)
+    (1, 'Kadıköy Konutları', 12, 1, 1, 2),
+    (2, 'Moda Ofis Binası', 12, 1, 3, 2),
+    (3, 'Alsancak AVM', 16, 2, 1, 600)
     on conflict do nothing;
 insert into BELRORA_PROJECT (CODE, NAME, RESELLERID, SUBRESELLERID, MASTERPROJECTID, STATUS, STARTDATE, ENDDATE, PARTYID, ISETICS) values
-    (700, 'Kadıköy Konutları', 2, 601, 700, 1, current_date - 60, current_date + 120, 12, false),
-    (701, 'Moda Ofis Binası', 2, null, 701, 2, current_date - 200, current_date - 10, 12, false),
-    (702, 'Alsancak AVM', 600, null, 702, 1, current_date - 30, current_date + 60, 16, false)
+    (700, 'Kadıköy Konutları', 2, 601, 1, 1, current_date - 60, current_date + 120, 12, false),
+    (701, 'Moda Ofis Binası', 2, null, 2, 2, current_date - 200, current_date - 10, 12, false),
+    (702, 'Alsancak AVM', 600, null, 3, 1, current_date - 30, current_date + 60, 16, false)
     on conflict do nothing;
 insert into EVENT (EVENTID, EVENTDEFID, CUSTOMERID, PARTYID, STARTDATETIME, ENDDATETIME, EVENTSTATUS, EXPLANATION, DESCRIPTION) values
     (700, 300, 2, 12, current_date - 3, current_date - 3, 1, 'Örnek Yapı Market ziyareti', 'Bayi ziyareti'),

@@ -125,6 +125,8 @@ namespace Quataza.Tests
         public void AMasterProjectKeepsWhatTheSessionHeldAndItsContractIsApprovedByTheManager()
         {
             var rep = SignIn("temsilci");
+            int requestId = NewProjectRequest(rep, Unique("Talep"), 2);
+            Assert.Contains("\"success\":true", rep.Get("Quataza/Project/AddProjectContact?projectId=" + requestId + "&contactId=300").Body);
             rep.Get("Quataza/Project2/NewMasterProject");
             Assert.Contains("Ürün grubu sahası zorunludur", rep.Post("Quataza/Project2/SaveProjectProductGroup", Form("ProjectId=0", "StatusByte=1")).Body);
             rep.Post("Quataza/Project2/SaveProjectProductGroup", Form("ProjectId=0", "ProductGroupByte=1", "StatusByte=1"));
@@ -139,6 +141,7 @@ namespace Quataza.Tests
             Assert.Equal(new[] { "1", "5" }, Rows("select PRODUCTGROUP from BELRORA_PROJECTPRODUCTGROUP where PROJECTID = :p0 order by 1", int.Parse(masterId)).Select(r => r[0]));
             Assert.Equal("Rakip Kimya", Rows("select NAME from BELRORA_PROJECTRIVAL where PROJECTID = :p0", int.Parse(masterId))[0][0]);
             Assert.Equal("300", Rows("select CONTACTID from BELRORA_PROJECTCONTACT where PROJECTID = :p0", int.Parse(masterId))[0][0]);
+            Assert.Equal("0", Rows("select count(*) from BELRORA_PROJECT where CODE = :p0", int.Parse(masterId))[0][0]);
 
             string contract = Unique("A Blok");
             int contractMasterId;
