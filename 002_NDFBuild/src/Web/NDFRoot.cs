@@ -37,7 +37,7 @@ namespace NDF.Build.Web
 				folderPath = path.Replace(fileName, "").Trim('\\');//Sadece Klasorun Path'i alinir
 
 			// Only backslashes split the hierarchy here.
-			string[] folderHierarchy = folderPath.Split('\\');
+			string[] folderHierarchy = folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
 			NDFDirectory containingFolder = GetOrCreateContainingFolder(folderHierarchy);
 
 			if (containsFileName)
