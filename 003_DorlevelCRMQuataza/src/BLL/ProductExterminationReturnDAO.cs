@@ -33,7 +33,7 @@ namespace Dorlevel.CRM.Quataza.BLL
       
 
             // The header and its detail row are saved in one transaction. On failure both are
-            // rolled back and the exception is not rethrown.
+            // rolled back and the exception is rethrown.
             using (NTransaction transaction = NTransaction.BeginTransaction())
             {
                 try
@@ -59,6 +59,7 @@ namespace Dorlevel.CRM.Quataza.BLL
                 catch
                 {
                     transaction.Rollback();
+                    throw;
                 }
             }
 
