@@ -72,7 +72,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
                 var customerExternalRef = WCustomerDAO.GetExternalRef(customerId);
                 long nextProjectNumber = 1;
 
-                // Any failure in the lookup is swallowed, and numbering restarts at 1.
+                // Any failure in the lookup is passed on to the caller.
                 try
                 {
                     // Project codes are the ref + padded sequence with no "W". The LIKE matches
@@ -89,7 +89,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
                         nextProjectNumber++;
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
 
                 return ConcatProject(customerExternalRef, nextProjectNumber.ToString(), digits);
             }
