@@ -185,6 +185,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
                 #endregion
 
                 #region sale operation (banka ödeme isteği)
+                OpResult operationResult = null;
                 try
                 {
                     // Argument order follows DoSale. Installment and amount go as text, the amount
@@ -204,7 +205,7 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
 
                     // The bank answers with XML. If it cannot be read as OpResult, the exception
                     // goes to the catch below and is logged as unpaid.
-                    OpResult operationResult = Serializer.XmlDeserialize<OpResult>(response);
+                    operationResult = Serializer.XmlDeserialize<OpResult>(response);
                     if (operationResult.IsSuccessful)
                     {
                         model.AddSuccessMessage();
@@ -267,7 +268,15 @@ namespace Dorlevel.CRM.Quataza.BusinessLogic
                 }
                 catch (Exception ex)
                 {
-                    model.AddError("Ödemne başarılı, ancak ödeme loglama işlemi başarısız.");
+                    if (operationResult != null)
+                    {
+                        // The bank answered, so its result stands and no unpaid GET row is written.
+                        model.AddError(operationResult.IsSuccessful ? "Ödemne başarılı, ancak ödeme loglama işlemi başarısız." : "Ödeme loglama işlemi başarısız.");
+                        model.AddError(ex.Message);
+                        return model;
+                    }
+
+                    model.AddError(NLanguageResource.Translate(LangCRMCustomization.PaymentFailed));
                     model.AddError(ex.Message);
 
                     // A failing bank call or unreadable response lands here. It is logged as a GET
