@@ -48,12 +48,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var password = userAndPass["pass"];
                 var logonCrad = new LogonModel();
                 logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.Password = CRMSecurity.GetAes(password, false);
                 logonCrad.RememberMe = true;
-                ViewBag.RemindedPass = logonCrad.Password;
+                ViewBag.RemindedPass = "";
                 return View(logonCrad);
             }
             ViewBag.RemindedPass = "";
@@ -100,7 +98,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                             //Beni hatırla checkbox'ı secilmisse cookie'ye kayıt edilir.
                             if (model.RememberMe)
                             {
-                                SaveCredentialsOnCookie(model.UserName, model.Password);
+                                SaveCredentialsOnCookie(model.UserName);
                             }
                             else
                             {
@@ -155,12 +153,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var password = userAndPass["pass"];
                 var logonCrad = new LogonModel();
                 logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.Password = CRMSecurity.GetAes(password, false);
                 logonCrad.RememberMe = true;
-                ViewBag.RemindedPass = logonCrad.Password;
+                ViewBag.RemindedPass = "";
                 return View(logonCrad);
             }
             ViewBag.RemindedPass = "";
@@ -203,7 +199,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                             //Beni hatırla checkbox'ı secilmisse cookie'ye kayıt edilir.
                             if (model.RememberMe)
                             {
-                                SaveCredentialsOnCookie(model.UserName, model.Password);
+                                SaveCredentialsOnCookie(model.UserName);
                             }
                             else
                             {
@@ -246,7 +242,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         }
 
-        private void SaveCredentialsOnCookie(string userName, string pass)
+        private void SaveCredentialsOnCookie(string userName)
         {
             if (ControllerContext.HttpContext.Request.Cookies.AllKeys.Contains("QuatazaLogin"))
             {
@@ -254,7 +250,6 @@ namespace Dorlevel.CRM.Quataza.Controllers
             }
             var cookie = new HttpCookie("QuatazaLogin");
             cookie["user"] = CRMSecurity.GetAes(userName, true);
-            cookie["pass"] = CRMSecurity.GetAes(pass, true);
             cookie.Expires = DateTime.Now.AddDays(30d);
             cookie.HttpOnly = true;
             cookie.Secure = ControllerContext.HttpContext.Request.IsSecureConnection;
@@ -299,7 +294,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             Dorlevel.Framework.Core.Security.Authorization2.NAuthorizer.SetUserContext(new CrmUserEntity { Id = party.PartyId });
 
-            NCache.Current.Put(LogonDetail.Current.AccountId + "_" + LogonDetail.Current.PartyId + "_CurrentLang", LanguageTypeEnum.Turkish, new TimeSpan(24, 0, 0));
+            NCache.Current.Put(LogonDetail.Current.AccountId + "_" + LogonDetail.Current.PartyId + "_CurrentLang", currentLang, new TimeSpan(24, 0, 0));
 
             {
                 var log = new AdminLogEntity
@@ -371,6 +366,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     PartyDAO.UpdateParty(party);
                     FormsAuthentication.SignOut();
+                    LogonDetail.Current.IsAuthenticated = false;
                 }
                 else
                 {
