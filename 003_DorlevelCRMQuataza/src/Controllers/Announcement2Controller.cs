@@ -107,9 +107,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tr.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/Announcement2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         tr.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -155,9 +156,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tr.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/Announcement2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         tr.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -210,9 +212,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tr.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/Announcement2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         tr.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -265,9 +268,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tr.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/Announcement2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         tr.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
