@@ -216,12 +216,12 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 this.ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRMCustomization.GIRILMESI_GEREKEN_ALANLAR_GIRILMEMIS));
             }
 
-            if (entity.EndDate.Assigned() && entity.EndDate.Assigned() && entity.StartDate.Assigned() && entity.EndDate == entity.StartDate)
+            if (entity.EndDate.Assigned() && entity.EndDate.Assigned() && entity.StartDate.Assigned() && entity.EndDate.Value.Date <= entity.StartDate.Value.Date)
             {
                 DateTime dt = entity.StartDate.Value;
                 var startTimeSpan = dt.TimeOfDay;
                 var endTimeSpan = entity.EndDate.Value.TimeOfDay;
-                if (0 < TimeSpan.Compare(startTimeSpan, endTimeSpan))
+                if (dt.Date > entity.EndDate.Value.Date || 0 < TimeSpan.Compare(startTimeSpan, endTimeSpan))
                 {
                     this.ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.BASLANGIC_TARIHI_BITIS_TARIHINDEN_ONCE_OLAMAZ));
                 }
@@ -229,7 +229,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (entity.Url.Assigned())
             {
-                Match m = Regex.Match(entity.Url, "^http(s)?://([\\w-]+.)+[\\w-]+(/[\\w- ./?%&=])?$", RegexOptions.IgnoreCase);
+                Match m = Regex.Match(entity.Url, "^http(s)?://([\\w-]+.)+[\\w-]+(/[\\w- ./?%&=]*)?$", RegexOptions.IgnoreCase);
                 if (!m.Success)
                 {
                     this.ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRMCustomization.PLEASE_FORMAT_EXAMPLE_HTTP_SITE_COM));
