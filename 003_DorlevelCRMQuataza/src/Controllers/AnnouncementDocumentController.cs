@@ -122,10 +122,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 string prefix = Dorlevel.Framework.Types.NAppSettings.ReadSetting("DocumentViewerFilenamePrefix", "");
                 string[] domainAndFile = path.Split('-');
-                if (domainAndFile.Length > 1 && domainAndFile[1].Equals(prefix))
+                if (domainAndFile.Length > 1 && domainAndFile[1].Equals(prefix) && Path.GetFullPath(path).StartsWith(Path.GetFullPath(Dorlevel.CRM.Web.Configuration.CRMWebConfiguration.UploadedObjectsPath)))
                 {
                     // modify file name to upodated one if file is not uploaded at first move.
-                    path = path.Replace(path.Substring(path.LastIndexOf("\\")), "\\" + fileName);
+                    path = path.Replace(path.Substring(path.LastIndexOf("\\")), "\\" + Path.GetFileName(fileName));
                     FileContentResult file = GetFile(path, fileName);
                     if (file == null)
                     {
