@@ -172,6 +172,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult EditCustomerComplaint(int complaintId)
         {
+            if (!CanAccessComplaint(complaintId))
+                return HttpNotFound();
             BELRORA_CompositeComplaintEntity complaint = new BELRORA_CompositeComplaintEntity();
             BELRORA_ComplaintEntity comp = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaintId);
             complaint.BELRORA_Complaint = comp;
@@ -194,6 +196,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditCustomerComplaint(BELRORA_CompositeComplaintEntity complaint, string mode = "")
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             if (ModelState.IsValid)
             {
                 if (mode == "delete")
@@ -241,6 +245,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult DeleteComplaint(BELRORA_CompositeComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             bool deleted = WCustomerComplaintDAO.DeleteComplaint(complaint);
             if (deleted == true)
             {
@@ -300,6 +306,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult SendComplaintToQualitySW(BELRORA_CompositeComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             complaint.BELRORA_Complaint.Status = BELRORA_ComplaintStatusEnum.BELRORAExamining;
             WCustomerComplaintDAO.UpdateCustomerComplaint(complaint);
             AddWarningNotification("Şikayet kalite yazılıma gönderildi.");
@@ -539,6 +547,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
         #region Reject Or Close Complaint
         public ActionResult RejectComplaint(BELRORA_ComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.ComplaintId))
+                return HttpNotFound();
+            complaint = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaint.ComplaintId);
             complaint.Status = BELRORA_ComplaintStatusEnum.BELRORARejected;
             Dorlevel.Framework.Core.DataAccess.BaseDAO.Update(complaint);
             AddWarningNotification("Müşteri şikayeti reddedildi.");
@@ -547,6 +558,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
         
         public ActionResult CloseCustomerComplaint(BELRORA_ComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.ComplaintId))
+                return HttpNotFound();
+            complaint = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaint.ComplaintId);
             complaint.Status = BELRORA_ComplaintStatusEnum.BELRORAClosed;
             Dorlevel.Framework.Core.DataAccess.BaseDAO.Update(complaint);
             AddWarningNotification("Müşteri şikayeti kapatıldı.");
@@ -611,6 +625,19 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return RedirectToAction("Index", "../Quataza/CustomerComplaint");
         }
         #endregion
+        private static bool CanAccessComplaint(int? complaintId)
+        {
+            var record = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintWithProductEntity>(complaintId);
+            if (record == null)
+                return false;
+            var role = Configurator.AccessConfigurator.GetStrPartyGroupList()[0];
+            var partyId = WLogonDetail.Current.PartyId;
+            if (role == "Pazarlama")
+                return true;
+            if (role == "Ürün Yöneticisi")
+                return record.ProductManagerId == partyId;
+            return record.InsertUserId == partyId;
+        }
         public static bool CheckRole()
         {
             // If the role is not "Ürün Yöneticisi" or "Pazarlama" means is valid to create new record
