@@ -133,7 +133,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 // This checks both collections before either is indexed. Entries 0 and 1 must
                 // exist in both, since value and tonnage ratios are each computed.
-                if (regionalSale.Assigned() && monthlyActualTarget.Assigned())
+                if (regionalSale.Assigned() && monthlyActualTarget.Assigned() && regionalSale.Count > 0 && monthlyActualTarget.Count > 0)
                 {
                     KeyValuePair<string, string> strategicActualTarget = regionalSale.ElementAt(0);
                     // This guards the division. A zero target would give Infinity or NaN with
@@ -191,7 +191,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     ViewBag.TotalActualTermTargetTone = "-";
                 }
 
-                if (periodicTarget.Assigned() && periodicActualTarget.Assigned())
+                if (periodicTarget.Assigned() && periodicActualTarget.Assigned() && periodicTarget.Count > 0 && periodicActualTarget.Count > 0)
                 {
                     // Same zero-target guard as the monthly ratio, written inline.
                     ViewBag.TotalTargetRatio = periodicTarget.ElementAt(0).Value.ToDouble() != 0 ? string.Format("{0:#,0.00}", (periodicActualTarget.ElementAt(0).Value.ToDouble() / periodicTarget.ElementAt(0).Value.ToDouble()) * 100) : "-";
@@ -232,7 +232,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     ViewBag.TotalActualTargetTone = "-";
                 }
 
-                if (personelTarget.Assigned() && personalActualTarget.Assigned())
+                if (personelTarget.Assigned() && personalActualTarget.Assigned() && personelTarget.Count > 0 && personalActualTarget.Count > 0)
                 {
                     // Percent of the personal target reached. A target of zero shows "-".
                     ViewBag.PersonalTargetRatio = personelTarget.ElementAt(0).Value.ToDouble() != 0 ? string.Format("{0:#,0.00}", (personalActualTarget.ElementAt(0).Value.ToDouble() / personelTarget.ElementAt(0).Value.ToDouble()) * 100) : "-";
@@ -327,14 +327,17 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         var ctrl = new Project2Controller();
 
                         var customers = ctrl.ProjectContacts;
-                        var projectContact = customers.Where(p => p.ContactId == contact.Code).FirstOrDefault();
-                        // The session row's existing entity is passed in, so the mapper writes the
-                        // edited DTO fields onto that object.
-                        projectContact.Contact = GeneralMapper.GetEntity(contact, projectContact.Contact as NEntity) as ContactEntity;
+                        var projectContact = customers != null ? customers.Where(p => p.ContactId == contact.Code).FirstOrDefault() : null;
+                        if (projectContact != null)
+                        {
+                            // The session row's existing entity is passed in, so the mapper writes the
+                            // edited DTO fields onto that object.
+                            projectContact.Contact = GeneralMapper.GetEntity(contact, projectContact.Contact as NEntity) as ContactEntity;
 
-                        // The session list is updated inside the same transaction, before the
-                        // commit.
-                        ctrl.SessionUpdateAction(ctrl.ProjectContacts, projectContact,"ContactId");
+                            // The session list is updated inside the same transaction, before the
+                            // commit.
+                            ctrl.SessionUpdateAction(ctrl.ProjectContacts, projectContact,"ContactId");
+                        }
 
                         ts.Commit();
 
