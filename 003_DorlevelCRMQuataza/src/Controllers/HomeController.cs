@@ -65,8 +65,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return JavaScript("Dorlevel.Window.close();LoadContactPart();");
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    ModelState.AddModelError("", ex.Message);
+                }
             }
 
             return View(contact);
@@ -88,6 +90,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             BELRORA_ProductCompositeEntity belroRaProductComposite = new BELRORA_ProductCompositeEntity();
 
             ProductSimpleEntity product = BaseDAO.Get<ProductSimpleEntity>(productId);
+            if (product == null)
+                return belroRaProductComposite;
             BELRORA_ProductExtEntity belroRaProducExt = BaseDAO.Get<BELRORA_ProductExtEntity>(productId);
 
             if (customerId.Assigned() && (customerId ?? 0) > 0)
