@@ -129,7 +129,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         public ActionResult PaymentOrder(int orderId)
         {
             MOrder order = WOrderBL.Get(orderId);
-            if (orderId.Assigned())
+            if (order.Assigned())
             {
                 WBasket.Activate(order);
                 WBasket.Calculate();
