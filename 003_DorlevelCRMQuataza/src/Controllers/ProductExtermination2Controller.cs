@@ -149,9 +149,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         trans.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/ProductExtermination2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         trans.Rollback();
+                        dto.AddError(ex.Message);
                     }
 
                 }
@@ -176,6 +177,15 @@ namespace Dorlevel.CRM.Quataza.Controllers
         public ActionResult EditProductExtermination(BELRORA_ProductExterminationEntity model, string mode = "")
         {
             var dto = new BELRORA_ProductExterminationDto { ProductExtermination = model };
+            //Satış destek rolü yok ise sadece kendi kaydı üzerinde işlem yapabilir..!
+            if (!AccessConfigurator.CanAccess(new List<string>() { "Satış Destek" }))
+            {
+                var existing = BaseDAO.Get<BELRORA_ProductExterminationEntity>(model.ExterminationId);
+                if (existing == null || existing.InsertUserId != LogonDetail.Current.PartyId)
+                {
+                    return new HttpStatusCodeResult(403);
+                }
+            }
             if (mode == "delete")
             {
                 BaseDAO.Delete(model);
@@ -196,9 +206,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         trans.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/ProductExtermination2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         trans.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
