@@ -118,7 +118,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public void CheckModel(BELRORA_ProductExterminationEntity entity)
         {
-            if (entity.Product.Code == 0)
+            if (entity.Product != null && entity.Product.Code == 0)
             {
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRMCustomization.Quataza_ProductExtermination_004));
             }
