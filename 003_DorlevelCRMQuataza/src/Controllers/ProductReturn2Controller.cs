@@ -167,6 +167,14 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             model.ProductReturnProductList = ProductDetails.ToList();
             var dto = new BELRORA_ProductReturnCompositeDto(){ ProductReturnComposite = model };
+            if (AccessConfigurator.GetStrPartyGroupList().Contains("Satış Temsilcisi"))
+            {
+                var storedReturn = BaseDAO.Get<BELRORA_ProductReturnEntity>(model.ProductReturn.Code);
+                if (storedReturn.NotAssigned() || storedReturn.InsertUserId != Dorlevel.CRM.Lib.LogonDetail.Current.PartyId)
+                {
+                    return new HttpStatusCodeResult(403);
+                }
+            }
             using (NTransaction nTransaction = NTransaction.BeginTransaction())
             {
                 if (mode == "delete")
