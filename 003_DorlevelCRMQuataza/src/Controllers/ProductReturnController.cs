@@ -63,9 +63,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         //Listeye geri dön.
                         return Redirect(Url.Action("Index", "../Quataza/ProductReturn"));
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
@@ -157,9 +158,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         transaction.Commit();
                         return Redirect(Url.Action("Index", "../Quataza/ProductReturn"));
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
