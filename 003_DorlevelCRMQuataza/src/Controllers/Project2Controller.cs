@@ -94,9 +94,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         transaction.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/Project2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -504,8 +505,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return JavaScript("LoseReasonSelected();");
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        _dto.AddError(ex.Message);
                     }
                 }
             }
@@ -581,10 +583,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         SendMail(project, emails, emailBody);
                         return NRedirect(returnUrl);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
-
+                        _dto.AddError(ex.Message);
                     }
                 }
             }
@@ -697,7 +699,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             if (detailList.Count() == 0)
                 projectDto.AddError("En az 1 adet ürün girilmelidir.");
 
-            if (project.isNewDeliveryAddress.Value) //yeni teslimat adresi girilecek ise
+            if (project.isNewDeliveryAddress == true) //yeni teslimat adresi girilecek ise
             {
                 ValidateNewDeliveryAddress(projectDto);
             }
@@ -955,7 +957,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult SaveContact(BELRORA_ProjectContactEntity entity)
         {
-            bool isExist = ProjectContacts.Where(m => m.ContactId == entity.ContactId).ToList().Count() > 0;
+            bool isExist = ProjectContacts.Where(m => m.ContactId == entity.ContactId && m.RecordPosition != entity.RecordPosition).ToList().Count() > 0;
             BELRORA_ProjectContactDto dto = new BELRORA_ProjectContactDto { ProjectContact = entity };
             dto.Validate();
             if (isExist)
