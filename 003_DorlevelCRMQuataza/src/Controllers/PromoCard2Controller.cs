@@ -78,9 +78,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return base.NRedirect(this.Url.Action("Index", "../Quataza/PromoCard2", new { selectedTab = model.PromoCardTypeId - 1 }), dtoObject.Notifications);
                 }
-                catch
+                catch (Exception ex)
                 {
                     operation.Rollback();
+                    dtoObject.AddError(ex.Message);
                 }
                 finally
                 {
@@ -162,9 +163,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return base.NRedirect(this.Url.Action("Index", "../Quataza/PromoCard2", new { selectedTab = model.PromoCardTypeId - 1 }), dtoObject.Notifications);
                 }
-                catch
+                catch (Exception ex)
                 {
                     operation.Rollback();
+                    dtoObject.AddError(ex.Message);
                 }
                 finally
                 {
