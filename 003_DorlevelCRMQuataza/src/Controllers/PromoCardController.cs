@@ -68,6 +68,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     catch
                     {
                         transaction.Rollback();
+                        throw;
                     }
                 }
             }
@@ -152,7 +153,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         ModelState.AddModelError("", LangCRMCustomization.PromoQuantityCanNotBeNull.Translate());
                         break;
                     }
-                    if ("-1" == promoCardEntity.PromoCardSpecId.ToString())
+                    if ("" == promoCardEntity.PromoCardSpecId.ToString())
                     {
                         ModelState.AddModelError("", LangCRMCustomization.PleaseSelectAPromoCardType.Translate());
                         break;
@@ -164,7 +165,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         ModelState.AddModelError("", LangCRMCustomization.PromoQuantityCanNotBeNull.Translate());
                         break;
                     }
-                    if ("-1" == promoCardEntity.PromoCardSpecId.ToString())
+                    if ("" == promoCardEntity.PromoCardSpecId.ToString())
                     {
                         ModelState.AddModelError("", LangCRMCustomization.PleaseSelectAPromoCardType.Translate());
                         break;
