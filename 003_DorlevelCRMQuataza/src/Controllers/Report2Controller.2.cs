@@ -120,7 +120,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 // Achievement is actual / target * 100 with two decimals. For example, actual
                 // 45000 against target 60000 gives "75.00". The amount and tonnage ratios are
                 // computed separately.
-                if (monthlyTarget.Assigned() && actualMonthlyTarget.Assigned())
+                if (monthlyTarget.Assigned() && actualMonthlyTarget.Assigned() && monthlyTarget.Count > 0 && actualMonthlyTarget.Count > 0)
                 {
                     var TotalMonthlyTargetRatio = monthlyTarget.ElementAt(0);
                     // A zero target shows "-" rather than dividing. Double division by zero would
@@ -176,7 +176,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 // Term achievement uses the same rule: actual over target times 100, and "-" when
                 // the target element is zero.
-                if (periodicTarget.Assigned() && actualPeriodicTarget.Assigned())
+                if (periodicTarget.Assigned() && actualPeriodicTarget.Assigned() && periodicTarget.Count > 0 && actualPeriodicTarget.Count > 0)
                 {
                     if (periodicTarget.ElementAt(0).Value.ToDouble() != 0)
                         ViewBag.TotalTargetRatio = string.Format("{0:#,0.00}", (actualPeriodicTarget.ElementAt(0).Value.ToDouble() / periodicTarget.ElementAt(0).Value.ToDouble() * 100));
@@ -231,7 +231,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                 // Personal achievement also divides actual by target times 100. Each element falls
                 // back to "-" on a zero target.
-                if (personelTarget.Assigned() && actualPersonelTarget.Assigned())
+                if (personelTarget.Assigned() && actualPersonelTarget.Assigned() && personelTarget.Count > 0 && actualPersonelTarget.Count > 0)
                 {
                     if (personelTarget.ElementAt(0).Value.ToDouble() != 0)
                         ViewBag.PersonalTargetRatio = string.Format("{0:#,0.00}", (actualPersonelTarget.ElementAt(0).Value.ToDouble() / personelTarget.ElementAt(0).Value.ToDouble() * 100));
