@@ -219,7 +219,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             excelReports.FileName = Path.GetFileName(fileModel.FileName);
             excelReports.ExcelReportId = excelReports.ReportTypeByte.ToString();
 
-            System.IO.File.Copy(excelReports.FilePath, CRMWebConfiguration.UploadedObjectsPath + excelReports.FileName, false);
+            System.IO.File.Copy(excelReports.FilePath, CRMWebConfiguration.UploadedObjectsPath + excelReports.FileName, true);
             excelReports.FilePath = CRMWebConfiguration.UploadedObjectsPath + excelReports.FileName;
 
             WExcelReportDAO.SaveExcelReport(excelReports);
