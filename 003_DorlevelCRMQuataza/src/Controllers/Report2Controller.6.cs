@@ -62,6 +62,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult OpenInvoice(RIUnpaidInvoice model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -92,6 +94,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportOpenInvoice(RIUnpaidInvoice model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportUnpaidInvoice", new WInvoiceReportDAO().GetUnpaidInvoiceData(model, this.MaxRow)));
         }
@@ -108,6 +112,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Waybill(RIWaybill model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -120,12 +126,16 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportWaybill(RIWaybill model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportWaybill", new WWaybillReportDAO().GetWaybillData(model, this.MaxRow)));
         }
 
         [HttpPost]
         public ActionResult ExportWaybillDetailed(RIWaybill model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportWaybillDetailed", new WWaybillReportDAO().GetWaybillDetailedData(model, this.MaxRow)));
         }
@@ -153,6 +163,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult DealerSale(RIDealerSale model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -165,6 +177,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportDealerSale(RIDealerSale model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportDealerSale", new WDealerSaleReportDAO().GetSalesData(model, this.MaxRow)));
         }
@@ -181,6 +195,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Campaign(RICampaign model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -193,6 +209,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportCampaign(RICampaign model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportCampaign", new WCampaignReportDAO().GetCampaignData(model, this.MaxRow)));
         }
@@ -209,6 +227,8 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Risk(RIRisk model) {
+            if(!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
