@@ -194,7 +194,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 else
                 {
                     emailInfo.Body = "BA-BS mutabakat formu  " + DateTime.Today.ToShortDateString() + " tarihinde " + WCustomerDAO.GetExternalRef((int)WLogonDetail.CustomerId) + " kodlu " + WLogonDetail.Current.Name + " tarafından reddedilmiştir." + "<br /><br /><u>Red Gerekçesi:</u><br /><br />" + System.Web.HttpUtility.HtmlEncode(cancelText);
-                    emailInfo.Subject = "BA-BS Mutabakat Form Onayı | Bayi Kodu: " + WLogonDetail.Current.Name + " - Bayi Adı: " + WLogonDetail.Current.Name;
+                    emailInfo.Subject = "BA-BS Mutabakat Form Reddi | Bayi Kodu: " + WCustomerDAO.GetExternalRef((int)WLogonDetail.CustomerId) + " - Bayi Adı: " + WLogonDetail.Current.Name;
                 }
 
                 emailInfo.Body += "<br /><br /><u>Mutabakat Metni:</u><br /><br />" + sb;
