@@ -423,11 +423,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
                                                         };
 
         /// <summary>
-        /// Static, so every request shares these maps; each import rebuilds one of them from its
-        /// header row.
+        /// Per controller instance, so each request has its own maps; each import rebuilds one of
+        /// them from its header row.
         /// </summary>
-        private static Dictionary<string, int> NodeColumns = new Dictionary<string, int>();
-        private static Dictionary<string, int> PersonalColumns = new Dictionary<string, int>();
+        private Dictionary<string, int> NodeColumns = new Dictionary<string, int>();
+        private Dictionary<string, int> PersonalColumns = new Dictionary<string, int>();
         private DataRowCollection ExtractDataRowsFromFile(BELRORA_TargetDto dto, string targetType = "node")
         {
             if (dto.Target.Files.NotAssigned())
