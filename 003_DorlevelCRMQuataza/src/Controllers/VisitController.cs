@@ -79,7 +79,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
 						transaction.Commit();
 					}
-					catch { transaction.Rollback(); }
+					catch { transaction.Rollback(); throw; }
 				}
 				if (fromProject)
 				{
@@ -156,22 +156,15 @@ namespace Dorlevel.CRM.Quataza.Controllers
 							e.SCustomerId = LogonDetail.Current.Account.CustomerId;
 						}
 
-						if (extEntity.VisitDuration != VisitDurationResellerCustomerVisitEnum.OverHundredTwentyMin)
-						{
-							e.SEndDateTime = e.SStartDateTime;
-						}
-						else
-						{
-							BELRORA_VisitDurationEntity durationEntity =
-								BaseDAO.Get<BELRORA_VisitDurationEntity>(extEntity.VisitDurationByte.ToInt());
-							e.SEndDateTime = compositeEntity.Event.SStartDateTime.GetValueOrDefault().AddMinutes(durationEntity.DurationValue);
-						}
+						BELRORA_VisitDurationEntity durationEntity =
+							BaseDAO.Get<BELRORA_VisitDurationEntity>(extEntity.VisitDurationByte.ToInt());
+						e.SEndDateTime = compositeEntity.Event.SStartDateTime.GetValueOrDefault().AddMinutes(durationEntity.DurationValue);
 						BaseDAO.Update(e);
 						extEntity.ProjectId = extEntity.Project.Code != 0 ? extEntity.Project.Code : (int?)null;
 						BaseDAO.Update(extEntity);
 						transaction.Commit();
 					}
-					catch { transaction.Rollback(); }
+					catch { transaction.Rollback(); throw; }
 				}
 				return RedirectToAction("Index", "../Quataza/Visit");
 
