@@ -225,7 +225,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 pageUri = urlHelper.RequestContext.HttpContext.Request.Url;
             }
 
-            urlTemplate = String.Format("{0}://{1}{2}{3}", pageUri.Scheme, pageUri.Authority, pageUri.IsDefaultPort ? ":" + request.UrlReferrer.Port : "", editUrl);
+            urlTemplate = String.Format("{0}://{1}{2}{3}", pageUri.Scheme, pageUri.Authority, pageUri.IsDefaultPort && request != null && request.UrlReferrer != null ? ":" + request.UrlReferrer.Port : "", editUrl);
 
             return urlTemplate;
         }
