@@ -84,9 +84,9 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
 
                     foreach (DataRow r in dt.Rows)
                     {
-                        // Keyed by code, so a code returned twice makes Add throw. City and phone
+                        // Keyed by code, so a code returned twice keeps the last label. City and phone
                         // are trimmed. A label looks like "Name, 120, Street 5, City, 555".
-                        d.Add(Convert.ToString(r[1]), Convert.ToString(r[0]) + ", " + Convert.ToString(r[1]) + ", " + Convert.ToString(r[2]) + ", " + Convert.ToString(r[3]).Trim() + ", " + Convert.ToString(r[4]).Trim());
+                        d[Convert.ToString(r[1])] = Convert.ToString(r[0]) + ", " + Convert.ToString(r[1]) + ", " + Convert.ToString(r[2]) + ", " + Convert.ToString(r[3]).Trim() + ", " + Convert.ToString(r[4]).Trim();
                     }
                     return d;
                 }
