@@ -54,7 +54,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
         }
 
         /// <summary>
-        /// The same report object is returned whether the save committed or was rolled back.
+        /// Returns the saved report; if the save fails it is rolled back and the error is rethrown.
         /// </summary>
         public static BELRORA_ExcelReportsEntity SaveExcelReport(BELRORA_ExcelReportsEntity report)
         {
@@ -68,6 +68,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                 catch
                 {
                     Na.Rollback();
+                    throw;
                 }
             }
             return report;
