@@ -196,12 +196,12 @@ insert into BELRORA_SIPARIS_TUMOZET (SAS_NO, MALZEME_ADI)
     select * from (values ('600001', 'Seramik Yapıştırıcısı 25 kg'), ('600002', 'Derz Dolgu 5 kg'), ('600003', 'Seramik Yapıştırıcısı 25 kg')) v (SAS_NO, MALZEME_ADI)
     where not exists (select 1 from BELRORA_SIPARIS_TUMOZET t where t.SAS_NO = v.SAS_NO and t.MALZEME_ADI = v.MALZEME_ADI);
 
-insert into BELRORA_ACIKSIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+insert into BELRORA_ACIKSIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     select * from (values
-        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 150, 'TORBA'),
-        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 200, 0, 'TORBA'),
-        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 300, 'TORBA')
-    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI)
+        ('600001', current_date - 5, '100001', 'Örnek Yapı Market', '100601', 'Örnek Yapı Market Kadıköy', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 400, 150, 'TORBA', 'T01', 3),
+        ('600002', current_date - 40, '100001', 'Örnek Yapı Market', '100001', 'Örnek Yapı Market', 'DD05', 'Derz Dolgu 5 kg', 200, 0, 'TORBA', 'T01', 3),
+        ('600003', current_date - 3, '100600', 'Deneme İnşaat', '100600', 'Deneme İnşaat', 'SY25', 'Seramik Yapıştırıcısı 25 kg', 300, 300, 'TORBA', 'T02', 600)
+    ) v (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, SIPARIS_MIKTARI, ACIK_MIKTAR, OLCU_BIRIMI, PLASIYER_KODU, PARENTID)
     where not exists (select 1 from BELRORA_ACIKSIPARISLER t where t.SAS_NO = v.SAS_NO);
 
 insert into BELRORA_BEKLEYEN_SIPARISLER (SAS_NO, BELGE_TARIHI, BAYI_KODU, BAYI_ADI, TESLIM_ALAN_KODU, TESLIM_ALAN_ADI, MALZEME_KODU, MALZEME_ADI, MIKTAR, OLCU_BIRIMI, TOPLAM, PLASIYER_KODU, PARENTID)

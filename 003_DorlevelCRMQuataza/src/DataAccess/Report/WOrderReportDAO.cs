@@ -132,6 +132,20 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                     AppendWhereSql("BAYI_KODU = :customerCode");
                     AddParameter("customerCode", WCustomerDAO.GetExternalRef(filter.CustomerId.GetValueOrDefault()));
                 }
+                else
+                {
+                    List<string> partyGroupList = AccessConfigurator.GetStrPartyGroupList();
+                    if (partyGroupList.Contains("Satış Temsilcisi"))
+                    {
+                        AppendWhereSql("PLASIYER_KODU = :partyExternalRef");
+                        AddParameter("partyExternalRef", Dorlevel.CRM.Lib.LogonDetail.Current.PartyExternalRef);
+                    }
+                    if (partyGroupList.Contains("Satış Bölge Müdürü"))
+                    {
+                        AppendWhereSql("PARENTID = :nodeId");
+                        AddParameter("nodeId", Dorlevel.CRM.Lib.LogonDetail.Current.NodeId);
+                    }
+                }
 
                 if (filter.DeliveryCustomerName.Assigned())
                 {
@@ -497,7 +511,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                                 "BELRORA_PENDINGORDERSWITHTONE Y WITH(NOLOCK) " +
                                 "LEFT OUTER JOIN CUSTOMER C WITH(NOLOCK) ON (Y.BAYI_KODU = C.EXTERNALREF) " +
                                 "LEFT OUTER JOIN BELRORA_CUSTOMEREXT CE WITH(NOLOCK) ON (C.CUSTOMERID = CE.CUSTOMERID) " +
-                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND CE.PLASIYER_KODU =" + NDbUtil.GetParam("PLACODE");
+                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND DATEPART(year, BELGE_TARIHI) = YEAR(GETDATE()) AND CE.PLASIYER_KODU =" + NDbUtil.GetParam("PLACODE");
                             pCommand.SelectCommand.AddParameter("PLACODE", Dorlevel.CRM.Quataza.Web.WLogonDetail.Current.PartyExternalRef, DbType.String);
                         }
                         if (partyGroupList.Contains("Satış Bölge Müdürü"))
@@ -508,7 +522,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                                 "BELRORA_PENDINGORDERSWITHTONE Y WITH(NOLOCK) " +
                                 "INNER JOIN CUSTOMER C WITH(NOLOCK) ON (Y.BAYI_KODU = C.EXTERNALREF) " +
                                 "INNER JOIN NODE N WITH(NOLOCK) ON (C.CUSTOMERID = N.CUSTOMERID) " +
-                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND N.PARENTID=" + NDbUtil.GetParam("NODEID");
+                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND DATEPART(year, BELGE_TARIHI) = YEAR(GETDATE()) AND N.PARENTID=" + NDbUtil.GetParam("NODEID");
                             pCommand.SelectCommand.AddParameter("NODEID", Dorlevel.CRM.Quataza.Web.WLogonDetail.Current.NodeId, DbType.String);
                         }
                         pCommand.SelectCommand.CommandText = query;
@@ -544,7 +558,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                                 "BELRORA_INVOICEDORDERSWITHTONE Y WITH(NOLOCK) " +
                                 "LEFT OUTER JOIN CUSTOMER C  WITH(NOLOCK) ON (Y.BAYI_KODU = C.EXTERNALREF) " +
                                 "LEFT OUTER JOIN BELRORA_CUSTOMEREXT CE  WITH(NOLOCK) ON (C.CUSTOMERID = CE.CUSTOMERID) " +
-                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND CE.PLASIYER_KODU =" + NDbUtil.GetParam("PLACODE");
+                                "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND DATEPART(year, BELGE_TARIHI) = YEAR(GETDATE()) AND CE.PLASIYER_KODU =" + NDbUtil.GetParam("PLACODE");
                             pCommand.SelectCommand.AddParameter("PLACODE", Dorlevel.CRM.Quataza.Web.WLogonDetail.Current.PartyExternalRef, DbType.String);
                         }
                         if (partyGroupList.Contains("Satış Bölge Müdürü"))
@@ -553,7 +567,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                                 "BELRORA_INVOICEDORDERSWITHTONE Y WITH(NOLOCK) " +
                                 "INNER JOIN CUSTOMER C  WITH(NOLOCK) ON (Y.BAYI_KODU = C.EXTERNALREF) " +
                                 "INNER JOIN NODE N  WITH(NOLOCK) ON (C.CUSTOMERID = N.CUSTOMERID) " + 
-                                 "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND N.PARENTID=" + NDbUtil.GetParam("NODEID");
+                                 "WHERE DATEPART(month, BELGE_TARIHI) = MONTH(GETDATE()) AND DATEPART(year, BELGE_TARIHI) = YEAR(GETDATE()) AND N.PARENTID=" + NDbUtil.GetParam("NODEID");
                             pCommand.SelectCommand.AddParameter("NODEID", Dorlevel.CRM.Quataza.Web.WLogonDetail.Current.NodeId, DbType.String);
                         }
                         pCommand.SelectCommand.CommandText = query;
