@@ -113,6 +113,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
             _sql = "";
             _where = "";
             _order = "";
+            _group = "";
             _top = -1;
             _params.Clear();
         }
