@@ -91,7 +91,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
                 }
                 if (filter.VisitDateUpperBound.Assigned())
                 {
-                    AppendWhereSql("STARTDATE <= CONVERT(DATE, :visitDateUB)");
+                    AppendWhereSql("STARTDATE < DATEADD(DAY, 1, CONVERT(DATE, :visitDateUB))");
                     AddParameter("visitDateUB", filter.VisitDateUpperBound.GetValueOrDefault());
                 }
 
