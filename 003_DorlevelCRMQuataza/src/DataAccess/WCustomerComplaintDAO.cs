@@ -36,8 +36,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess
         }
         /// <summary>
         /// Both rows change in one transaction. On any exception both are rolled back and the
-        /// method returns normally without rethrowing, so callers cannot tell a failed update from
-        /// a successful one.
+        /// exception is rethrown to the caller.
         /// </summary>
         public static void UpdateCustomerComplaint(BELRORA_CompositeComplaintEntity compositeComp)
         {
@@ -54,6 +53,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess
                 catch
                 {
                     transaction.Rollback();
+                    throw;
                 }
             }
         
