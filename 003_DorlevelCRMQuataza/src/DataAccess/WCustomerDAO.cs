@@ -36,10 +36,10 @@ namespace Dorlevel.CRM.Quataza.DataAccess
                 hql += " and Code in (select distinct CustomerId from BELRORA_CustomerExtEntity where SalRepCode = :SalRepCode and CustomerLock = :CustomerLock";
                 if (onlyResellers)
                 {
-                    // A customer with a null ResellerGroup drops out here, because an SQL
+                    // A customer with a null ResellerGroup is kept explicitly, because an SQL
                     // comparison with null is not true. The regional-manager branch keeps such
                     // customers explicitly.
-                    hql += " and ResellerGroup != 'Z002'";
+                    hql += " and (ResellerGroup is null or ResellerGroup != 'Z002')";
                 }
                 hql += ")";
                 values.Add("SalRepCode", LogonDetail.Current.PartyExternalRef);
