@@ -30,8 +30,8 @@ namespace Dorlevel.CRM.Quataza.DataAccess
 
         /// <summary>
         /// Without projectId, every order line of the product is searched. With it, the join to the
-        /// order extension limits the search to that project. Sorting by Sequence ascending returns
-        /// the line with the smallest Sequence.
+        /// order extension limits the search to that project. Sorting by order and then Sequence
+        /// descending returns the last line of the latest order.
         /// </summary>
         public static string GetLastPartyNo(int productId, int? projectId = null)
         {
@@ -41,7 +41,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess
                              ((projectId.Assigned()) ? " inner join pe.OrderExt oe" : "") +
                              " where pe.ProductId = :productId" +
                              ((projectId.Assigned()) ? " and oe.ProjectId = :projectId" : "") +
-                             " order by pe.Sequence asc";
+                             " order by pe.OrderId desc, pe.Sequence desc";
 
                 var query = persister.CreateQuery(hql)
                              .SetParameter("productId", productId);
