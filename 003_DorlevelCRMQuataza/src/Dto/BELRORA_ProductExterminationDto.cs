@@ -14,7 +14,7 @@ namespace Dorlevel.CRM.Quataza.Dto
         {
             BELRORA_ProductExterminationEntity pe = this.ProductExtermination;
             // A code of 0 means no product was selected.
-            if (pe.Product.Code == 0)
+            if (pe.Product != null && pe.Product.Code == 0)
             {
                 AddError(LangTranslator.CrmLangTranslate(LangCRMCustomization.Validation_ExterminationProduct_Required));
             }
