@@ -44,7 +44,7 @@ namespace Dorlevel.CRM.Quataza.Entity
         public List<AjaxUplodFileModel> Attachments { get; set; }
 
         [CRMDisplayName(LangCRMCustomization.ReportType)]
-        [EnumFilterDescriptor("ResultByte")]
+        [EnumFilterDescriptor("ReportTypeByte")]
         public virtual BELRORA_ExcelReportTypeEnum ReportType
         {
             // ReportType has no storage of its own: it reads ReportTypeByte, and its setter keeps
