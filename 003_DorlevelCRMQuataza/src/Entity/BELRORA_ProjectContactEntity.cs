@@ -45,9 +45,9 @@ namespace Dorlevel.CRM.Quataza.Entity
         {
             get
             {
-                // Both ids are joined with no separator, so ProjectId 3 and ContactId 45 give
-                // "345".
-                return ProjectId.ToString() + ContactId.ToString();
+                // Both ids are joined with a separator, so ProjectId 3 and ContactId 45 give
+                // "3_45".
+                return ProjectId.ToString() + "_" + ContactId.ToString();
             }
         }
 
