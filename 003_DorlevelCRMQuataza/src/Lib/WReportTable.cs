@@ -193,12 +193,11 @@ namespace Dorlevel.CRM.Quataza.Lib
 
                 var sb = new StringBuilder();
 
-                sb.Append("<table");
                 // This is the number of columns, not a span.
                 int colspan = headerRowList[0].Columns.Count;
                 foreach (object items in dataList)
                 {
-                    sb.Append(" class = 'table-bordered'");
+                    sb.Append("<table class = 'table-bordered'");
                     sb.Append(">");
                     for (int z = 0; z < colspan; z++)
                     {
@@ -243,11 +242,11 @@ namespace Dorlevel.CRM.Quataza.Lib
 
                         // Column 12 is compared as text. A value other than "True" or "False" adds
                         // no result line.
-                        if (z == 11 && records[dataRowList[0].Columns[12].DataIndex].ToString() == "True")
+                        if (z == 11 && Convert.ToString(records[dataRowList[0].Columns[12].DataIndex]) == "True")
                         {
                             sb.Append("<tr style = 'font-weight: bold'><td>Ödemeniz alınmıştır.Teşekkür ederiz.</td><td></td></tr>");
                         }
-                        if (z == 11 && records[dataRowList[0].Columns[12].DataIndex].ToString() == "False")
+                        if (z == 11 && Convert.ToString(records[dataRowList[0].Columns[12].DataIndex]) == "False")
                         {
                             sb.Append("<tr style = 'font-weight: bold'><td>Ödeme işlemi başarısız.</td><td></td></tr>");
                         }
