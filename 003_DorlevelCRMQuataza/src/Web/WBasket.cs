@@ -78,7 +78,7 @@ namespace Dorlevel.CRM.Quataza.Web
 
             if (basket.Assigned() && basket.Header.OrderNo != null)
             {
-                if (!basket.Header.OrderNo.Equals(model.Order.OrderNum))
+                if (!Equals(basket.Header.OrderNo, model.Order.OrderNum))
                 {
                     // The outgoing order's basket must be written back while it is still in the
                     // session. Set below replaces it and its edits would be lost.
@@ -306,7 +306,7 @@ namespace Dorlevel.CRM.Quataza.Web
             if (!basket.Assigned())
             {
                 BELRORA_BasketEntity entity = WBasketDAO.GetActiveBasket(WLogonDetail.Current.AccountId, WLogonDetail.Current.PartyId, WLogonDetail.CustomerId.GetValueOrDefault());
-                basket = entity.Assigned() ? entity.XmlData.XmlDeserialize<BasketContainer>() : new BasketContainer();
+                basket = ((entity.Assigned() && entity.XmlData.Assigned()) ? entity.XmlData.XmlDeserialize<BasketContainer>() : null) ?? new BasketContainer();
             }
 
             Set(basket);
@@ -346,7 +346,10 @@ namespace Dorlevel.CRM.Quataza.Web
                     row.LotSize = WProductDAO.GetLotSize(row.ProductId);
                     // A new line starts at one lot.
                     row.Quantity = row.LotSize;
-                    row.MaterialGroup = productExtEntity.MaterialGroup;
+                    if (productExtEntity.Assigned())
+                    {
+                        row.MaterialGroup = productExtEntity.MaterialGroup;
+                    }
 
                     string projectCode = null;
                     if (basket.Header.ProjectId.GetValueOrDefault() > 0)
@@ -365,7 +368,10 @@ namespace Dorlevel.CRM.Quataza.Web
                     row.FxPrice = _zp61.TUTAR.GetValueOrDefault() / divisor;
                     row.UnitPrice = row.FxPrice * fxRate;
                     row.VatRate = (product.VatRate).Assigned() ? product.VatRate.RateRatio : 0;
-                    row.UnitWeight = productExtEntity.UnitWeight.GetValueOrDefault();
+                    if (productExtEntity.Assigned())
+                    {
+                        row.UnitWeight = productExtEntity.UnitWeight.GetValueOrDefault();
+                    }
 
                     WCondition _zd67 = WConditionBL.GetZD67(customerCode, productCode, deliveryCustomerCode, isEtic, deliveryCondition, projectCode);
                     // A due date means a fixed term, and then DueDay stays null. DueDayByCondition
