@@ -15,7 +15,7 @@ namespace Dorlevel.CRM.Quataza.Web
         /// Set only for external users with a node. Internal users get null and so see no single
         /// customer.
         /// </summary>
-        public static int? CustomerId => IsResponsible ? (int?)null : (LogonDetail.Current.Node.Assigned() ? LogonDetail.Current.Node.CustomerId : null);
+        public static int? CustomerId => IsResponsible ? (int?)null : (LogonDetail.Current.Assigned() && LogonDetail.Current.Node.Assigned() ? LogonDetail.Current.Node.CustomerId : null);
 
         /// <summary>
         /// Oturum bilgilerini temsili olarak döndürüyor
