@@ -438,8 +438,11 @@ namespace DorlevelBOM
                 if (swComponent != null)
                 {
                     swCompModDoc = (ModelDoc2)swComponent.GetModelDoc();
-                    var massProps = swCompModDoc.GetMassProperties();
-                    massVal = (massProps as double[])[5];
+                    if (swCompModDoc != null)
+                    {
+                        var massProps = swCompModDoc.GetMassProperties();
+                        massVal = (massProps as double[])[5];
+                    }
                 }
             }
 
