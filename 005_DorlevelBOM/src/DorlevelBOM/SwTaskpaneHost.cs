@@ -236,6 +236,8 @@ namespace DorlevelBOM
                 // falls back to the English one. When both fail it returns null with err set, and
                 // the caller's BomFeature access then throws.
                 TableAnnot = swModel.Extension.InsertBomTable2(SolidPrgDizin + @"\lang\turkish\bom-standard.sldbomtbt", 359.00, 83.00, (int)swBOMConfigurationAnchorType_e.swBOMConfigurationAnchor_BottomLeft, ConfigName, true);
+                if (TableAnnot == null)
+                    throw new Exception("BOM tablosu eklenemedi!");
                 return TableAnnot;
             }
             catch
@@ -813,12 +815,12 @@ namespace DorlevelBOM
                     // Item order here must match the OlcuBrSw cases in olcuBrDegistir. Items.Clear
                     // resets the selection to -1, so setting SelectedIndex always raises
                     // SelectedIndexChanged, which reapplies the unit to the tree.
+                    Olcu = getDorlevelOlcuBrCs(bilesen.StokKodu);
                     cmbSolidOlcuBr.SelectedIndex = bilesen.OlcuBrSw;
-                    // ERP units are fetched only while the info panel is open at height 140.
-                    // Otherwise Olcu and the ERP combo keep their previous contents.
+                    // The ERP combo is filled only while the info panel is open at height 140.
+                    // Otherwise it keeps its previous contents.
                     if (panelAcik())
                     {
-                        Olcu = getDorlevelOlcuBrCs(bilesen.StokKodu);
                         cmbDorlevelOlcuBr.Items.Clear();
                         if (Olcu != null)
                         {
