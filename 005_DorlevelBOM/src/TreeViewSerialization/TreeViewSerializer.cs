@@ -66,7 +66,7 @@ namespace TreeViewSerialization
                 // its whole subtree. NetsiseGonder, BirimAgirlik, Adet, SwMiktar and the unit
                 // codes are not written, so loaded tags hold defaults, including NetsiseGonder
                 // false.
-                if ((node.Tag as DorlevelAraBilesen).NetsiseGonder == true)
+                if (node.Tag is DorlevelAraBilesen && (node.Tag as DorlevelAraBilesen).NetsiseGonder == true)
                 {
                     textWriter.WriteStartElement(XmlNodeTag);
                     textWriter.WriteAttributeString(XmlNodeTextAtt, node.Text);
