@@ -34,6 +34,7 @@ namespace BankPosOperations
             // zeros followed by "123". Longer ids are kept as they are.
             SalesInformation info = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
             // DoSale reads only the first entry of this list.
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(info);
         }
 
