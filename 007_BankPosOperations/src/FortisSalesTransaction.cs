@@ -110,7 +110,7 @@ namespace BankPosOperations
                 else
                 {
                     operationInformation.ErrorDetail = cc5pay.errmsg;
-                    operationInformation.ErrorCode = cc5pay.err + controlTotal(SalesInformation[0].Total.ToString());
+                    operationInformation.ErrorCode = cc5pay.err;
 
                     // Extra gateway text, when present and non-empty, is appended in parentheses,
                     // e.g. "msg" becomes "msg (text )".
