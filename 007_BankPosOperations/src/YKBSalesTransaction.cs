@@ -31,12 +31,12 @@ namespace BankPosOperations
         }
 
         /// <summary>
-        /// Cuts everything after the first comma or period but keeps the separator itself, so
-        /// "1250,5" becomes "1250,". A whole number such as "1250" is returned as is.
+        /// Rounds the total to a whole number first, so 1998.9999999999998 becomes "1999". Any
+        /// separator still present is cut as below. A whole number such as "1250" is returned as is.
         /// </summary>
         private string controlTotal(double totalPrice)
         {
-            string strTotal = totalPrice.ToString();
+            string strTotal = Math.Round(totalPrice, MidpointRounding.AwayFromZero).ToString();
             char yazilacakChar = '.';
             //virgullu oldğu zaman virgülden sonrasının silinmesine dikkat  edilir
             if (strTotal.Contains(","))
