@@ -24,6 +24,7 @@ namespace NDF.Library.Conf
     {
 
         private Dictionary<string, object> _settings;
+        private Dictionary<string, object> _loading;
 
        
         private static NDFSettings _current;
@@ -364,17 +365,28 @@ namespace NDF.Library.Conf
 
         public void Reload()
         {
-            _settings = new Dictionary<string, object>();
-            // The location switch always comes from the local config file, never from the server.
-            _configLocation = NAppSettings.ReadSetting<int>("ndf.settings_location", 0);
-            // This must run before DoLoadSettings. GetSetting reads _serverSettings for any
-            // location other than 0, so the dictionary has to be filled first.
-            if (_configLocation == 1)
+            lock (mutex)
             {
-                DoLoadServerSettings();
-            }
+                _loading = new Dictionary<string, object>();
+                try
+                {
+                    // The location switch always comes from the local config file, never from the server.
+                    _configLocation = NAppSettings.ReadSetting<int>("ndf.settings_location", 0);
+                    // This must run before DoLoadSettings. GetSetting reads _serverSettings for any
+                    // location other than 0, so the dictionary has to be filled first.
+                    if (_configLocation == 1)
+                    {
+                        DoLoadServerSettings();
+                    }
 
-            DoLoadSettings();
+                    DoLoadSettings();
+                    _settings = _loading;
+                }
+                finally
+                {
+                    _loading = null;
+                }
+            }
         }
 
         /// <summary>
@@ -409,7 +421,7 @@ namespace NDF.Library.Conf
 
         protected void Set(string key, object value)
         {
-            _settings[key] = value;
+            (_loading ?? _settings)[key] = value;
         }
 
         /// <summary>
