@@ -125,9 +125,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tran.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/CustomerComplaint2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         tran.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -187,9 +188,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                             tran.Commit();
                             return NRedirect(Url.Action("Index", "../Quataza/CustomerComplaint2"), dto.Notifications);
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             tran.Rollback();
+                            dto.AddError(ex.Message);
                         }
                     }
                 }

@@ -113,9 +113,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return NRedirect(Url.Action("Index","../Quataza/ProductReturn2"),dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         nTransaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -214,9 +215,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         nTransaction.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/ProductReturn2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         nTransaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }

@@ -178,9 +178,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         }
                         return NRedirect(Url.Action("Index", "../Quataza/Project2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -274,9 +275,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         transaction.Commit();
                         return NRedirect(Url.Action("EditProject", "../Quataza/Project2", new { id = project.Code }));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        dto.AddError(ex.Message);
 
                     }
                 }
@@ -382,9 +384,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                             return NRedirect(Url.Action("Index", "../Quataza/Project2"));
                         return NRedirect(Url.Action("EditProject", "../Quataza/Project2", new { id = model.Project.Code }));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -612,9 +615,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return NRedirect(Url.Action("Index", "../Quataza/Project2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        _dto.AddError(ex.Message);
                     }
                 }
             }
@@ -662,9 +666,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         SendMail(project, emails, emailBody);
                         return NRedirect(Url.Action("Index", "../Quataza/Project2"));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        _dto.AddError(ex.Message);
                     }
                 }
             }

@@ -111,9 +111,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        newDto.AddError(ex.Message);
                     }
                 }
             }
@@ -151,9 +152,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         transaction.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        newDto.AddError(ex.Message);
                     }
                 }
             }
