@@ -75,7 +75,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             MOrder order = WOrderBL.Get(orderId);
 
-            if (orderId.Assigned())
+            if (order.Assigned())
             {
                 WBasket.Activate(order);
                 WBasket.Calculate();

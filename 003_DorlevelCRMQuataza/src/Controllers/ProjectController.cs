@@ -656,7 +656,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.NotFilledEndDate));
             }
 
-            if (project.isNewDeliveryAddress.Value)
+            if (project.isNewDeliveryAddress == true)
             {
                 ValidateNewDeliveryAddress(project.NewDeliveryAddress);
             }

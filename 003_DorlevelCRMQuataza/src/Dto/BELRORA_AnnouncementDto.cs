@@ -43,7 +43,7 @@ namespace Dorlevel.CRM.Quataza.Dto
             if (Announcement.Url.Assigned())
             {
                 Match m = Regex.Match(Announcement.Url,
-                                @"^http(s)?://([\w-]+.)+[\w-]+(/[\w- ./?%&=])?$",
+                                @"^http(s)?://([\w-]+.)+[\w-]+(/[\w- ./?%&=]*)?$",
                                 RegexOptions.IgnoreCase);
 
                 if (!m.Success)
