@@ -248,16 +248,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						SimpleEventEntity ev = model.Event;
 						BELRORA_EventExtEntity evExt = model.EventExt;
 
-						if (evExt.VisitDuration != VisitDurationResellerCustomerVisitEnum.OverHundredTwentyMin)
-						{
-							ev.SEndDateTime = ev.SStartDateTime; //same time to satisfy not null constraint
-						}
-						else
-						{
-							BELRORA_VisitDurationEntity visitDurationEntity = BaseDAO.Get<BELRORA_VisitDurationEntity>(evExt.VisitDurationByte.ToInt());
-							//The duration of the event
-							ev.SEndDateTime = model.Event.SStartDateTime.GetValueOrDefault().AddMinutes(visitDurationEntity.DurationValue);
-						}
+						BELRORA_VisitDurationEntity visitDurationEntity = BaseDAO.Get<BELRORA_VisitDurationEntity>(evExt.VisitDurationByte.ToInt());
+						//The duration of the event
+						ev.SEndDateTime = model.Event.SStartDateTime.GetValueOrDefault().AddMinutes(visitDurationEntity.DurationValue);
 
 						BaseDAO.Update(ev);
 
