@@ -283,6 +283,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult DeliveredOrder(RIDeliveredOrder model)
         {
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportData = new WOrderReportDAO().GetDeliveredOrderData(model, MaxRow);
             model.Customer = WCustomerDAO.GetLookupEntity(model.CustomerId.GetValueOrDefault());
             return NView(model);
@@ -291,6 +292,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult ExportDeliveredOrder(RIDeliveredOrder model)
         {
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             var html = RenderPartialViewToString("_ReportDeliveredOrder", new WOrderReportDAO().GetDeliveredOrderData(model, MaxRow));
             return ExcelFileContent(html);

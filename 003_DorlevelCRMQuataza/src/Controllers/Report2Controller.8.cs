@@ -24,6 +24,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult ExportPaymentMonitoring(RIProgressMonitoring model)
         {
+            if (!WLogonDetail.IsResponsible)
+                model.CustomerId = WLogonDetail.CustomerId;
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportPaymentMonitoring", new WPaymentMonitoringReportDAO().GetPaymentMonitoringData(model, MaxRow)));
         }
@@ -132,7 +134,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 else
                 {
                     emailInfo.Body = "Cari hareket mutabakat formu " + DateTime.Today.ToShortDateString() + " tarihinde " + WCustomerDAO.GetExternalRef((int)WLogonDetail.CustomerId) + " kodlu " + WLogonDetail.Current.Name + " tarafından reddedilmiştir." + "<br /><br /><u>Red Gerekçesi:</u><br /><br />" + cancelDescription;
-                    emailInfo.Subject = "Cari Hareket Mutabakat Form Reddi | Bayi Kodu: " + WLogonDetail.Current.Name + " - Bayi Adı: " + WLogonDetail.Current.Name;
+                    emailInfo.Subject = "Cari Hareket Mutabakat Form Reddi | Bayi Kodu: " + WCustomerDAO.GetExternalRef((int)WLogonDetail.CustomerId) + " - Bayi Adı: " + WLogonDetail.Current.Name;
                 }
                 emailInfo.Body += "<br /><br /><u>Mutabakat Metni:</u><br /><br />" + readDescription;
                 emailInfo.IsHtml = true;
