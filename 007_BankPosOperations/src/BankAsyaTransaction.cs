@@ -23,8 +23,9 @@ namespace BankPosOperations
             // The order id goes through BankOpLib.FillCharPrefix with length 24 and '0'. This
             // stored value is what becomes TrnxID and OpResult.OrderId.
             SalesInformation si = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
-            // DoSale and ConverXmlToOpResult read only SalesInformation[0], so only the first
-            // added entry is used.
+            // DoSale and ConverXmlToOpResult read only SalesInformation[0], so any earlier
+            // entry is replaced.
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(si);
         }
 

@@ -35,7 +35,8 @@ namespace BankPosOperations
             // The value from FillCharPrefix(orderId, 24, '0') is what is sent as oid and echoed in
             // OpResult.OrderId, not the raw orderId.
             SalesInformation salesInformation = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
-            // Appends to the list. DoSale reads only the entry at index 0.
+            // Replaces any earlier entry in the list. DoSale reads only the entry at index 0.
+            SalesInformation.Clear();
             SalesInformation.Add(salesInformation);
         }
 

@@ -19,6 +19,7 @@ namespace BankPosOperations
             // Shorter order ids are left-padded with '0' to 24 characters. Longer ones pass
             // through unchanged.
             SalesInformation info = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(info);
         }
 

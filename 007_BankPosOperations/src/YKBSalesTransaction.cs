@@ -19,6 +19,7 @@ namespace BankPosOperations
         private void setSalesInformation(string orderId, int installmentCount, double totalPrice)
         {
             SalesInformation info = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(info);
         }
 
