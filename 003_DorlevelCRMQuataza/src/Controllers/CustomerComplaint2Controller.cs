@@ -141,6 +141,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult EditComplaint(int id)
         {
+            if (!CustomerComplaintController.CanAccessComplaint(id))
+                return HttpNotFound();
             BELRORA_CompositeComplaintEntity comp = new BELRORA_CompositeComplaintEntity();
             BELRORA_ComplaintEntity complaint = BaseDAO.Get<BELRORA_ComplaintEntity>(id);
             comp.BELRORA_Complaint = complaint;
@@ -155,6 +157,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditComplaint(BELRORA_CompositeComplaintEntity model, string mode = "")
         {
+            if (!CustomerComplaintController.CanAccessComplaint(model.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             BELRORA_CompositeComplaintDto dto = new BELRORA_CompositeComplaintDto() { CompositeComplaint = model };
 
             using (NTransaction tran = NTransaction.BeginTransaction())

@@ -625,7 +625,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return RedirectToAction("Index", "../Quataza/CustomerComplaint");
         }
         #endregion
-        private static bool CanAccessComplaint(int? complaintId)
+        internal static bool CanAccessComplaint(int? complaintId)
         {
             var record = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintWithProductEntity>(complaintId);
             if (record == null)
