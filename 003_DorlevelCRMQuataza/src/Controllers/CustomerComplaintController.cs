@@ -462,7 +462,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 var uriAddress = request.Url;
                 url = string.Format("{0}://{1}{2}{3}",
                           uriAddress.Scheme, uriAddress.Authority,
-                          uriAddress.IsDefaultPort ? ":" + request.UrlReferrer.Port : null, editUrl);
+                          uriAddress.IsDefaultPort && request.UrlReferrer != null ? ":" + request.UrlReferrer.Port : null, editUrl);
             }
             else 
             {
@@ -470,7 +470,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 var uriAddress = currentRequest.Url;
                 url = string.Format("{0}://{1}{2}{3}",
                           uriAddress.Scheme, uriAddress.Authority,
-                          uriAddress.IsDefaultPort ? ":" + currentRequest.UrlReferrer.Port : null, editUrl);
+                          uriAddress.IsDefaultPort && currentRequest.UrlReferrer != null ? ":" + currentRequest.UrlReferrer.Port : null, editUrl);
             }
 
             if (fromWebServer)

@@ -59,7 +59,7 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
 
                 if (filter.DocumentDateUpperBound.Assigned())
                 {
-                    AppendWhereSql("OPERATIONDATE <= CONVERT(DATE, '" + filter.DocumentDateUpperBound.WriteDate() + "', 104)");
+                    AppendWhereSql("OPERATIONDATE < DATEADD(DAY, 1, CONVERT(DATE, '" + filter.DocumentDateUpperBound.WriteDate() + "', 104))");
                 }
                 // Bank is read unconditionally, so filter.Bank must be set. A Code of zero or less
                 // means no bank filter.
