@@ -38,6 +38,17 @@ namespace Quataza.Tests
         }
 
         [Fact]
+        public void TheSignInPageRemembersTheUserNameButNotThePassword()
+        {
+            var browser = new Portal.Browser();
+            Assert.Equal(302, browser.Post("Quataza/Account/LogOn", "UserName=bayi&Password=Quataza1&RememberMe=true").Status);
+
+            var page = browser.Get("Quataza/Account/LogOn").Body;
+            Assert.Contains("value=\"bayi\"", page);
+            Assert.DoesNotContain("Quataza1", page);
+        }
+
+        [Fact]
         public void AWrongPasswordSignsNobodyIn()
         {
             Portal.Reply reply;

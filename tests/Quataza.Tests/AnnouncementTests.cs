@@ -103,6 +103,10 @@ namespace Quataza.Tests
                 + "&StartDate=" + Date(start) + "&Url=" + Uri.EscapeDataString("ftp://quataza.example"));
             Assert.Equal(200, v1.Status);
             Assert.Contains("PLEASE_FORMAT_EXAMPLE_HTTP_SITE_COM", v1.Body);
+            Assert.Contains("BASLANGIC_TARIHI_BITIS_TARIHINDEN_ONCE_OLAMAZ", browser.Post("Quataza/Announcement/NewAnnouncement", "AnnouncementId=" + id
+                + "&Type=1&Description=d&IsContinuous=false&StartDate=" + Date(start) + "&EndDate=" + Date(start.AddDays(-1))).Body);
+            Assert.DoesNotContain("PLEASE_FORMAT_EXAMPLE_HTTP_SITE_COM", browser.Post("Quataza/Announcement/NewAnnouncement", "AnnouncementId=" + id
+                + "&Type=1&Description=d&IsContinuous=true&StartDate=" + Date(start) + "&Url=" + Uri.EscapeDataString("http://www.quataza.example/")).Body);
         }
     }
 }

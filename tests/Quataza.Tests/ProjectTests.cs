@@ -133,6 +133,7 @@ namespace Quataza.Tests
             rep.Post("Quataza/Project2/SaveProjectProductGroup", Form("ProjectId=0", "ProductGroupByte=5", "StatusByte=1"));
             rep.Post("Quataza/Project2/SaveRival", Form("ProjectId=0", "Name=Rakip Kimya", "RivalProductName=Mantolama", "RivalPrice=88"));
             rep.Post("Quataza/Project2/SaveContact", Form("ProjectId=0", "ContactId=300"));
+            Assert.DoesNotContain("zaten mevcut", rep.Post("Quataza/Project2/SaveContact", Form("ProjectId=0", "ContactId=300", "RecordPosition=1")).Body);
             string master = Unique("Yalı");
             Assert.Contains("Proje Adı zorunludur.", rep.Post("Quataza/Project2/NewMasterProject", Form("Code=0", "Name=", "ProjectTypeByte=4")).Body);
             Assert.Equal("/Quataza/Project2", rep.Post("Quataza/Project2/NewMasterProject",
@@ -201,10 +202,12 @@ namespace Quataza.Tests
             Assert.Equal(200, rep.Get("Quataza/Project2/EditMasterProject/" + masterId + "?fromVisit=True").Status);
             string eventId = Rows("select EVENTID from BELRORA_EVENTEXT where PROJECTID = :p0", masterId)[0][0];
             Assert.Contains("Numune", rep.Post("Quataza/Report2/Visits", Form("Customer.Code=0", "SubReseller.Code=0", "Project.Code=0", "SEventDef.Code=0", "Party.Code=0", "ProjectId=" + masterId)).Body);
+            Assert.Contains("Numune", rep.Post("Quataza/Report2/Visits", Form("Customer.Code=0", "SubReseller.Code=0", "Project.Code=0", "SEventDef.Code=0", "Party.Code=0", "ProjectId=" + masterId, "VisitDateUpperBound=20.12.2030")).Body);
             Assert.Equal(new[] { "2030-12-20 11:30:00" }, Rows("select to_char(ENDDATETIME, 'YYYY-MM-DD HH24:MI:SS') from EVENT where EVENTID = :p0", int.Parse(eventId))[0]);
             Assert.Equal(new[] { "2030-12-20 09:30:00", "False" }, Rows("select to_char(NOTIFICATIONDATE, 'YYYY-MM-DD HH24:MI:SS'), ISDISMISSED from SYSTEMNOTIFICATION where OBJECTID = :p0", int.Parse(eventId))[0]);
 
             rep.Post("Quataza/Visit2/EditVisit", VisitForm(masterId, eventId, "21.12.2030 11:00"));
+            Assert.Equal(new[] { "2030-12-21 12:00:00" }, Rows("select to_char(ENDDATETIME, 'YYYY-MM-DD HH24:MI:SS') from EVENT where EVENTID = :p0", int.Parse(eventId))[0]);
             Assert.Equal(new[] { new[] { "2030-12-20 09:30:00", "True" }, new[] { "2030-12-21 10:00:00", "False" } },
                 Rows("select to_char(NOTIFICATIONDATE, 'YYYY-MM-DD HH24:MI:SS'), ISDISMISSED from SYSTEMNOTIFICATION where OBJECTID = :p0 order by 1", int.Parse(eventId)));
 

@@ -65,6 +65,11 @@ namespace Quataza.Tests
 
             Assert.Equal("0", Portal.Current.Rows("select STATE from BELRORA_PROMOCARD where PROMOCARDID = :p0", plate).Single()[0]);
 
+            // The v1 promotion form takes "Other" (-1) as a spec, and asks for one when none is chosen.
+            var promotion = DraftId(dealer, "Quataza/PromoCard/NewPromoCardRequest?promoCardType=1");
+            Assert.Contains("PleaseSelectAPromoCardType", dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=1", "PromoCardId=" + promotion + "&PromoCardTypeId=1&PromoQuantity=5&PromoCardSpecId=" + Delivery).Body);
+            Assert.Equal(302, dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=1", "PromoCardId=" + promotion + "&PromoCardTypeId=1&PromoQuantity=5&PromoCardSpecId=-1&PromoCardSpecOther=Afiş" + Delivery).Status);
+
             // The v1 form: a plate without a quantity is shown again with the message.
             var v1 = DraftId(dealer, "Quataza/PromoCard/NewPromoCardRequest?promoCardType=5");
             var page = dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", "PromoCardId=" + v1 + "&PromoCardTypeId=5&PromoQuantity=&Width=2&Height=1" + Delivery);
