@@ -56,7 +56,7 @@ namespace BankPosOperations
         /// <summary>
         /// Year comes first, then month.
         /// </summary>
-        private string constructExprireDateString(string month, string year)
+        private string constructExpireDateString(string month, string year)
         {
             return year + month;
         }
@@ -83,7 +83,7 @@ namespace BankPosOperations
                 string orderId = BankOpLib.FillCharPrefix(this.SalesInformation[0].OrderId, 24, '0');
                 if (this.SalesInformation[0].Installment == 1)
                     strTaksitSayisi = "00";
-                string retStr = objYKB.DoSaleTran(this.CreditCardInformation.CardNumber, constructExprireDateString(this.CreditCardInformation.ExpireMonth, this.CreditCardInformation.ExpireYear),
+                string retStr = objYKB.DoSaleTran(this.CreditCardInformation.CardNumber, constructExpireDateString(this.CreditCardInformation.ExpireMonth, this.CreditCardInformation.ExpireYear),
                         this.CreditCardInformation.ControlNumber.ToString(), orderId, tutar, "YT",
                         strTaksitSayisi, "00", "000000");
 

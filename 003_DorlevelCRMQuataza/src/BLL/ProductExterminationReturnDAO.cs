@@ -27,7 +27,7 @@ namespace Dorlevel.CRM.Quataza.BLL
             BaseDAO.Save(entity);
         }
 
-        public static void CreateNewProductReturn(int compaintId, int? customerId, int? productId,
+        public static void CreateNewProductReturn(int complaintId, int? customerId, int? productId,
             string colorPackage, DateTime? productionDate)
         {
       
@@ -39,7 +39,7 @@ namespace Dorlevel.CRM.Quataza.BLL
                 try
                 {
                     var entity = new BELRORA_ProductReturnEntity();
-                    entity.ComplaintId = compaintId;
+                    entity.ComplaintId = complaintId;
                     entity.ResellerCustomerId = customerId;
 
                     BaseDAO.Save(entity);

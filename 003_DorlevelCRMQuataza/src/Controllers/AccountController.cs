@@ -48,11 +48,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var logonCrad = new LogonModel();
-                logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.RememberMe = true;
+                var logonModel = new LogonModel();
+                logonModel.UserName = CRMSecurity.GetAes(userName, false);
+                logonModel.RememberMe = true;
                 ViewBag.RemindedPass = "";
-                return View(logonCrad);
+                return View(logonModel);
             }
             ViewBag.RemindedPass = "";
             return View(new LogonModel { RememberMe = false });
@@ -90,8 +90,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party.ActivationStatus == PartyActivationStatusEnum.Mailed ||
                         party.ActivationStatus == PartyActivationStatusEnum.Active)
                     {
-                        var isPasswordRigth = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
-                        if (isPasswordRigth)
+                        var isPasswordRight = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
+                        if (isPasswordRight)
                         {
                             FormsAuthentication.SetAuthCookie(model.UserName, model.RememberMe);
 
@@ -153,11 +153,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var logonCrad = new LogonModel();
-                logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.RememberMe = true;
+                var logonModel = new LogonModel();
+                logonModel.UserName = CRMSecurity.GetAes(userName, false);
+                logonModel.RememberMe = true;
                 ViewBag.RemindedPass = "";
-                return View(logonCrad);
+                return View(logonModel);
             }
             ViewBag.RemindedPass = "";
             return View(new LogonModel { RememberMe = false });
@@ -191,8 +191,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party.ActivationStatus == PartyActivationStatusEnum.Mailed ||
                         party.ActivationStatus == PartyActivationStatusEnum.Active)
                     {
-                        var isPasswordRigth = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
-                        if (isPasswordRigth)
+                        var isPasswordRight = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
+                        if (isPasswordRight)
                         {
                             FormsAuthentication.SetAuthCookie(model.UserName, model.RememberMe);
 

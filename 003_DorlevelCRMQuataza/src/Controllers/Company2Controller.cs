@@ -31,9 +31,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
             // responsible user gets an empty model, so a customer must be chosen first.
             if (WLogonDetail.IsResponsible == false)
             {
-                var compayDAO = new WCompanyDAO();
+                var companyDAO = new WCompanyDAO();
 
-                var compData = compayDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
+                var compData = companyDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
 
                 RICompany gm = new RICompany();
                 gm.CustomerId = WLogonDetail.CustomerId;
@@ -87,16 +87,16 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (WLogonDetail.IsResponsible == false)
             {
-                var compayDAO = new WCompanyDAO();
+                var companyDAO = new WCompanyDAO();
 
-                var compData = compayDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
+                var compData = companyDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
 
 
             }
             else
             {
-                var compayDAO = new WCompanyDAO();
-                var compData = compayDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(model.CustomerId)));
+                var companyDAO = new WCompanyDAO();
+                var compData = companyDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(model.CustomerId)));
             }
 
 
@@ -111,16 +111,16 @@ namespace Dorlevel.CRM.Quataza.Controllers
             // gets their own customer's addresses.
             if (WLogonDetail.IsResponsible == false)
             {
-                var compayDAO = new WCompanyDAO();
+                var companyDAO = new WCompanyDAO();
 
-                result = compayDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
+                result = companyDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(WLogonDetail.CustomerId)));
 
 
             }
             else
             {
-                var compayDAO = new WCompanyDAO();
-                result = compayDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(customerId)));
+                var companyDAO = new WCompanyDAO();
+                result = companyDAO.GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(customerId)));
 
             }
 

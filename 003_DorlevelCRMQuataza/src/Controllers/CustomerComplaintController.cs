@@ -25,8 +25,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         public ActionResult Index()
         {
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             ViewBag.NewRecordPermission = CheckRole();
             ViewBag.RoleOfUser = role;
@@ -41,8 +41,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             var partyId = WLogonDetail.Current.PartyId;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             var condition = "from BELRORA_ComplaintWithProductEntity ";
 
@@ -105,8 +105,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             complaint.BELRORA_Complaint = comp;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
             complaint.BELRORA_Complaint.Role = role;
             
             var productManagers = GetProductManagers();
@@ -184,8 +184,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             ViewBag.ProductManagers = productManagers;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
             ViewBag.Role = role;
 
             ViewBag.NewRecordPermission = CheckRole();
@@ -642,8 +642,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             // If the role is not "Ürün Yöneticisi" or "Pazarlama" means is valid to create new record
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             if (role == "Satış Temsilcisi"
                         || role == "Uygulama Ustası"

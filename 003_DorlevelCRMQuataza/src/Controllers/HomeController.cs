@@ -92,7 +92,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             ProductSimpleEntity product = BaseDAO.Get<ProductSimpleEntity>(productId);
             if (product == null)
                 return belroRaProductComposite;
-            BELRORA_ProductExtEntity belroRaProducExt = BaseDAO.Get<BELRORA_ProductExtEntity>(productId);
+            BELRORA_ProductExtEntity productExt = BaseDAO.Get<BELRORA_ProductExtEntity>(productId);
 
             if (customerId.Assigned() && (customerId ?? 0) > 0)
             {
@@ -125,7 +125,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 belroRaProductComposite.StandardDiscount = 0;
             }
             belroRaProductComposite.Product = product;
-            belroRaProductComposite.ProductExt = belroRaProducExt;
+            belroRaProductComposite.ProductExt = productExt;
             return belroRaProductComposite;
         }
         private CurrencyEntity GetCurrencyByCode(string currencyCode)

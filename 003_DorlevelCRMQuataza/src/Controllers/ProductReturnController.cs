@@ -189,8 +189,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     }
 
                     //cleaning product return
-                    BELRORA_ProductReturnEntity productReturntEntity = BaseDAO.Get<BELRORA_ProductReturnEntity>(returnId);
-                    BaseDAO.Delete(productReturntEntity);
+                    BELRORA_ProductReturnEntity productReturnEntity = BaseDAO.Get<BELRORA_ProductReturnEntity>(returnId);
+                    BaseDAO.Delete(productReturnEntity);
 
                     transaction.Commit();
                 }

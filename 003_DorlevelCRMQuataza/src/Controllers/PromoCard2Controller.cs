@@ -241,7 +241,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         private PageOf<BELRORA_PromoCardRequestEntity> InnerGetRequests(NGridCommand command, PromoCardTypeEnum type)
         {
-            List<string> mrBolgeMudurlerPartyGroup = AccessConfigurator.GetStrPartyGroupList();
+            List<string> userGroupNames = AccessConfigurator.GetStrPartyGroupList();
 
             command = NGridCommand.Parse(Request.QueryString);
 
@@ -266,7 +266,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (!AccessConfigurator.CanAccess(partyGroups))
             {
-                if (mrBolgeMudurlerPartyGroup.Contains("Satış Bölge Müdürü"))
+                if (userGroupNames.Contains("Satış Bölge Müdürü"))
                 {
                     filter.Criteria += " and InsertUserId in (select Code from PartyEntity p where p.NodeId = " + LogonDetail.Current.NodeId + ")";
                 }

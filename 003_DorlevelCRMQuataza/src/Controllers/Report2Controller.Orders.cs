@@ -211,8 +211,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult Visits()
         {
-            var partygGroups = AccessConfigurator.GetStrPartyGroupList();
-            if (partygGroups.Contains("Satış Temsilcisi") || partygGroups.Contains("Uygulama Ustası"))
+            var partyGroupList = AccessConfigurator.GetStrPartyGroupList();
+            if (partyGroupList.Contains("Satış Temsilcisi") || partyGroupList.Contains("Uygulama Ustası"))
             {   // Satiş temsilcisi veya Uygulama Ustasi
                 ViewBag.isSalesRep = "true";
 
@@ -243,9 +243,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
             if (model.Project.Code == 0)
                 model.Project = null;
 
-            var partygGroups = AccessConfigurator.GetStrPartyGroupList();
+            var partyGroupList = AccessConfigurator.GetStrPartyGroupList();
 
-            if (partygGroups.Contains("Satış Temsilcisi") || partygGroups.Contains("Uygulama Ustası"))
+            if (partyGroupList.Contains("Satış Temsilcisi") || partyGroupList.Contains("Uygulama Ustası"))
             {   // Satiş temsilcisi veya Uygulama Ustasi
                 ViewBag.isSalesRep = "true";
                 model.Party = Dorlevel.CRM.DataAccess.PartyDAO.GetPartyById(Dorlevel.CRM.Lib.LogonDetail.Current.PartyId);

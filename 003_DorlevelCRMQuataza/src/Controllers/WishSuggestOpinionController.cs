@@ -62,10 +62,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult GetWishSuggestOpinionRecords(int page = 1, int pageSize = 10)
         {
-            List<string> wishMeltaniaMember = AccessConfigurator.GetStrPartyGroupList();
+            List<string> partyGroupList = AccessConfigurator.GetStrPartyGroupList();
             NCriteria criteriahql = null;
             NOrder order = new NOrder("InsertDate", NOrderDir.Asc);
-            if (wishMeltaniaMember.Contains("Ürün Yöneticisi"))
+            if (partyGroupList.Contains("Ürün Yöneticisi"))
             {
                 PartyEntity pazarlama = AccessConfigurator.GetPartyWithPartyName("Pazarlama");
                 criteriahql = new NCriteria("UnitId", NCrType.Eq, pazarlama.PartyId, false);

@@ -39,7 +39,7 @@ namespace Dorlevel.CRM.Quataza.Lib
         }
 
         private void AddColumn(int dataIndex, int colspan, bool visible, ReportColumnDataType dataType, 
-            DataColumnRenderHandler onRedering, string additionalStyle, bool addIcon)
+            DataColumnRenderHandler onRendering, string additionalStyle, bool addIcon)
         {
             columns.Add(new DataColumn
             {
@@ -47,18 +47,18 @@ namespace Dorlevel.CRM.Quataza.Lib
                 DataIndex = dataIndex,
                 DataType = dataType,
                 Visible = visible,
-                OnRender = onRedering,
+                OnRender = onRendering,
                 AdditionalStyle = additionalStyle,
                 AddIcon = addIcon
             });
         }
 
         public DataRowCollection Add(int dataIndex, int colspan = 1, bool visible = true, 
-            DataColumnRenderHandler onRedering = null, string additionalStyle = "", bool addIcon = false)
+            DataColumnRenderHandler onRendering = null, string additionalStyle = "", bool addIcon = false)
         {
             // Plain string columns are the only kind that accept a render handler; the typed
             // variants pass null.
-            AddColumn(dataIndex, colspan, visible, ReportColumnDataType.String, onRedering, additionalStyle, addIcon);
+            AddColumn(dataIndex, colspan, visible, ReportColumnDataType.String, onRendering, additionalStyle, addIcon);
             return this;
         }
 

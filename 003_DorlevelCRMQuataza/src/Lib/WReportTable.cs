@@ -230,8 +230,8 @@ namespace Dorlevel.CRM.Quataza.Lib
                         {
                             // The rename is written back into the record array, so the caller's
                             // bound data holds "Garanti" afterwards.
-                            var valuese = records[dataRowList[0].Columns[z].DataIndex];
-                            if (valuese.Assigned() && valuese.Equals("GarantiNew"))
+                            var value = records[dataRowList[0].Columns[z].DataIndex];
+                            if (value.Assigned() && value.Equals("GarantiNew"))
                                 records[dataRowList[0].Columns[z].DataIndex] = "Garanti";
 
                             // Column 12 only drives the result line and is not printed as a value.

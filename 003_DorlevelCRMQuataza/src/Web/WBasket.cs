@@ -452,13 +452,13 @@ namespace Dorlevel.CRM.Quataza.Web
         {
             get
             {
-                string settns = NAppSettings.ReadSetting<string>("ZD65_EXCEPT_DEALERS", null);
-                if (!settns.Assigned())
+                string setting = NAppSettings.ReadSetting<string>("ZD65_EXCEPT_DEALERS", null);
+                if (!setting.Assigned())
                 {
                     return new List<string>();
                 }
 
-                return settns.Split(';').ToList();
+                return setting.Split(';').ToList();
             }
         }
 

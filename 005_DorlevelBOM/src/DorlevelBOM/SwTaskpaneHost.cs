@@ -540,7 +540,7 @@ namespace DorlevelBOM
         {
             EnableComponent(twNodes.SelectedNode, "H");
             EnableParentNodes(twNodes.SelectedNode);
-            var childern = new TreeNode();
+            var child = new TreeNode();
             foreach (TreeNode node in nodes)
             {
                 DisableComponent(node);
@@ -548,11 +548,11 @@ namespace DorlevelBOM
                 {
                     for (int i = 0; i < node.Nodes.Count; i++)
                     {
-                        childern = node.Nodes[i];
-                        DisableComponent(childern);
-                        if (childern.Nodes.Count > 0)
+                        child = node.Nodes[i];
+                        DisableComponent(child);
+                        if (child.Nodes.Count > 0)
                         {
-                            DisableSubBilesen(childern.Nodes);
+                            DisableSubBilesen(child.Nodes);
                         }
                     }
                 }
@@ -567,7 +567,7 @@ namespace DorlevelBOM
         {
             EnableComponent(twNodes.SelectedNode, "M");
             EnableParentNodes(twNodes.SelectedNode);
-            var childern = new TreeNode();
+            var child = new TreeNode();
             foreach (TreeNode node in nodes)
             {
                 EnableComponent(node, "H");
@@ -576,12 +576,12 @@ namespace DorlevelBOM
                     EnableComponent(node, "M");
                     for (int i = 0; i < node.Nodes.Count; i++)
                     {
-                        childern = node.Nodes[i];
-                        EnableComponent(childern, "H");
-                        if (childern.Nodes.Count > 0)
+                        child = node.Nodes[i];
+                        EnableComponent(child, "H");
+                        if (child.Nodes.Count > 0)
                         {
-                            EnableComponent(childern, "M");
-                            EnableSubBilesen(childern.Nodes);
+                            EnableComponent(child, "M");
+                            EnableSubBilesen(child.Nodes);
                         }
                     }
                 }
@@ -949,12 +949,12 @@ namespace DorlevelBOM
         {
             if (mySelectedNode != null)
             {
-                var reciever = mySelectedNode.Tag as DorlevelAraBilesen;
+                var component = mySelectedNode.Tag as DorlevelAraBilesen;
                 // Order matters: the SolidWorks unit resets SwMiktar first, and the node's current
                 // ERP unit is then reapplied on top of it.
-                olcuBrDegistir(twNodes.Nodes, cmbSolidOlcuBr.SelectedIndex, reciever.StokKodu, true);
-                olcuBrDegistir(twNodes.Nodes, reciever.OlcuBrNet, reciever.StokKodu, false);
-                txtDorlevelMik.Text = olcuBrStrAyarla(reciever.Miktar) + " " + DorlevelMikStr(0);
+                olcuBrDegistir(twNodes.Nodes, cmbSolidOlcuBr.SelectedIndex, component.StokKodu, true);
+                olcuBrDegistir(twNodes.Nodes, component.OlcuBrNet, component.StokKodu, false);
+                txtDorlevelMik.Text = olcuBrStrAyarla(component.Miktar) + " " + DorlevelMikStr(0);
             }
         }
         private string getDorlevelOlcuBr(string stok_Kodu)
@@ -1211,8 +1211,8 @@ namespace DorlevelBOM
         {
             if (!(mySelectedNode == null || mySelectedNode.Text.Trim() == ""))
             {
-                var reciver = (mySelectedNode.Tag as DorlevelAraBilesen);
-                reciver.BilesenAciklamasi = txtBilesenAciklama.Text;
+                var component = (mySelectedNode.Tag as DorlevelAraBilesen);
+                component.BilesenAciklamasi = txtBilesenAciklama.Text;
             }
         }
         private void BilesenAciklamaDoldur()
@@ -1220,9 +1220,9 @@ namespace DorlevelBOM
             txtBilesenAciklama.Text = "";
             if (!(mySelectedNode == null || mySelectedNode.Text.Trim() == ""))
             {
-                var reciver = (mySelectedNode.Tag as DorlevelAraBilesen);
-                txtBilesenAciklama.Text = reciver.BilesenAciklamasi;
-                lblBilesenAciklama.Text = "Bileşen Açıklaması ( " + reciver.StokKodu + " )";
+                var component = (mySelectedNode.Tag as DorlevelAraBilesen);
+                txtBilesenAciklama.Text = component.BilesenAciklamasi;
+                lblBilesenAciklama.Text = "Bileşen Açıklaması ( " + component.StokKodu + " )";
             }
         }
         private void checkRootNode()
@@ -1250,9 +1250,9 @@ namespace DorlevelBOM
         {
             if (mySelectedNode != null)
             {
-                var reciever = mySelectedNode.Tag as DorlevelAraBilesen;
-                olcuBrDegistir(twNodes.Nodes, cmbDorlevelOlcuBr.SelectedIndex, reciever.StokKodu, false);
-                txtDorlevelMik.Text = olcuBrStrAyarla(reciever.Miktar) + " " + DorlevelMikStr(0);
+                var component = mySelectedNode.Tag as DorlevelAraBilesen;
+                olcuBrDegistir(twNodes.Nodes, cmbDorlevelOlcuBr.SelectedIndex, component.StokKodu, false);
+                txtDorlevelMik.Text = olcuBrStrAyarla(component.Miktar) + " " + DorlevelMikStr(0);
             }
         }
 

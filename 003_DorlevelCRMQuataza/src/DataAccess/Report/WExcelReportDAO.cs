@@ -58,16 +58,16 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
         /// </summary>
         public static BELRORA_ExcelReportsEntity SaveExcelReport(BELRORA_ExcelReportsEntity report)
         {
-            using (NPersister Na = new NPersister())
+            using (NPersister persister = new NPersister())
             {
                 try
                 {
-                    Na.Save(report);
-                    Na.Commit();
+                    persister.Save(report);
+                    persister.Commit();
                 }
                 catch
                 {
-                    Na.Rollback();
+                    persister.Rollback();
                     throw;
                 }
             }
@@ -76,10 +76,10 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
 
         public static void DeleteExcelReport(BELRORA_ExcelReportsEntity report)
         {
-            using (NPersister Na = new NPersister())
+            using (NPersister persister = new NPersister())
             {
-                Na.Delete(report);
-                Na.Commit();
+                persister.Delete(report);
+                persister.Commit();
             }
         }        
         public static PageOf<BELRORA_ExcelReportsEntity> GetExcelReportData(NGridCommand cmd, BELRORA_ExcelReportTypeEnum? reportType, int? nodeId = null)
@@ -144,11 +144,11 @@ namespace Dorlevel.CRM.Quataza.DataAccess.Report
         /// </summary>
         public static void DeleteExcelReport(BELRORA_ExcelReportTypeEnum type, int? nodeId)
         {
-            using (NPersister Na = new NPersister())
+            using (NPersister persister = new NPersister())
             {
                 var sql = "delete from BELRORA_ExcelReportsEntity where ExcelReportId = '" + type.ToByte() + "' and NodeId = " + nodeId;
-                Na.CreateQuery(sql).ExecuteUpdate();
-                Na.Commit();
+                persister.CreateQuery(sql).ExecuteUpdate();
+                persister.Commit();
             }
         }
     }
