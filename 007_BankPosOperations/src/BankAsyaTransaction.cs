@@ -137,7 +137,7 @@ namespace BankPosOperations
 
             HttpWebRequest wReq = (HttpWebRequest)HttpWebRequest.Create(url);
             // 20000 ms, which is 20 seconds, for the whole request before GetResponse throws.
-            wReq.Timeout = Convert.ToInt32(20000);
+            wReq.Timeout = 20000;
             // Each sale opens and then closes its own connection.
             wReq.KeepAlive = false;
 

@@ -140,7 +140,7 @@ namespace SaleService
             
 			// A bank with no entry gives null, and Activator.CreateInstance then throws
 			// ArgumentNullException.
-			Type t = hashtable[Convert.ToInt32((int)this.Bank)] as Type;
+			Type t = hashtable[(int)this.Bank] as Type;
 			return t;
 		}
 		private void prepareCrypto()

@@ -345,7 +345,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (!notificationResult.Success)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
@@ -373,23 +373,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party == null)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                     else
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
                 }
-                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YourNewPasswordSuccess, (LanguageTypeEnum?)logonModel.CurrentLanguage) });
+                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YourNewPasswordSuccess, logonModel.CurrentLanguage) });
             }
             else
             {
                 ModelState.Clear();
-                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, logonModel.CurrentLanguage));
                 return View(logonModel);
             }
 
@@ -437,7 +437,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (!notificationResult.Success)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                 }
@@ -446,23 +446,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party == null)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                     else
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
                 }
-                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YouHaveNewPasswordMail, (LanguageTypeEnum?)logonModel.CurrentLanguage) });
+                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YouHaveNewPasswordMail, logonModel.CurrentLanguage) });
             }
             else
             {
                 ModelState.Clear();
-                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, logonModel.CurrentLanguage));
                 return View(logonModel);
             }
 

@@ -272,7 +272,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             // warning together with any other validation errors.
             var isPhoneValid = Dorlevel.CRM.Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
             if (!isPhoneValid)
-                contact.AddError(LangTranslator.CrmLangTranslate((int)LangCRM.PhoneFormatWarnning));
+                contact.AddError(LangTranslator.CrmLangTranslate(LangCRM.PhoneFormatWarnning));
 
             if (contact.Validate())
             {
@@ -311,7 +311,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             var isPhoneValid = Dorlevel.CRM.Common.Controllers.HomeController.ControlPhoneNumber(contact.Phone);
             if (!isPhoneValid)
-                contact.AddError(LangTranslator.CrmLangTranslate((int)LangCRM.PhoneFormatWarnning));
+                contact.AddError(LangTranslator.CrmLangTranslate(LangCRM.PhoneFormatWarnning));
 
             if (contact.Validate())
             {

@@ -44,7 +44,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult GetDeliveryAddressList(int customerId)
         {
-            var addressList = new WCompanyDAO().GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(Convert.ToInt32(customerId)));
+            var addressList = new WCompanyDAO().GetCustomerDeliveryAddress(WCustomerDAO.GetExternalRef(customerId));
 
             var list = new List<object>();
 

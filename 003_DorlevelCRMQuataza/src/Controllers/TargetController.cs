@@ -106,7 +106,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (periodByte.GetValueOrDefault() > 0)
             {
-                if (year.GetValueOrDefault() >= DateTime.Now.Year.ToInt())
+                if (year.GetValueOrDefault() >= DateTime.Now.Year)
                 {
                     model.Year = year.Value;
                     model.PeriodByte = periodByte.Value;
@@ -384,7 +384,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         /// </summary>
         public static SelectList GetTargetYears()
         {
-            int value = Convert.ToInt32(DateTime.Now.Year.ToString());
+            int value = DateTime.Now.Year;
 
             SelectList model = new SelectList(Enumerable.Range(value, 11).Select(p => new SelectListItem
             {

@@ -320,7 +320,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 			{
 				BELRORA_ProjectMasterEntity project = BaseDAO.Get<BELRORA_ProjectMasterEntity>(projectId.Value);
 
-				composite.EventExt.ProjectId = (int)projectId;
+				composite.EventExt.ProjectId = projectId;
 				composite.EventExt.Project = project;
 
 				if (project.Reseller.Assigned())

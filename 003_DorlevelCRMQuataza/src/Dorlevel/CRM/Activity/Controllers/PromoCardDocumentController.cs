@@ -40,7 +40,7 @@ namespace Dorlevel.CRM.Activity.Controllers
 
         public override ActionResult AddDocument(int? matchId)
         {
-            return base.AddDocument((int)matchId.Value);
+            return base.AddDocument(matchId.Value);
         }
 
         public override ActionResult EditDocument(int documentId, int matchId)
@@ -55,7 +55,7 @@ namespace Dorlevel.CRM.Activity.Controllers
 
         public ActionResult DeleteDocument2(int? matchId, int? documentId)
         {
-            return CRMDeleteDocument2((int)matchId.Value, (int)documentId.Value);
+            return CRMDeleteDocument2(matchId.Value, documentId.Value);
         }
 
         protected override string DocumentListViewName
