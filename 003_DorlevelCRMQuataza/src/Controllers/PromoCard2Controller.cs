@@ -305,23 +305,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
             int max = 0;
             if (type == PromoCardTypeEnum.Promotion)
             {
-                max = 250;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPromotionQuantity;
             }
             else if (type == PromoCardTypeEnum.NumberedCard)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumNumberedCardQuantity;
             }
             else if (type == PromoCardTypeEnum.Canvas)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumCanvasQuantity;
             }
             else if (type == PromoCardTypeEnum.Colouring)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumColouringQuantity;
             }
             else if (type == PromoCardTypeEnum.Plate)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPlateQuantity;
             }
 
             SelectList quantities = new SelectList((from p in Enumerable.Range(1, max) select new SelectListItem { Text = p.ToString(), Value = p.ToString() }), "Value", "Text");

@@ -223,12 +223,12 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     _dicPromoSpecs.Add("", LangCRM.PleaseSelect.Translate());
                     foreach (BELRORA_PromoCardSpecEntity promoCardSpecEntity in promoPageOf.PageOfResults)
                         _dicPromoSpecs.Add(promoCardSpecEntity.SpecId + "", promoCardSpecEntity.SpecDesc);
-                    _dicPromoSpecs.Add("-1", LangCRMCustomization.Other.Translate());
+                    _dicPromoSpecs.Add(Catalog.QuatazaCatalogs.Constants.TypeSpecOtherValue, LangCRMCustomization.Other.Translate());
                     ViewBag.PromoSpecTypes = _dicPromoSpecs;
 
                     Dictionary<string, string> _dicQuantity = new Dictionary<string, string>();
                     _dicQuantity.Add("", LangCRM.PleaseSelect.Translate());
-                    for (int i = 0; i < 250; i++)
+                    for (int i = 0; i < Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPromotionQuantity; i++)
                         _dicQuantity.Add((i + 1) + "", (i + 1) + "");
                     ViewBag.PromoQuantity = _dicQuantity;
                     break;
@@ -244,12 +244,12 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     _dicNumberedSpecs.Add("", LangCRM.PleaseSelect.Translate());
                     foreach (BELRORA_PromoCardSpecEntity promoCardSpecEntity in numberedPageOf.PageOfResults)
                         _dicNumberedSpecs.Add(promoCardSpecEntity.SpecId + "", promoCardSpecEntity.SpecDesc);
-                    _dicNumberedSpecs.Add("-1", LangCRMCustomization.Other.Translate());
+                    _dicNumberedSpecs.Add(Catalog.QuatazaCatalogs.Constants.TypeSpecOtherValue, LangCRMCustomization.Other.Translate());
                     ViewBag.PromoSpecTypes = _dicNumberedSpecs;
 
                     Dictionary<string, string> _dicNumberedQuantity = new Dictionary<string, string>();
                     _dicNumberedQuantity.Add("", LangCRM.PleaseSelect.Translate());
-                    for (int i = 0; i < 100; i++)
+                    for (int i = 0; i < Catalog.QuatazaCatalogs.Constants.PromoCardMaximumNumberedCardQuantity; i++)
                         _dicNumberedQuantity.Add((i + 1) + "", (i + 1) + "");
                     ViewBag.PromoQuantity = _dicNumberedQuantity;
                     break;
@@ -269,21 +269,21 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     Dictionary<string, string> _dicCanvasQuantity = new Dictionary<string, string>();
                     _dicCanvasQuantity.Add("", LangCRM.PleaseSelect.Translate());
-                    for (int i = 0; i < 100; i++)
+                    for (int i = 0; i < Catalog.QuatazaCatalogs.Constants.PromoCardMaximumCanvasQuantity; i++)
                         _dicCanvasQuantity.Add((i + 1) + "", (i + 1) + "");
                     ViewBag.PromoQuantity = _dicCanvasQuantity;
                     break;
                 case BELRORA_PromoCardEntity.PromoCardType.COLOURING:
                     Dictionary<string, string> _dicColouringQuantity = new Dictionary<string, string>();
                     _dicColouringQuantity.Add("", LangCRM.PleaseSelect.Translate());
-                    for (int i = 0; i < 100; i++)
+                    for (int i = 0; i < Catalog.QuatazaCatalogs.Constants.PromoCardMaximumColouringQuantity; i++)
                         _dicColouringQuantity.Add((i + 1) + "", (i + 1) + "");
                     ViewBag.PromoQuantity = _dicColouringQuantity;
                     break;
                 case BELRORA_PromoCardEntity.PromoCardType.PLATE:
                     Dictionary<string, string> _dicPlateQuantity = new Dictionary<string, string>();
                     _dicPlateQuantity.Add("", LangCRM.PleaseSelect.Translate());
-                    for (int i = 0; i < 100; i++)
+                    for (int i = 0; i < Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPlateQuantity; i++)
                         _dicPlateQuantity.Add((i + 1) + "", (i + 1) + "");
                     ViewBag.PromoQuantity = _dicPlateQuantity;
                     break;
