@@ -23,8 +23,9 @@ namespace BankPosOperations
             // The order id goes through BankOpLib.FillCharPrefix with length 24 and '0'. This
             // stored value is what becomes TrnxID and OpResult.OrderId.
             SalesInformation si = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
-            // DoSale and ConverXmlToOpResult read only SalesInformation[0], so only the first
-            // added entry is used.
+            // DoSale and ConverXmlToOpResult read only SalesInformation[0], so any earlier
+            // entry is replaced.
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(si);
         }
 
@@ -136,7 +137,7 @@ namespace BankPosOperations
 
             HttpWebRequest wReq = (HttpWebRequest)HttpWebRequest.Create(url);
             // 20000 ms, which is 20 seconds, for the whole request before GetResponse throws.
-            wReq.Timeout = Convert.ToInt32(20000);
+            wReq.Timeout = 20000;
             // Each sale opens and then closes its own connection.
             wReq.KeepAlive = false;
 

@@ -19,6 +19,7 @@ namespace BankPosOperations
         private void setSalesInformation(string orderId, int installmentCount, double totalPrice)
         {
             SalesInformation info = new SalesInformation(BankOpLib.FillCharPrefix(orderId, 24, '0'), installmentCount, totalPrice);
+            this.SalesInformation.Clear();
             this.SalesInformation.Add(info);
         }
 
@@ -31,12 +32,12 @@ namespace BankPosOperations
         }
 
         /// <summary>
-        /// Cuts everything after the first comma or period but keeps the separator itself, so
-        /// "1250,5" becomes "1250,". A whole number such as "1250" is returned as is.
+        /// Rounds the total to a whole number first, so 1998.9999999999998 becomes "1999". Any
+        /// separator still present is cut as below. A whole number such as "1250" is returned as is.
         /// </summary>
         private string controlTotal(double totalPrice)
         {
-            string strTotal = totalPrice.ToString();
+            string strTotal = Math.Round(totalPrice, MidpointRounding.AwayFromZero).ToString();
             char yazilacakChar = '.';
             //virgullu oldğu zaman virgülden sonrasının silinmesine dikkat  edilir
             if (strTotal.Contains(","))
@@ -55,7 +56,7 @@ namespace BankPosOperations
         /// <summary>
         /// Year comes first, then month.
         /// </summary>
-        private string constructExprireDateString(string month, string year)
+        private string constructExpireDateString(string month, string year)
         {
             return year + month;
         }
@@ -82,7 +83,7 @@ namespace BankPosOperations
                 string orderId = BankOpLib.FillCharPrefix(this.SalesInformation[0].OrderId, 24, '0');
                 if (this.SalesInformation[0].Installment == 1)
                     strTaksitSayisi = "00";
-                string retStr = objYKB.DoSaleTran(this.CreditCardInformation.CardNumber, constructExprireDateString(this.CreditCardInformation.ExpireMonth, this.CreditCardInformation.ExpireYear),
+                string retStr = objYKB.DoSaleTran(this.CreditCardInformation.CardNumber, constructExpireDateString(this.CreditCardInformation.ExpireMonth, this.CreditCardInformation.ExpireYear),
                         this.CreditCardInformation.ControlNumber.ToString(), orderId, tutar, "YT",
                         strTaksitSayisi, "00", "000000");
 

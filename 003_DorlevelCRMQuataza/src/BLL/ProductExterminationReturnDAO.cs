@@ -27,19 +27,19 @@ namespace Dorlevel.CRM.Quataza.BLL
             BaseDAO.Save(entity);
         }
 
-        public static void CreateNewProductReturn(int compaintId, int? customerId, int? productId,
+        public static void CreateNewProductReturn(int complaintId, int? customerId, int? productId,
             string colorPackage, DateTime? productionDate)
         {
       
 
             // The header and its detail row are saved in one transaction. On failure both are
-            // rolled back and the exception is not rethrown.
+            // rolled back and the exception is rethrown.
             using (NTransaction transaction = NTransaction.BeginTransaction())
             {
                 try
                 {
                     var entity = new BELRORA_ProductReturnEntity();
-                    entity.ComplaintId = compaintId;
+                    entity.ComplaintId = complaintId;
                     entity.ResellerCustomerId = customerId;
 
                     BaseDAO.Save(entity);
@@ -59,6 +59,7 @@ namespace Dorlevel.CRM.Quataza.BLL
                 catch
                 {
                     transaction.Rollback();
+                    throw;
                 }
             }
 

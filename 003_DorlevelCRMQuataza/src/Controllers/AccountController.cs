@@ -48,13 +48,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var password = userAndPass["pass"];
-                var logonCrad = new LogonModel();
-                logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.Password = CRMSecurity.GetAes(password, false);
-                logonCrad.RememberMe = true;
-                ViewBag.RemindedPass = logonCrad.Password;
-                return View(logonCrad);
+                var logonModel = new LogonModel();
+                logonModel.UserName = CRMSecurity.GetAes(userName, false);
+                logonModel.RememberMe = true;
+                ViewBag.RemindedPass = "";
+                return View(logonModel);
             }
             ViewBag.RemindedPass = "";
             return View(new LogonModel { RememberMe = false });
@@ -92,15 +90,15 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party.ActivationStatus == PartyActivationStatusEnum.Mailed ||
                         party.ActivationStatus == PartyActivationStatusEnum.Active)
                     {
-                        var isPasswordRigth = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
-                        if (isPasswordRigth)
+                        var isPasswordRight = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
+                        if (isPasswordRight)
                         {
                             FormsAuthentication.SetAuthCookie(model.UserName, model.RememberMe);
 
                             //Beni hatırla checkbox'ı secilmisse cookie'ye kayıt edilir.
                             if (model.RememberMe)
                             {
-                                SaveCredentialsOnCookie(model.UserName, model.Password);
+                                SaveCredentialsOnCookie(model.UserName);
                             }
                             else
                             {
@@ -155,13 +153,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
             {
                 var userAndPass = ControllerContext.HttpContext.Request.Cookies["QuatazaLogin"];
                 var userName = userAndPass["user"];
-                var password = userAndPass["pass"];
-                var logonCrad = new LogonModel();
-                logonCrad.UserName = CRMSecurity.GetAes(userName, false);
-                logonCrad.Password = CRMSecurity.GetAes(password, false);
-                logonCrad.RememberMe = true;
-                ViewBag.RemindedPass = logonCrad.Password;
-                return View(logonCrad);
+                var logonModel = new LogonModel();
+                logonModel.UserName = CRMSecurity.GetAes(userName, false);
+                logonModel.RememberMe = true;
+                ViewBag.RemindedPass = "";
+                return View(logonModel);
             }
             ViewBag.RemindedPass = "";
             return View(new LogonModel { RememberMe = false });
@@ -195,15 +191,15 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party.ActivationStatus == PartyActivationStatusEnum.Mailed ||
                         party.ActivationStatus == PartyActivationStatusEnum.Active)
                     {
-                        var isPasswordRigth = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
-                        if (isPasswordRigth)
+                        var isPasswordRight = CRMSecurity.CompareSha512(model.Password, party.PartyPass);
+                        if (isPasswordRight)
                         {
                             FormsAuthentication.SetAuthCookie(model.UserName, model.RememberMe);
 
                             //Beni hatırla checkbox'ı secilmisse cookie'ye kayıt edilir.
                             if (model.RememberMe)
                             {
-                                SaveCredentialsOnCookie(model.UserName, model.Password);
+                                SaveCredentialsOnCookie(model.UserName);
                             }
                             else
                             {
@@ -246,7 +242,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         }
 
-        private void SaveCredentialsOnCookie(string userName, string pass)
+        private void SaveCredentialsOnCookie(string userName)
         {
             if (ControllerContext.HttpContext.Request.Cookies.AllKeys.Contains("QuatazaLogin"))
             {
@@ -254,7 +250,6 @@ namespace Dorlevel.CRM.Quataza.Controllers
             }
             var cookie = new HttpCookie("QuatazaLogin");
             cookie["user"] = CRMSecurity.GetAes(userName, true);
-            cookie["pass"] = CRMSecurity.GetAes(pass, true);
             cookie.Expires = DateTime.Now.AddDays(30d);
             cookie.HttpOnly = true;
             cookie.Secure = ControllerContext.HttpContext.Request.IsSecureConnection;
@@ -299,7 +294,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             Dorlevel.Framework.Core.Security.Authorization2.NAuthorizer.SetUserContext(new CrmUserEntity { Id = party.PartyId });
 
-            NCache.Current.Put(LogonDetail.Current.AccountId + "_" + LogonDetail.Current.PartyId + "_CurrentLang", LanguageTypeEnum.Turkish, new TimeSpan(24, 0, 0));
+            NCache.Current.Put(LogonDetail.Current.AccountId + "_" + LogonDetail.Current.PartyId + "_CurrentLang", currentLang, new TimeSpan(24, 0, 0));
 
             {
                 var log = new AdminLogEntity
@@ -350,7 +345,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (!notificationResult.Success)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
@@ -371,29 +366,30 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     PartyDAO.UpdateParty(party);
                     FormsAuthentication.SignOut();
+                    LogonDetail.Current.IsAuthenticated = false;
                 }
                 else
                 {
                     if (party == null)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                     else
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
                 }
-                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YourNewPasswordSuccess, (LanguageTypeEnum?)logonModel.CurrentLanguage) });
+                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YourNewPasswordSuccess, logonModel.CurrentLanguage) });
             }
             else
             {
                 ModelState.Clear();
-                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, logonModel.CurrentLanguage));
                 return View(logonModel);
             }
 
@@ -441,7 +437,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (!notificationResult.Success)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.EmailCouldnotBeSent, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                 }
@@ -450,23 +446,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     if (party == null)
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserNotRegistered, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
                     else
                     {
                         ModelState.Clear();
-                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                        ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.UserMailNoExist, logonModel.CurrentLanguage));
                         return View(logonModel);
                     }
 
                 }
-                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YouHaveNewPasswordMail, (LanguageTypeEnum?)logonModel.CurrentLanguage) });
+                return RedirectToAction("LogOn", "../Quataza/Account", new { newPasswordSuccess = LangTranslator.CrmLangTranslate(LangCRM.YouHaveNewPasswordMail, logonModel.CurrentLanguage) });
             }
             else
             {
                 ModelState.Clear();
-                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, (LanguageTypeEnum?)logonModel.CurrentLanguage));
+                ModelState.AddModelError("", LangTranslator.CrmLangTranslate(LangCRM.WritedNameCannotbeNull, logonModel.CurrentLanguage));
                 return View(logonModel);
             }
 

@@ -125,9 +125,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         tran.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/CustomerComplaint2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         tran.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -140,6 +141,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult EditComplaint(int id)
         {
+            if (!CustomerComplaintController.CanAccessComplaint(id))
+                return HttpNotFound();
             BELRORA_CompositeComplaintEntity comp = new BELRORA_CompositeComplaintEntity();
             BELRORA_ComplaintEntity complaint = BaseDAO.Get<BELRORA_ComplaintEntity>(id);
             comp.BELRORA_Complaint = complaint;
@@ -154,6 +157,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditComplaint(BELRORA_CompositeComplaintEntity model, string mode = "")
         {
+            if (!CustomerComplaintController.CanAccessComplaint(model.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             BELRORA_CompositeComplaintDto dto = new BELRORA_CompositeComplaintDto() { CompositeComplaint = model };
 
             using (NTransaction tran = NTransaction.BeginTransaction())
@@ -187,9 +192,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                             tran.Commit();
                             return NRedirect(Url.Action("Index", "../Quataza/CustomerComplaint2"), dto.Notifications);
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             tran.Rollback();
+                            dto.AddError(ex.Message);
                         }
                     }
                 }

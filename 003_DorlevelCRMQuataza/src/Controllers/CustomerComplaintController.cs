@@ -25,8 +25,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         public ActionResult Index()
         {
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             ViewBag.NewRecordPermission = CheckRole();
             ViewBag.RoleOfUser = role;
@@ -41,8 +41,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             var partyId = WLogonDetail.Current.PartyId;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             var condition = "from BELRORA_ComplaintWithProductEntity ";
 
@@ -105,8 +105,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             complaint.BELRORA_Complaint = comp;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
             complaint.BELRORA_Complaint.Role = role;
             
             var productManagers = GetProductManagers();
@@ -172,6 +172,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult EditCustomerComplaint(int complaintId)
         {
+            if (!CanAccessComplaint(complaintId))
+                return HttpNotFound();
             BELRORA_CompositeComplaintEntity complaint = new BELRORA_CompositeComplaintEntity();
             BELRORA_ComplaintEntity comp = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaintId);
             complaint.BELRORA_Complaint = comp;
@@ -182,8 +184,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
             ViewBag.ProductManagers = productManagers;
 
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
             ViewBag.Role = role;
 
             ViewBag.NewRecordPermission = CheckRole();
@@ -194,6 +196,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditCustomerComplaint(BELRORA_CompositeComplaintEntity complaint, string mode = "")
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             if (ModelState.IsValid)
             {
                 if (mode == "delete")
@@ -241,6 +245,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult DeleteComplaint(BELRORA_CompositeComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             bool deleted = WCustomerComplaintDAO.DeleteComplaint(complaint);
             if (deleted == true)
             {
@@ -300,6 +306,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         public ActionResult SendComplaintToQualitySW(BELRORA_CompositeComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.BELRORA_Complaint.ComplaintId))
+                return HttpNotFound();
             complaint.BELRORA_Complaint.Status = BELRORA_ComplaintStatusEnum.BELRORAExamining;
             WCustomerComplaintDAO.UpdateCustomerComplaint(complaint);
             AddWarningNotification("Şikayet kalite yazılıma gönderildi.");
@@ -454,7 +462,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 var uriAddress = request.Url;
                 url = string.Format("{0}://{1}{2}{3}",
                           uriAddress.Scheme, uriAddress.Authority,
-                          uriAddress.IsDefaultPort ? ":" + request.UrlReferrer.Port : null, editUrl);
+                          uriAddress.IsDefaultPort && request.UrlReferrer != null ? ":" + request.UrlReferrer.Port : null, editUrl);
             }
             else 
             {
@@ -462,7 +470,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 var uriAddress = currentRequest.Url;
                 url = string.Format("{0}://{1}{2}{3}",
                           uriAddress.Scheme, uriAddress.Authority,
-                          uriAddress.IsDefaultPort ? ":" + currentRequest.UrlReferrer.Port : null, editUrl);
+                          uriAddress.IsDefaultPort && currentRequest.UrlReferrer != null ? ":" + currentRequest.UrlReferrer.Port : null, editUrl);
             }
 
             if (fromWebServer)
@@ -539,6 +547,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
         #region Reject Or Close Complaint
         public ActionResult RejectComplaint(BELRORA_ComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.ComplaintId))
+                return HttpNotFound();
+            complaint = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaint.ComplaintId);
             complaint.Status = BELRORA_ComplaintStatusEnum.BELRORARejected;
             Dorlevel.Framework.Core.DataAccess.BaseDAO.Update(complaint);
             AddWarningNotification("Müşteri şikayeti reddedildi.");
@@ -547,6 +558,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
         
         public ActionResult CloseCustomerComplaint(BELRORA_ComplaintEntity complaint)
         {
+            if (!CanAccessComplaint(complaint.ComplaintId))
+                return HttpNotFound();
+            complaint = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintEntity>(complaint.ComplaintId);
             complaint.Status = BELRORA_ComplaintStatusEnum.BELRORAClosed;
             Dorlevel.Framework.Core.DataAccess.BaseDAO.Update(complaint);
             AddWarningNotification("Müşteri şikayeti kapatıldı.");
@@ -611,12 +625,25 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return RedirectToAction("Index", "../Quataza/CustomerComplaint");
         }
         #endregion
+        internal static bool CanAccessComplaint(int? complaintId)
+        {
+            var record = Dorlevel.Framework.Core.DataAccess.BaseDAO.Get<BELRORA_ComplaintWithProductEntity>(complaintId);
+            if (record == null)
+                return false;
+            var role = Configurator.AccessConfigurator.GetStrPartyGroupList()[0];
+            var partyId = WLogonDetail.Current.PartyId;
+            if (role == "Pazarlama")
+                return true;
+            if (role == "Ürün Yöneticisi")
+                return record.ProductManagerId == partyId;
+            return record.InsertUserId == partyId;
+        }
         public static bool CheckRole()
         {
             // If the role is not "Ürün Yöneticisi" or "Pazarlama" means is valid to create new record
             // Naming Of Complaint Constants
-            var constNamings = Configurator.AccessConfigurator.GetStrPartyGroupList();
-            var role = constNamings[0];
+            var partyGroupList = Configurator.AccessConfigurator.GetStrPartyGroupList();
+            var role = partyGroupList[0];
 
             if (role == "Satış Temsilcisi"
                         || role == "Uygulama Ustası"

@@ -65,8 +65,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return JavaScript("Dorlevel.Window.close();LoadContactPart();");
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    ModelState.AddModelError("", ex.Message);
+                }
             }
 
             return View(contact);
@@ -88,7 +90,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
             BELRORA_ProductCompositeEntity belroRaProductComposite = new BELRORA_ProductCompositeEntity();
 
             ProductSimpleEntity product = BaseDAO.Get<ProductSimpleEntity>(productId);
-            BELRORA_ProductExtEntity belroRaProducExt = BaseDAO.Get<BELRORA_ProductExtEntity>(productId);
+            if (product == null)
+                return belroRaProductComposite;
+            BELRORA_ProductExtEntity productExt = BaseDAO.Get<BELRORA_ProductExtEntity>(productId);
 
             if (customerId.Assigned() && (customerId ?? 0) > 0)
             {
@@ -121,7 +125,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 belroRaProductComposite.StandardDiscount = 0;
             }
             belroRaProductComposite.Product = product;
-            belroRaProductComposite.ProductExt = belroRaProducExt;
+            belroRaProductComposite.ProductExt = productExt;
             return belroRaProductComposite;
         }
         private CurrencyEntity GetCurrencyByCode(string currencyCode)

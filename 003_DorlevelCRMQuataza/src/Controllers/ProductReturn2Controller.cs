@@ -113,9 +113,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return NRedirect(Url.Action("Index","../Quataza/ProductReturn2"),dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         nTransaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }
@@ -167,6 +168,14 @@ namespace Dorlevel.CRM.Quataza.Controllers
         {
             model.ProductReturnProductList = ProductDetails.ToList();
             var dto = new BELRORA_ProductReturnCompositeDto(){ ProductReturnComposite = model };
+            if (AccessConfigurator.GetStrPartyGroupList().Contains("Satış Temsilcisi"))
+            {
+                var storedReturn = BaseDAO.Get<BELRORA_ProductReturnEntity>(model.ProductReturn.Code);
+                if (storedReturn.NotAssigned() || storedReturn.InsertUserId != Dorlevel.CRM.Lib.LogonDetail.Current.PartyId)
+                {
+                    return new HttpStatusCodeResult(403);
+                }
+            }
             using (NTransaction nTransaction = NTransaction.BeginTransaction())
             {
                 if (mode == "delete")
@@ -206,9 +215,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         nTransaction.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/ProductReturn2"), dto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         nTransaction.Rollback();
+                        dto.AddError(ex.Message);
                     }
                 }
             }

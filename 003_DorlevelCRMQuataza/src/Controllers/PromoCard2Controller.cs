@@ -78,9 +78,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return base.NRedirect(this.Url.Action("Index", "../Quataza/PromoCard2", new { selectedTab = model.PromoCardTypeId - 1 }), dtoObject.Notifications);
                 }
-                catch
+                catch (Exception ex)
                 {
                     operation.Rollback();
+                    dtoObject.AddError(ex.Message);
                 }
                 finally
                 {
@@ -162,9 +163,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                     return base.NRedirect(this.Url.Action("Index", "../Quataza/PromoCard2", new { selectedTab = model.PromoCardTypeId - 1 }), dtoObject.Notifications);
                 }
-                catch
+                catch (Exception ex)
                 {
                     operation.Rollback();
+                    dtoObject.AddError(ex.Message);
                 }
                 finally
                 {
@@ -239,7 +241,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
         private PageOf<BELRORA_PromoCardRequestEntity> InnerGetRequests(NGridCommand command, PromoCardTypeEnum type)
         {
-            List<string> mrBolgeMudurlerPartyGroup = AccessConfigurator.GetStrPartyGroupList();
+            List<string> userGroupNames = AccessConfigurator.GetStrPartyGroupList();
 
             command = NGridCommand.Parse(Request.QueryString);
 
@@ -264,7 +266,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (!AccessConfigurator.CanAccess(partyGroups))
             {
-                if (mrBolgeMudurlerPartyGroup.Contains("Satış Bölge Müdürü"))
+                if (userGroupNames.Contains("Satış Bölge Müdürü"))
                 {
                     filter.Criteria += " and InsertUserId in (select Code from PartyEntity p where p.NodeId = " + LogonDetail.Current.NodeId + ")";
                 }
@@ -303,23 +305,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
             int max = 0;
             if (type == PromoCardTypeEnum.Promotion)
             {
-                max = 250;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPromotionQuantity;
             }
             else if (type == PromoCardTypeEnum.NumberedCard)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumNumberedCardQuantity;
             }
             else if (type == PromoCardTypeEnum.Canvas)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumCanvasQuantity;
             }
             else if (type == PromoCardTypeEnum.Colouring)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumColouringQuantity;
             }
             else if (type == PromoCardTypeEnum.Plate)
             {
-                max = 100;
+                max = Catalog.QuatazaCatalogs.Constants.PromoCardMaximumPlateQuantity;
             }
 
             SelectList quantities = new SelectList((from p in Enumerable.Range(1, max) select new SelectListItem { Text = p.ToString(), Value = p.ToString() }), "Value", "Text");

@@ -106,7 +106,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (periodByte.GetValueOrDefault() > 0)
             {
-                if (year.GetValueOrDefault() >= DateTime.Now.Year.ToInt())
+                if (year.GetValueOrDefault() >= DateTime.Now.Year)
                 {
                     model.Year = year.Value;
                     model.PeriodByte = periodByte.Value;
@@ -384,7 +384,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         /// </summary>
         public static SelectList GetTargetYears()
         {
-            int value = Convert.ToInt32(DateTime.Now.Year.ToString());
+            int value = DateTime.Now.Year;
 
             SelectList model = new SelectList(Enumerable.Range(value, 11).Select(p => new SelectListItem
             {
@@ -423,11 +423,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
                                                         };
 
         /// <summary>
-        /// Static, so every request shares these maps; each import rebuilds one of them from its
-        /// header row.
+        /// Per controller instance, so each request has its own maps; each import rebuilds one of
+        /// them from its header row.
         /// </summary>
-        private static Dictionary<string, int> NodeColumns = new Dictionary<string, int>();
-        private static Dictionary<string, int> PersonalColumns = new Dictionary<string, int>();
+        private Dictionary<string, int> NodeColumns = new Dictionary<string, int>();
+        private Dictionary<string, int> PersonalColumns = new Dictionary<string, int>();
         private DataRowCollection ExtractDataRowsFromFile(BELRORA_TargetDto dto, string targetType = "node")
         {
             if (dto.Target.Files.NotAssigned())

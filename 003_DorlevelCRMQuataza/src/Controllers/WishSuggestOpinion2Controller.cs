@@ -111,9 +111,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        newDto.AddError(ex.Message);
                     }
                 }
             }
@@ -151,9 +152,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
                         transaction.Commit();
                         return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
+                        newDto.AddError(ex.Message);
                     }
                 }
             }
@@ -225,7 +227,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                 pageUri = urlHelper.RequestContext.HttpContext.Request.Url;
             }
 
-            urlTemplate = String.Format("{0}://{1}{2}{3}", pageUri.Scheme, pageUri.Authority, pageUri.IsDefaultPort ? ":" + request.UrlReferrer.Port : "", editUrl);
+            urlTemplate = String.Format("{0}://{1}{2}{3}", pageUri.Scheme, pageUri.Authority, pageUri.IsDefaultPort && request != null && request.UrlReferrer != null ? ":" + request.UrlReferrer.Port : "", editUrl);
 
             return urlTemplate;
         }

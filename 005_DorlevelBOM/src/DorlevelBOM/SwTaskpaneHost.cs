@@ -236,6 +236,8 @@ namespace DorlevelBOM
                 // falls back to the English one. When both fail it returns null with err set, and
                 // the caller's BomFeature access then throws.
                 TableAnnot = swModel.Extension.InsertBomTable2(SolidPrgDizin + @"\lang\turkish\bom-standard.sldbomtbt", 359.00, 83.00, (int)swBOMConfigurationAnchorType_e.swBOMConfigurationAnchor_BottomLeft, ConfigName, true);
+                if (TableAnnot == null)
+                    throw new Exception("BOM tablosu eklenemedi!");
                 return TableAnnot;
             }
             catch
@@ -538,7 +540,7 @@ namespace DorlevelBOM
         {
             EnableComponent(twNodes.SelectedNode, "H");
             EnableParentNodes(twNodes.SelectedNode);
-            var childern = new TreeNode();
+            var child = new TreeNode();
             foreach (TreeNode node in nodes)
             {
                 DisableComponent(node);
@@ -546,11 +548,11 @@ namespace DorlevelBOM
                 {
                     for (int i = 0; i < node.Nodes.Count; i++)
                     {
-                        childern = node.Nodes[i];
-                        DisableComponent(childern);
-                        if (childern.Nodes.Count > 0)
+                        child = node.Nodes[i];
+                        DisableComponent(child);
+                        if (child.Nodes.Count > 0)
                         {
-                            DisableSubBilesen(childern.Nodes);
+                            DisableSubBilesen(child.Nodes);
                         }
                     }
                 }
@@ -565,7 +567,7 @@ namespace DorlevelBOM
         {
             EnableComponent(twNodes.SelectedNode, "M");
             EnableParentNodes(twNodes.SelectedNode);
-            var childern = new TreeNode();
+            var child = new TreeNode();
             foreach (TreeNode node in nodes)
             {
                 EnableComponent(node, "H");
@@ -574,12 +576,12 @@ namespace DorlevelBOM
                     EnableComponent(node, "M");
                     for (int i = 0; i < node.Nodes.Count; i++)
                     {
-                        childern = node.Nodes[i];
-                        EnableComponent(childern, "H");
-                        if (childern.Nodes.Count > 0)
+                        child = node.Nodes[i];
+                        EnableComponent(child, "H");
+                        if (child.Nodes.Count > 0)
                         {
-                            EnableComponent(childern, "M");
-                            EnableSubBilesen(childern.Nodes);
+                            EnableComponent(child, "M");
+                            EnableSubBilesen(child.Nodes);
                         }
                     }
                 }
@@ -813,12 +815,12 @@ namespace DorlevelBOM
                     // Item order here must match the OlcuBrSw cases in olcuBrDegistir. Items.Clear
                     // resets the selection to -1, so setting SelectedIndex always raises
                     // SelectedIndexChanged, which reapplies the unit to the tree.
+                    Olcu = getDorlevelOlcuBrCs(bilesen.StokKodu);
                     cmbSolidOlcuBr.SelectedIndex = bilesen.OlcuBrSw;
-                    // ERP units are fetched only while the info panel is open at height 140.
-                    // Otherwise Olcu and the ERP combo keep their previous contents.
+                    // The ERP combo is filled only while the info panel is open at height 140.
+                    // Otherwise it keeps its previous contents.
                     if (panelAcik())
                     {
-                        Olcu = getDorlevelOlcuBrCs(bilesen.StokKodu);
                         cmbDorlevelOlcuBr.Items.Clear();
                         if (Olcu != null)
                         {
@@ -947,12 +949,12 @@ namespace DorlevelBOM
         {
             if (mySelectedNode != null)
             {
-                var reciever = mySelectedNode.Tag as DorlevelAraBilesen;
+                var component = mySelectedNode.Tag as DorlevelAraBilesen;
                 // Order matters: the SolidWorks unit resets SwMiktar first, and the node's current
                 // ERP unit is then reapplied on top of it.
-                olcuBrDegistir(twNodes.Nodes, cmbSolidOlcuBr.SelectedIndex, reciever.StokKodu, true);
-                olcuBrDegistir(twNodes.Nodes, reciever.OlcuBrNet, reciever.StokKodu, false);
-                txtDorlevelMik.Text = olcuBrStrAyarla(reciever.Miktar) + " " + DorlevelMikStr(0);
+                olcuBrDegistir(twNodes.Nodes, cmbSolidOlcuBr.SelectedIndex, component.StokKodu, true);
+                olcuBrDegistir(twNodes.Nodes, component.OlcuBrNet, component.StokKodu, false);
+                txtDorlevelMik.Text = olcuBrStrAyarla(component.Miktar) + " " + DorlevelMikStr(0);
             }
         }
         private string getDorlevelOlcuBr(string stok_Kodu)
@@ -1209,8 +1211,8 @@ namespace DorlevelBOM
         {
             if (!(mySelectedNode == null || mySelectedNode.Text.Trim() == ""))
             {
-                var reciver = (mySelectedNode.Tag as DorlevelAraBilesen);
-                reciver.BilesenAciklamasi = txtBilesenAciklama.Text;
+                var component = (mySelectedNode.Tag as DorlevelAraBilesen);
+                component.BilesenAciklamasi = txtBilesenAciklama.Text;
             }
         }
         private void BilesenAciklamaDoldur()
@@ -1218,9 +1220,9 @@ namespace DorlevelBOM
             txtBilesenAciklama.Text = "";
             if (!(mySelectedNode == null || mySelectedNode.Text.Trim() == ""))
             {
-                var reciver = (mySelectedNode.Tag as DorlevelAraBilesen);
-                txtBilesenAciklama.Text = reciver.BilesenAciklamasi;
-                lblBilesenAciklama.Text = "Bileşen Açıklaması ( " + reciver.StokKodu + " )";
+                var component = (mySelectedNode.Tag as DorlevelAraBilesen);
+                txtBilesenAciklama.Text = component.BilesenAciklamasi;
+                lblBilesenAciklama.Text = "Bileşen Açıklaması ( " + component.StokKodu + " )";
             }
         }
         private void checkRootNode()
@@ -1248,9 +1250,9 @@ namespace DorlevelBOM
         {
             if (mySelectedNode != null)
             {
-                var reciever = mySelectedNode.Tag as DorlevelAraBilesen;
-                olcuBrDegistir(twNodes.Nodes, cmbDorlevelOlcuBr.SelectedIndex, reciever.StokKodu, false);
-                txtDorlevelMik.Text = olcuBrStrAyarla(reciever.Miktar) + " " + DorlevelMikStr(0);
+                var component = mySelectedNode.Tag as DorlevelAraBilesen;
+                olcuBrDegistir(twNodes.Nodes, cmbDorlevelOlcuBr.SelectedIndex, component.StokKodu, false);
+                txtDorlevelMik.Text = olcuBrStrAyarla(component.Miktar) + " " + DorlevelMikStr(0);
             }
         }
 
