@@ -62,8 +62,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult OpenInvoice(RIUnpaidInvoice model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -94,8 +93,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportOpenInvoice(RIUnpaidInvoice model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportUnpaidInvoice", new WInvoiceReportDAO().GetUnpaidInvoiceData(model, this.MaxRow)));
         }
@@ -112,8 +110,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Waybill(RIWaybill model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -126,16 +123,14 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportWaybill(RIWaybill model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportWaybill", new WWaybillReportDAO().GetWaybillData(model, this.MaxRow)));
         }
 
         [HttpPost]
         public ActionResult ExportWaybillDetailed(RIWaybill model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportWaybillDetailed", new WWaybillReportDAO().GetWaybillDetailedData(model, this.MaxRow)));
         }
@@ -163,8 +158,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult DealerSale(RIDealerSale model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -177,8 +171,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportDealerSale(RIDealerSale model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportDealerSale", new WDealerSaleReportDAO().GetSalesData(model, this.MaxRow)));
         }
@@ -195,8 +188,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Campaign(RICampaign model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);
@@ -209,8 +201,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult ExportCampaign(RICampaign model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportCampaign", new WCampaignReportDAO().GetCampaignData(model, this.MaxRow)));
         }
@@ -227,8 +218,7 @@ namespace Dorlevel.CRM.Quataza.Controllers {
 
         [HttpPost]
         public ActionResult Risk(RIRisk model) {
-            if(!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             if(!WLogonDetail.Current.Node.IsExternal.Value && model.CustomerId.GetValueOrDefault() == 0) {
                 string customError = "Cari Kodu : Bu sahanın değeri boş geçilemez.";
                 ModelValidation.AddError(customError);

@@ -24,8 +24,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult ExportPaymentMonitoring(RIProgressMonitoring model)
         {
-            if (!WLogonDetail.IsResponsible)
-                model.CustomerId = WLogonDetail.CustomerId;
+            model.CustomerId = ScopedCustomerId(model.CustomerId);
             ViewBag.ReportExport = true;
             return ExcelFileContent(RenderPartialViewToString("_ReportPaymentMonitoring", new WPaymentMonitoringReportDAO().GetPaymentMonitoringData(model, MaxRow)));
         }
