@@ -153,6 +153,11 @@ namespace Quataza.Tests
             Assert.Equal("05.11.2026", Cell(form, 16, 6));
             Assert.Equal("Derz Dolgu Beyaz 5 kg", Cell(form, 17, 0));
             Assert.Equal("P-2002", Cell(form, 17, 8));
+
+            // The v1 list deletes a return through its form, not through a link.
+            Assert.Equal(404, dealer.Get("Quataza/ProductReturn/DeleteProductReturn?returnId=" + returnId).Status);
+            Assert.Equal(302, dealer.Post("Quataza/ProductReturn/DeleteProductReturn?returnId=" + returnId, Portal.Token(dealer.Get("Quataza/ProductReturn").Body)).Status);
+            Assert.Empty(Portal.Current.Rows("select 1 from BELRORA_PRODUCTRETURN where CODE = :p0", int.Parse(returnId)));
         }
 
         [Fact]

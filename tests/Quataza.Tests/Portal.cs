@@ -109,6 +109,15 @@ namespace Quataza.Tests
         }
 
         /// <summary>
+        /// The anti-forgery token of a page's form, as a form value: the user's own token for a delete form.
+        /// </summary>
+        public static string Token(string page)
+        {
+            return "__RequestVerificationToken=" + Uri.EscapeDataString(System.Text.RegularExpressions.Regex.Match(page,
+                "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        /// <summary>
         /// Puts a file where the pages' upload control leaves what a user chose (NFileUpload), as if it had been
         /// uploaded under that name.
         /// </summary>

@@ -100,6 +100,13 @@ namespace Quataza.Tests
             Assert.Equal("40.5", Rows("select RIVALPRICE from BELRORA_PROJECTRIVAL where PROJECTID = :p0", id)[0][0]);
             Assert.Equal(new[] { "12 1296 120", "5 380 80" }, Rows("select QUANTITY || ' ' || EXPECTEDSALESAMOUNT || ' ' || UNITPRICE from BELRORA_PROJECTPRODUCT where PROJECTID = :p0 and INSERTDATE is not null order by CODE", id).Select(r => r[0]));
             Assert.Contains("Aylin Mimar", browser.Get("Quataza/Project/ListProjectContacts?projectId=" + id).Body);
+
+            // A product line is deleted through the page's form token, not through a link.
+            string product = Rows("select CODE from BELRORA_PROJECTPRODUCT where PROJECTID = :p0 and QUANTITY = 5", id)[0][0];
+            Assert.Equal(404, browser.Get("Quataza/Project/DeleteProjectProduct?projectProductId=" + product).Status);
+            Assert.Contains("\"success\":true", browser.Post("Quataza/Project/DeleteProjectProduct?projectProductId=" + product,
+                Portal.Token(browser.Get("Quataza/Project/EditProjectRequest?projectId=" + id).Body)).Body);
+            Assert.Equal("1", Rows("select count(*) from BELRORA_PROJECTPRODUCT where PROJECTID = :p0 and INSERTDATE is not null", id)[0][0]);
         }
 
         [Fact]
@@ -230,6 +237,13 @@ namespace Quataza.Tests
             SignIn("temsilci").Post("Quataza/Visit/NewVisit", Form("Event.SEventDefId=300", "EventExt.OtherReSeller=" + place,
                 "Event.SStartDateTime=22.12.2030 09:00", "EventExt.VisitDurationByte=3", "Event.Description=Depo", "mode=save"));
             Assert.Contains("<td>" + place + "</td>", SignIn("temsilci").Get("Quataza/Visit/GetPartyVisitRecords?type=2").Body);
+
+            // It is deleted through the visit's form, not through a link.
+            var rep = SignIn("temsilci");
+            string eventId = Rows("select EVENTID from BELRORA_EVENTEXT where OTHERRESELLER = :p0", place)[0][0];
+            Assert.Equal(404, rep.Get("Quataza/Visit/DeleteVisit?eventId=" + eventId).Status);
+            Assert.Equal(302, rep.Post("Quataza/Visit/DeleteVisit?eventId=" + eventId, Portal.Token(rep.Get("Quataza/Visit/EditVisit?eventId=" + eventId).Body)).Status);
+            Assert.Empty(Rows("select 1 from EVENT where EVENTID = :p0", int.Parse(eventId)));
         }
     }
 }

@@ -80,5 +80,29 @@ namespace Quataza.Tests
             Assert.Equal(302, dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", "PromoCardId=" + v1 + "&PromoCardTypeId=5&PromoQuantity=7&Width=2&Height=1" + Delivery).Status);
             Assert.Contains("<option selected=\"selected\" value=\"7\">7</option>", dealer.Get("Quataza/PromoCard/EditPromoCardRequest?promoCardId=" + v1).Body);
         }
+
+        [Fact]
+        public void AV1RequestIsChangedOnlyByItsRequesterWhileNewAndDeletedOnlyThroughItsForm()
+        {
+            var dealer = SignIn("bayi");
+            var other = SignIn("temsilci");
+            var id = DraftId(dealer, "Quataza/PromoCard/NewPromoCardRequest?promoCardType=5");
+            var form = "PromoCardId=" + id + "&PromoCardTypeId=5&PromoQuantity=7&Width=2&Height=1" + Delivery;
+            Assert.Equal(404, other.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", form + "&InsertUserId=12").Status);
+            Assert.Equal(302, dealer.Post("Quataza/PromoCard/NewPromoCardRequest?promoCardType=5", form + "&InsertUserId=11").Status);
+
+            // An edit keeps the stored status and owner; another user's edit, and one after the request is processed, are refused.
+            Assert.Equal(404, other.Post("Quataza/PromoCard/EditPromoCardRequest?promoCardType=5", form).Status);
+            Assert.Equal(302, dealer.Post("Quataza/PromoCard/EditPromoCardRequest?promoCardType=5", form.Replace("PromoQuantity=7", "PromoQuantity=8") + "&StatusByte=2&InsertUserId=12").Status);
+            Assert.Equal(new[] { "8", "1", "11" }, Portal.Current.Rows("select PROMOQUANTITY, STATUSID, INSERTUSERID from BELRORA_PROMOCARD where PROMOCARDID = :p0", id).Single());
+            Portal.Current.Execute("update BELRORA_PROMOCARD set STATUSID = 2 where PROMOCARDID = :p0", id);
+            Assert.Equal(404, dealer.Post("Quataza/PromoCard/EditPromoCardRequest?promoCardType=5", form).Status);
+
+            var edit = "Quataza/PromoCard/EditPromoCardRequest?promoCardId=" + id;
+            Assert.Equal(404, dealer.Get("Quataza/PromoCard/DeletePromoCardRequest?promoCardId=" + id).Status);
+            Assert.Equal(404, other.Post("Quataza/PromoCard/DeletePromoCardRequest?promoCardId=" + id, Portal.Token(other.Get(edit).Body)).Status);
+            Assert.Equal(302, dealer.Post("Quataza/PromoCard/DeletePromoCardRequest?promoCardId=" + id, Portal.Token(dealer.Get(edit).Body)).Status);
+            Assert.Empty(Portal.Current.Rows("select 1 from BELRORA_PROMOCARD where PROMOCARDID = :p0", id));
+        }
     }
 }

@@ -38,6 +38,26 @@ namespace Quataza.Tests
         }
 
         [Fact]
+        public void AWishIsDeletedOnlyByItsWriterOrItsUnitAndOnlyThroughAForm()
+        {
+            var dealer = SignIn("bayi");
+            var subject = "Silinecek " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            dealer.Post("Quataza/WishSuggestOpinion2/NewWso", "Code=0&ReasonId=Wish&UnitId=4&Subject=" + subject + "&Message=Mesaj");
+            dealer.Post("Quataza/WishSuggestOpinion/NewWishSuggestOpinion", "Code=0&ReasonId=Wish&UnitId=4&Subject=v1" + subject + "&Message=Mesaj");
+            var code = Portal.Current.Rows("select CODE from BELRORA_WISHSUGGESTOPINION where SUBJECT = :p0", subject).Single()[0];
+            var v1 = Portal.Current.Rows("select CODE from BELRORA_WISHSUGGESTOPINION where SUBJECT = :p0", "v1" + subject).Single()[0];
+
+            var delete = "Code=" + code + "&ReasonId=Wish&UnitId=4&Subject=" + subject + "&Message=Mesaj&mode=delete";
+            Assert.Equal(403, SignIn("musteridestek").Post("Quataza/WishSuggestOpinion2/EditWso", delete).Status);
+            Assert.Equal(302, SignIn("destek").Post("Quataza/WishSuggestOpinion2/EditWso", delete).Status);
+            Assert.Empty(Portal.Current.Rows("select 1 from BELRORA_WISHSUGGESTOPINION where CODE = :p0", int.Parse(code)));
+
+            // The v1 link deletes nothing.
+            Assert.Equal(404, dealer.Get("Quataza/WishSuggestOpinion/DeleteWishSuggestOpinion?wishSuggestOpinionId=" + v1).Status);
+            Assert.Single(Portal.Current.Rows("select 1 from BELRORA_WISHSUGGESTOPINION where CODE = :p0", int.Parse(v1)));
+        }
+
+        [Fact]
         public void AWishWithoutSubjectIsNotSaved()
         {
             var message = "Konusuz " + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -169,6 +169,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return View(entity);
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteProductReturn(int returnId)
         {
             using (var transaction = NTransaction.BeginTransaction())

@@ -281,6 +281,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteProjectContact(int contactId, int projectId)
         {
             using (NPersister session = new NPersister())
@@ -317,6 +318,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return new JsonResult { Data = new { success = false }, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteProjectRival(int rivalId)
         {
             using (NPersister session = new NPersister())
@@ -349,6 +351,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return new JsonResult { Data = new { success = false }, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteProjectProduct(int projectProductId)
         {
             using (NPersister session = new NPersister())

@@ -51,6 +51,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult NewPromoCardRequest(BELRORA_PromoCardEntity promoCardEntity, int promoCardType)
         {
+            if (!IsOwnRequest(promoCardEntity.PromoCardId))
+                return HttpNotFound();
             CheckModel(promoCardEntity, promoCardType);
             if (ModelState.IsValid)
             {
@@ -100,6 +102,14 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditPromoCardRequest(BELRORA_PromoCardEntity promoCardEntity, int promoCardType)
         {
+            BELRORA_PromoCardEntity storedEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardEntity.PromoCardId);
+            if (storedEntity == null || storedEntity.InsertUserId != LogonDetail.Current.PartyId || storedEntity.StatusId != BELRORA_PromoCardEntity.StatusPromoCardEnum.Started)
+                return HttpNotFound();
+            // The request's state and owner stay as stored; the form changes only what it shows.
+            promoCardEntity.State = storedEntity.State;
+            promoCardEntity.StatusByte = storedEntity.StatusByte;
+            promoCardEntity.InsertUserId = storedEntity.InsertUserId;
+            promoCardEntity.InsertDate = storedEntity.InsertDate;
             CheckModel(promoCardEntity, promoCardType);
             if (ModelState.IsValid)
             {
@@ -292,11 +302,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
             }
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeletePromoCardRequest(int promoCardId)
         {
+            if (!IsOwnRequest(promoCardId))
+                return HttpNotFound();
             BELRORA_PromoCardEntity promoCardEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardId);
             BaseDAO.Delete(promoCardEntity);
             return RedirectToAction("Index", "../Quataza/PromoCard");
+        }
+
+        /// <summary>
+        /// Whether the request is one of the user's own, as the request lists show them.
+        /// </summary>
+        private static bool IsOwnRequest(int promoCardId)
+        {
+            BELRORA_PromoCardEntity promoCardEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardId);
+            return promoCardEntity != null && promoCardEntity.InsertUserId == LogonDetail.Current.PartyId;
         }
 
         string getReturnViewName(int promoCardType)

@@ -213,6 +213,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 			return View("_PastVisitRecords", pageOf);
 		}
 
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult DeleteVisit(int eventId)
 		{
 			using (NTransaction transaction = NTransaction.BeginTransaction())

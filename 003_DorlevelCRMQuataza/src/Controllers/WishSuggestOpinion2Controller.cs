@@ -137,6 +137,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (mode == "delete")
             {
+                if (!WishSuggestOpinionController.CanAccessWishSuggestOpinion(model.Code))
+                    return new HttpStatusCodeResult(403);
                 BaseDAO.Delete(model);
                 return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);
 

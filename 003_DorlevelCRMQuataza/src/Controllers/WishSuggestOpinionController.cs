@@ -138,13 +138,31 @@ namespace Dorlevel.CRM.Quataza.Controllers
             return View(entity);
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteWishSuggestOpinion(int wishSuggestOpinionId)
         {
+            if (!CanAccessWishSuggestOpinion(wishSuggestOpinionId))
+                return HttpNotFound();
             BELRORA_WishSuggestOpinionEntity entity = BaseDAO.Get<BELRORA_WishSuggestOpinionEntity>(wishSuggestOpinionId);
 
             BaseDAO.Delete(entity);
 
             return RedirectToAction("Index", "../Quataza/WishSuggestOpinion");
+        }
+
+        /// <summary>
+        /// Whether the record is in one of the user's lists: the user's own, or one sent to the user's unit.
+        /// </summary>
+        internal static bool CanAccessWishSuggestOpinion(int code)
+        {
+            BELRORA_WishSuggestOpinionEntity entity = BaseDAO.Get<BELRORA_WishSuggestOpinionEntity>(code);
+            if (entity == null)
+                return false;
+            if (entity.InsertUserId == LogonDetail.Current.PartyId)
+                return true;
+            if (AccessConfigurator.GetStrPartyGroupList().Contains("Ürün Yöneticisi"))
+                return entity.UnitId == AccessConfigurator.GetPartyWithPartyName("Pazarlama").PartyId;
+            return entity.UnitId == AccessConfigurator.GetPartyGroupList().ElementAt(0);
         }
 
         private void populateUnits()
