@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Xunit;
 
 namespace Quataza.Tests
@@ -46,6 +48,28 @@ namespace Quataza.Tests
             var page = browser.Get("Quataza/Account/LogOn").Body;
             Assert.Contains("value=\"bayi\"", page);
             Assert.DoesNotContain("Quataza1", page);
+        }
+
+        [Fact]
+        public void TheResetFormSetsANewPasswordOnlyForTheUserThatItsMailedLinkNames()
+        {
+            GC.KeepAlive(MailServer.Mails);
+            var stored = Portal.Current.Rows("select PARTYPASS from PARTY where USERNAME = 'usta'").Single()[0];
+            Portal.Reply reply;
+
+            // A user name typed into the form without the link changes nothing.
+            Assert.Equal(200, new Portal.Browser().Post("Quataza/Account/ResetPassword?langInfo=0", "UserName=usta").Status);
+            SignIn("usta", "Quataza1", out reply);
+            Assert.Equal(302, reply.Status);
+
+            var link = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(SignIn("usta", "Quataza1", out reply)
+                .Get("Quataza/Account/ChangePassword").Body, "href=\"/(Quataza/Account/ResetPassword[^\"]*)\"").Groups[1].Value);
+            var form = new Portal.Browser().Get(link).Body;
+            var token = System.Text.RegularExpressions.Regex.Match(form, "name=\"token\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Equal(302, new Portal.Browser().Post("Quataza/Account/ResetPassword?langInfo=0", "UserName=bayi&token=" + Uri.EscapeDataString(token)).Status);
+            SignIn("usta", "Quataza1", out reply);
+            Assert.Equal(200, reply.Status);
+            Portal.Current.Execute("update PARTY set PARTYPASS = :p0 where USERNAME = 'usta'", stored);
         }
 
         [Fact]

@@ -316,9 +316,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
         }
 
         [HttpPost]
-        public ActionResult ResetPassword(LogonModel logonModel, string langInfo)
+        public ActionResult ResetPassword(LogonModel logonModel, string langInfo, string token)
         {
             ViewBag.langInfo = langInfo;
+            // The user is the one the mailed link names, not what the form's box holds.
+            logonModel.UserName = CRMSecurity.GetAes(token, false);
 
             if (langInfo == "1")
             {
