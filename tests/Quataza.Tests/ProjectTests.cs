@@ -126,6 +126,12 @@ namespace Quataza.Tests
                 "Project.isNewDeliveryAddress=false"));
             Assert.Equal(200, nameless.Status);
             Assert.Contains("EnterProjectName", nameless.Body);
+
+            // A request that the database refuses is shown again with the error.
+            var tooLong = browser.Post("Quataza/Project/NewProjectRequest", Form("Project.Code=0", "Project.Name=" + new string('N', 300),
+                "Project.ResellerId=301", "Project.isNewDeliveryAddress=false"));
+            Assert.Equal(200, tooLong.Status);
+            Assert.Contains("validation-summary-errors", tooLong.Body);
         }
 
         [Fact]
@@ -203,6 +209,11 @@ namespace Quataza.Tests
             var rep = SignIn("temsilci");
             int masterId;
             NewContract(rep, Unique("Ziyaret"), out masterId);
+
+            // A visit that the database refuses is not shown as saved.
+            var refused = rep.Post("Quataza/Visit2/NewVisit", VisitForm(masterId, "0", "20.12.2030 10:30", "mode=save").Replace("Description=", "Description=" + new string('x', 300)));
+            Assert.Equal(200, refused.Status);
+            Assert.Contains("\"Message\":", refused.Body);
 
             var saved = rep.Post("Quataza/Visit2/NewVisit", VisitForm(masterId, "0", "20.12.2030 10:30", "fromProject=true", "mode=save"));
             Assert.Equal("/Quataza/Project2/EditMasterProject/" + masterId + "?fromVisit=True", saved.Location);

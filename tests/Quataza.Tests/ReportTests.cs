@@ -145,6 +145,10 @@ namespace Quataza.Tests
             Assert.DoesNotContain(first, list);
             var id = Regex.Match(list, "\"ReportId\":(\\d+)").Groups[1].Value;
 
+            // An override whose file cannot be saved keeps the report that was there.
+            Assert.Contains("\"done\":false", browser.Post("Quataza/Report2/OverrideExistingReport", region + "&Attachments[0].FileName=yok-" + second).Body);
+            Assert.Contains(second, browser.Get("Quataza/Report2/GetExcelReportData?reportType=MonthlyResultReport&nodeId=600").Body);
+
             Assert.Equal("second", browser.Get("Quataza/Report2/DownloadExcelFile?reportId=" + id).Body);
             browser.Post("Quataza/Report2/DeleteExcelReport?reportId=" + id, "");
             Assert.Contains("\"Total\":0", browser.Get("Quataza/Report2/GetExcelReportData?reportType=MonthlyResultReport&nodeId=600").Body);

@@ -81,8 +81,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return Redirect(Url.Action("EditProjectRequest", "../Quataza/Project", new { projectId = project.Code }));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
@@ -423,8 +424,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
                         return Redirect(redirectUrl);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
@@ -472,7 +474,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     }
                     catch (Exception ex)
                     {
-
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
@@ -528,7 +530,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     }
                     catch (Exception ex)
                     {
-
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }
@@ -562,7 +564,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                     }
                     catch (Exception ex)
                     {
-
+                        ModelState.AddModelError("", ex.Message);
                     }
                 }
             }

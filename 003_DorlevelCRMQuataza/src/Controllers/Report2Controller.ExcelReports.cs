@@ -23,6 +23,7 @@ using Dorlevel.CRM.Web.Configuration;
 using Dorlevel.Common.Mvc.Controls.Provider;
 using Dorlevel.Common.Products.Mvc;
 using Dorlevel.Framework.Web.Mvc;
+using Dorlevel.Framework.Persister.Transaction;
 
 namespace Dorlevel.CRM.Quataza.Controllers
 {
@@ -252,15 +253,23 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult OverrideExistingReport(BELRORA_ExcelReportsEntity excelReports)
         {
+            // The old report goes only together with the new one's save.
+            var transaction = NTransaction.BeginTransaction();
             try
             {
                 WExcelReportDAO.DeleteExcelReport(excelReports.ReportType, excelReports.NodeId.Value);
                 SaveNewReport(excelReports);
+                transaction.Commit();
                 return Json(new { done = true }, JsonRequestBehavior.AllowGet);
             }
             catch
             {
+                transaction.Rollback();
                 return Json(new { done = false }, JsonRequestBehavior.AllowGet);
+            }
+            finally
+            {
+                transaction.Dispose();
             }
         }
 

@@ -145,9 +145,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
 						tran.Commit();
 					}
-					catch
+					catch (Exception ex)
 					{
 						tran.Rollback();
+						dto.AddError(ex.Message);
+						return NJson(model, dto.Notifications);
 					}
 				}
 
@@ -231,9 +233,11 @@ namespace Dorlevel.CRM.Quataza.Controllers
 						hc.DismissNotificationForObject(ObjectTypeEnum.Etkinlik, model.Event.Code,
 							visit.SPartyId.ToInt());
 					}
-					catch
+					catch (Exception ex)
 					{
 						tran.Rollback();
+						dto.AddError(ex.Message);
+						return NJson(model, dto.Notifications);
 					}
 				}
 				return RedirectToAction("Index", "../Quataza/Visit2");
@@ -301,9 +305,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
 						return NRedirect(Url.Action("EditVisit", "../Quataza/Visit2", new { id = ev.Code }));
 					}
-					catch
+					catch (Exception ex)
 					{
 						tran.Rollback();
+						dto.AddError(ex.Message);
 					}
 				}
 			}

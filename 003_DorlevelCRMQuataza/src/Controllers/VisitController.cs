@@ -227,7 +227,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 					BaseDAO.Delete(simpleEvent);
 					transaction.Commit();
 				}
-				catch { transaction.Rollback(); }
+				catch { transaction.Rollback(); throw; }
 			}
 			return RedirectToAction("Index", "../Quataza/Visit");
 		}
