@@ -94,6 +94,10 @@ namespace Quataza.Tests
                 + "&StartDate=" + Date(start) + "&EndDate=" + Date(start.AddHours(-1))).Body;
             Assert.Contains("ANNOUNCEMENTDATE", backwards);
 
+            // The document viewer leads to no other site.
+            Assert.Contains("not_found.png", browser.Get("Quataza/AnnouncementDocument/DocumentViewer?fileName=a&path="
+                + Uri.EscapeDataString(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("http://elsewhere.example/")))).Location);
+
             Assert.Contains("Image_File_Requiredfor_Type", browser.Post("Quataza/Announcement2/NewVisualAnnouncement",
                 "AnnouncementId=0&Type=0&Description=d&IsContinuous=true&StartDate=" + Date(start)).Body);
             Assert.Equal("0", Portal.Current.Rows("select STATE from BELRORA_ANNOUNCEMENT where ANNOUNCEMENTID = :p0", id).Single()[0]);

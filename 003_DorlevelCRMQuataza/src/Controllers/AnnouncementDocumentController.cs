@@ -116,7 +116,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
             path = CRMHelper.DecodeFrom64(path);
             if (path.IndexOf("://") > -1)
             {
-                Response.Redirect(path);
+                // Only to an address of this site.
+                Uri target;
+                Response.Redirect(Uri.TryCreate(path, UriKind.Absolute, out target) && target.Host == Request.Url.Host ? path : Url.NContent("~/Content/crm/images/not_found.png"));
             }
             else
             {
