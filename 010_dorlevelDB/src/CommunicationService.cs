@@ -7,6 +7,7 @@ using DorlevelCOMLibrary50;
 using System.IO;
 using System.Xml.Serialization;
 using System.Reflection;
+using System.Globalization;
 using DorlevelBOM;
 
 namespace dorlevelDB
@@ -778,14 +779,14 @@ namespace dorlevelDB
                         dbCumle = dbCumle + "NULL,";
                     else
                         dbCumle = dbCumle + dorlevelCore.NetLibDB().Trnk(Table_Read.FieldByName("OPKODU").AsString) + ",";
-                    dbCumle = dbCumle + Table_Read.FieldByName("F_YEDEK1").AsFloat + "," +
-                                   Table_Read.FieldByName("F_YEDEK2").AsFloat + ",";
+                    dbCumle = dbCumle + Table_Read.FieldByName("F_YEDEK1").AsFloat.ToString(CultureInfo.InvariantCulture) + "," +
+                                   Table_Read.FieldByName("F_YEDEK2").AsFloat.ToString(CultureInfo.InvariantCulture) + ",";
                     if (Table_Read.FieldByName("C_YEDEK2").AsString == null)
                         dbCumle = dbCumle + "NULL,";
                     else
                         dbCumle = dbCumle + dorlevelCore.NetLibDB().Trnk(Table_Read.FieldByName("C_YEDEK2").AsString) + ",";
                     dbCumle = dbCumle + Table_Read.FieldByName("ONCELIK").AsInteger + "," +
-                                   Table_Read.FieldByName("PLANLAMA_ORANI").AsFloat + ",";
+                                   Table_Read.FieldByName("PLANLAMA_ORANI").AsFloat.ToString(CultureInfo.InvariantCulture) + ",";
                     if (Table_Read.FieldByName("C_YEDEK1").AsString == null)
                         dbCumle = dbCumle + "NULL,";
                     else
@@ -905,10 +906,12 @@ namespace dorlevelDB
             string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             var path = Path.Combine(appPath, "registry.data");
-            var file = new FileStream(path, FileMode.Create);
-            var buff = new BinaryWriter(file);
+            FileStream file = null;
+            BinaryWriter buff = null;
             try
             {
+                file = new FileStream(path, FileMode.Create);
+                buff = new BinaryWriter(file);
 
                 buff.Write(vt);
                 buff.Write(sirket);
@@ -923,8 +926,8 @@ namespace dorlevelDB
             }
             finally
             {
-                buff.Close();
-                file.Close();
+                buff?.Close();
+                file?.Close();
             }
         }
         /// <summary>

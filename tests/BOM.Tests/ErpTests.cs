@@ -118,6 +118,8 @@ namespace BOM.Tests
         public void SavedRecipeIsOneConfigmasRowAndAConfigtraRowPerComponent()
         {
             AgacYaz();
+            // A fractional planning ratio is written with a point whatever the regional settings.
+            erp.Calistir("UPDATE TBLSTOKURM SET PLANLAMA_ORANI = 12.5 WHERE HAM_KODU = 'GOVDE'");
 
             erp.Servis.DorlevelKonfigKaydet();
 
@@ -127,7 +129,7 @@ namespace BOM.Tests
             Assert.Equal(new[]
             {
                 "1 KONFIG GOVDE-GRUBU 0001 1 YAR H - H - E H 0",
-                "1 GOVDE-GRUBU GOVDE 0001 2.5 HAM H - H - H E 100",
+                "1 GOVDE-GRUBU GOVDE 0001 2.5 HAM H - H - H E 12.5",
                 "1 KONFIG RULMAN 0002 2 HAM E RULMANLAR H - H E 0",
                 "1 KONFIG KONFIG 0003 1.5 HAM H - E Yeni Alternatif H E 0",
             }, erp.Oku("SELECT CONFIGMAS_ID, MAMUL_KODU, HAM_KODU, OPNO, MIKTAR, TIP, CONFIGURABLE, ALTERNATIFGRUP_KODU, " +
