@@ -161,6 +161,7 @@ namespace Dorlevel.CRM.Resource
         Enum_BELRORA_PackageComplaint_BELRORARipPackage,
         Enum_BELRORA_PackageComplaint_BELRORAStemBreakage,
         Enum_BELRORA_PackageComplaint_BELRORATagAdhensionProblem,
+        Enum_BELRORA_PackageComplaint_BELRORAUnclearDateParcelNoProblem,
         Enum_BELRORA_PackageComplaint_BELRORAUnclearTag,
         Enum_BELRORA_PackageComplaint_BELRORAWetPackage,
         Enum_BELRORA_ProductComplaint_BELRORAAppDifficulty,

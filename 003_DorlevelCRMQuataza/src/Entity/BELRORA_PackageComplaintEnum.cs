@@ -19,7 +19,7 @@ namespace Dorlevel.CRM.Quataza.Entity
         BELRORAMissingProduct = 3,
         [CRMDisplayName(LangCRMCustomization.Enum_BELRORA_PackageComplaint_BELRORAPalePackage)]
         BELRORAPalePackage = 4,
-        [CRMDisplayName(LangCRMCustomization.Enum_BELRORA_ProductComplaint_BELRORAMeasureProblem)]
+        [CRMDisplayName(LangCRMCustomization.Enum_BELRORA_PackageComplaint_BELRORAUnclearDateParcelNoProblem)]
         BELRORAUnclearDateParcelNoProblem = 5,
 
         [CRMDisplayName(LangCRMCustomization.Enum_BELRORA_PackageComplaint_BELRORAStemBreakage)]
