@@ -51,7 +51,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult NewPromoCardRequest(BELRORA_PromoCardEntity promoCardEntity, int promoCardType)
         {
-            if (!IsOwnRequest(promoCardEntity.PromoCardId))
+            if (OwnRequest(promoCardEntity.PromoCardId) == null)
                 return HttpNotFound();
             CheckModel(promoCardEntity, promoCardType);
             if (ModelState.IsValid)
@@ -102,8 +102,8 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost]
         public ActionResult EditPromoCardRequest(BELRORA_PromoCardEntity promoCardEntity, int promoCardType)
         {
-            BELRORA_PromoCardEntity storedEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardEntity.PromoCardId);
-            if (storedEntity == null || storedEntity.InsertUserId != LogonDetail.Current.PartyId || storedEntity.StatusId != BELRORA_PromoCardEntity.StatusPromoCardEnum.Started)
+            BELRORA_PromoCardEntity storedEntity = OwnRequest(promoCardEntity.PromoCardId);
+            if (storedEntity == null || storedEntity.StatusId != BELRORA_PromoCardEntity.StatusPromoCardEnum.Started)
                 return HttpNotFound();
             // The request's state and owner stay as stored; the form changes only what it shows.
             promoCardEntity.State = storedEntity.State;
@@ -305,20 +305,20 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeletePromoCardRequest(int promoCardId)
         {
-            if (!IsOwnRequest(promoCardId))
+            BELRORA_PromoCardEntity promoCardEntity = OwnRequest(promoCardId);
+            if (promoCardEntity == null)
                 return HttpNotFound();
-            BELRORA_PromoCardEntity promoCardEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardId);
             BaseDAO.Delete(promoCardEntity);
             return RedirectToAction("Index", "../Quataza/PromoCard");
         }
 
         /// <summary>
-        /// Whether the request is one of the user's own, as the request lists show them.
+        /// The stored request when it is one of the user's own, as the request lists show them; else null.
         /// </summary>
-        private static bool IsOwnRequest(int promoCardId)
+        private static BELRORA_PromoCardEntity OwnRequest(int promoCardId)
         {
             BELRORA_PromoCardEntity promoCardEntity = BaseDAO.Get<BELRORA_PromoCardEntity>(promoCardId);
-            return promoCardEntity != null && promoCardEntity.InsertUserId == LogonDetail.Current.PartyId;
+            return promoCardEntity != null && promoCardEntity.InsertUserId == LogonDetail.Current.PartyId ? promoCardEntity : null;
         }
 
         string getReturnViewName(int promoCardType)

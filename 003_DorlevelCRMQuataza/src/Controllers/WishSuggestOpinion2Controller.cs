@@ -137,7 +137,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
 
             if (mode == "delete")
             {
-                if (!WishSuggestOpinionController.CanAccessWishSuggestOpinion(model.Code))
+                if (!WishSuggestOpinionController.CanAccessWishSuggestOpinion(BaseDAO.Get<BELRORA_WishSuggestOpinionEntity>(model.Code)))
                     return new HttpStatusCodeResult(403);
                 BaseDAO.Delete(model);
                 return NRedirect(Url.Action("Index", "../Quataza/WishSuggestOpinion2"), newDto.Notifications);

@@ -141,9 +141,9 @@ namespace Dorlevel.CRM.Quataza.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteWishSuggestOpinion(int wishSuggestOpinionId)
         {
-            if (!CanAccessWishSuggestOpinion(wishSuggestOpinionId))
-                return HttpNotFound();
             BELRORA_WishSuggestOpinionEntity entity = BaseDAO.Get<BELRORA_WishSuggestOpinionEntity>(wishSuggestOpinionId);
+            if (!CanAccessWishSuggestOpinion(entity))
+                return HttpNotFound();
 
             BaseDAO.Delete(entity);
 
@@ -151,11 +151,10 @@ namespace Dorlevel.CRM.Quataza.Controllers
         }
 
         /// <summary>
-        /// Whether the record is in one of the user's lists: the user's own, or one sent to the user's unit.
+        /// Whether the stored record is in one of the user's lists: the user's own, or one sent to the user's unit.
         /// </summary>
-        internal static bool CanAccessWishSuggestOpinion(int code)
+        internal static bool CanAccessWishSuggestOpinion(BELRORA_WishSuggestOpinionEntity entity)
         {
-            BELRORA_WishSuggestOpinionEntity entity = BaseDAO.Get<BELRORA_WishSuggestOpinionEntity>(code);
             if (entity == null)
                 return false;
             if (entity.InsertUserId == LogonDetail.Current.PartyId)
