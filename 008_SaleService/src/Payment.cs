@@ -63,6 +63,10 @@ namespace SaleService
 			OpResult opResult = new OpResult();
 			SalesTransaction salesTransaction = Activator.CreateInstance(this.getBankActivation()) as SalesTransaction;
 			opResult = salesTransaction.DoSalesTransaction(info.CardNumber, info.ExpireMonth, info.ExpireYear, info.ControlId, info.OrderId, info.InstallmentCount, info.TotalPrice, info.Firmcode, info.Username, info.Password, info.TerminalID);
+			// A bank class that failed with an exception has logged it and returns null; the sale
+			// then goes back as not successful.
+			if (opResult == null)
+				opResult = new OpResult();
 			// CCNo is overwritten with the masked number before serialising, so the XML carries
 			// only the masked form.
 			opResult.CCNo = this.getCardNo(info.CardNumber);

@@ -71,6 +71,16 @@ namespace SaleService.Tests
             Assert.Equal(approve, string.IsNullOrEmpty(result.ErrorDetail));
         }
 
+        [Fact]
+        public void ASaleThatFailsInsideTheBankClassIsReturnedAsNotSuccessful()
+        {
+            // Yapı Kredi's class throws, and returns null, on a blank security code.
+            OpResult result = read(new Payment { Bank = BankType.YapiKredi, UseCrypto = false }.DoSale("4111111111111111", "12", "30", null, "4711", "1", "12.50", "700100000", "PROVAUT", "123qweASD", "30691297"));
+
+            Assert.False(result.IsSuccessful);
+            Assert.Equal("4111 *** 1111", result.CCNo);
+        }
+
         [Theory]
         [InlineData(BankType.AkBank, "(amount 1234,56)")]
         [InlineData(BankType.Garanti, "(amount 123456)")]
