@@ -89,11 +89,14 @@ namespace Quataza.Tests
         {
             int mails = MailServer.Mails.Count;
             string address = "Şikayet " + Guid.NewGuid().ToString("N");
+            Portal.Current.Execute("insert into CCMAIL (CCMAILID, PARTYID, OBJECTTYPE, CCMAILS) select coalesce(max(CCMAILID), 0) + 1, 11, 2, 'kalite@company.example;' from CCMAIL");
             int complaintId = FileComplaint(address);
 
             Assert.Equal("1", Status(complaintId));
             Assert.Equal(new[] { "401", "Banyo" }, Portal.Current.Rows("select PRODUCTID, APPLICATIONAREA from BELRORA_COMPLAINTPRODUCT where COMPLAINTID = :p0", complaintId).Single());
             Assert.True(MailSentTo(mails, "bayi@dealer.example", "urun@company.example", "pazarlama@company.example"));
+            lock (MailServer.Mails)
+                Assert.Contains(MailServer.Mails.Skip(mails), mail => mail.Contains("Cc: kalite@company.example"));
 
             var productManager = SignIn("urun");
             Assert.Contains("\"ComplaintId\":" + complaintId + ",", productManager.Get("Quataza/CustomerComplaint2/_GetComplaints?page=1&size=100").Body);

@@ -470,7 +470,7 @@ namespace Dorlevel.CRM.Quataza.Controllers
                WLogonDetail.Current.Account.SmtpSsl ?? false))
             {
                 smtpClient.Send(mailInfo.From, mailInfo.ToRecipients.Where(m => m.Assigned()).ToArray(),
-                        mailInfo.Subject, mailInfo.Body, null);
+                        mailInfo.Subject, mailInfo.Body, null, mailInfo.CcRecipients?.Where(m => m.Assigned()).ToArray());
             }
         }
 

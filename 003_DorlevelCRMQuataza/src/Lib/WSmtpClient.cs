@@ -68,7 +68,8 @@ namespace Dorlevel.CRM.Quataza.Lib
             string[] to, 
             string subject, 
             string body, 
-            Attachment[] attachments)
+            Attachment[] attachments,
+            string[] cc = null)
         {
             // Disposing the message also disposes the added attachments, so they cannot be reused
             // after sending.
@@ -79,6 +80,11 @@ namespace Dorlevel.CRM.Quataza.Lib
                 // sent.
                 foreach (string u in to)
                     message.To.Add(u);
+                if (cc.Assigned())
+                {
+                    foreach (string u in cc)
+                        message.CC.Add(u);
+                }
 
                 message.Subject = subject;
                 message.Body = body;
