@@ -155,10 +155,10 @@ namespace dorlevelDB
                             Table_Write.Calistir(dbCumle);
 
                             double mas_ID = 0;
-                            // The new header's key is taken as the largest INCKEYNO after the
-                            // insert. When no row comes back, components are written with
-                            // CONFIGMAS_ID 0.
-                            if (Table_Read.Ac("SELECT INCKEYNO FROM TBLCONFIGMAS WHERE INCKEYNO IN (SELECT MAX(INCKEYNO) FROM TBLCONFIGMAS)"))
+                            // The new header's key is taken as the largest INCKEYNO of this
+                            // user's headers with this draft code after the insert. When no row
+                            // comes back, components are written with CONFIGMAS_ID 0.
+                            if (Table_Read.Ac("SELECT INCKEYNO FROM TBLCONFIGMAS WHERE INCKEYNO IN (SELECT MAX(INCKEYNO) FROM TBLCONFIGMAS WHERE TASLAK_KODU = '" + SqlMetni(taslakKodu) + "' AND KAYITYAPANKUL = '" + SqlMetni(user) + "')"))
                             {
                                 mas_ID = Table_Read.FieldByName("INCKEYNO").AsFloat;
                             }
